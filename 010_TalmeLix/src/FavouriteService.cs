@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Api.Common.Sdk;
+using Api.Documents.Sdk.Models.Documents;
+using Api.Users.Sdk.Models.Users;
+using Xamarin.Forms.Internals;
+
+namespace TalmeLix
+{
+    [Preserve(AllMembers = true)]
+    public class FavouriteService
+    {
+        /// <summary>
+        /// Tells listeners the confirmed favourite state of one entity item.
+        /// </summary>
+        public class OverrideEventArgs : EventArgs
+        {
+            public OverrideEventArgs(string entity, long id, bool favourite)
+            {
+                Entity = entity;
+                Id = id;
+                Favourite = favourite;
+            }
+
+            public string Entity { get; private set; }
+
+            public long Id { get; private set; }
+
+            public bool Favourite { get; private set; }
+        }
+
+        private FavouriteService()
+        {
+        }
+
+        public static FavouriteService Instance
+        {
+            get
+            {
+                if(_Instance == null)
+                {
+                    Interlocked.CompareExchange(ref _Instance, new FavouriteService(), null);
+                }
+                return _Instance;
+            }
+        }
+
+        /// <summary>
+        /// Raised only after the server reports success, so listeners can update their local
+        /// favourite flags.
+        /// </summary>
+        public event EventHandler<OverrideEventArgs> Override;
+
+        public async Task<bool> MarkFavourite(string entity, long id, bool favourite)
+        {
+            var cts = new CancellationTokenSource(); 
+            var success = await MarkFavouriteAsync(entity, id, favourite, cts.Token);
+
+            // A false result raises nothing. Exceptions from the API propagate, and nothing is
+            // raised then either.
+            if (!success)
+                return false;
+
+            Override?.Invoke(this, new OverrideEventArgs(entity, id, favourite));
+            return true;
+        }
+
+        async Task<bool> MarkFavouriteAsync(string entity, long id, bool favourite, CancellationToken ct)
+        {
+            // Adding sends a one-item list; deleting sends the single item.
+            if (favourite)
+                return await ApiClient.User.AddFavouritesAsync(ApiClient.WithBearerTokenAsync, ct, "talmelix", entity, new List<Favourite> { new Favourite { ResourceId = id } });
+            else
+                return await ApiClient.User.DeleteFavouriteAsync(ApiClient.WithBearerTokenAsync, ct, "talmelix", entity, new Favourite { ResourceId = id });
+        }
+
+        private static FavouriteService _Instance;
+        
+    }
+}

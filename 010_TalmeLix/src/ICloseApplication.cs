@@ -1,0 +1,11 @@
+namespace TalmeLix {
+    /// <summary>
+    /// Interface for close application.
+    /// </summary>
+    public interface ICloseApplication {
+        /// <summary>
+        /// Close the app.
+        /// </summary>
+        void Close();
+    }
+}

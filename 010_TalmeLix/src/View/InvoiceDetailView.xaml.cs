@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace TalmeLix.View
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	[XamlFilePath("View\\View\\InvoiceDetailView.xaml")]
+	public partial class InvoiceDetailView : ContentView
+	{
+		public InvoiceDetailView()
+		{
+			// Builds the layout from the compiled markup; named elements stay null until then.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalmeLix.View
+{
+    [XamlFilePath("View\\Page\\LoadingPage.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoadingPage : ContentPage
+    {
+        public LoadingPage()
+        {
+            // Builds the XAML tree, including the Appearing hook that runs PageAppearing.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalmeLix.View
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ShipmentDetailView : ContentView
+    {
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using System.Security;
+using System.Threading;
+using System.Threading.Tasks;
+
+using Api.Common.Sdk;
+using Api.Common.Sdk.BaseClient;
+using Api.Inventories.Sdk.Models;
+
+using Xam.MVVM;
+
+namespace TalmeLix.ViewModel
+{
+    public class InventoryOrderedInViewModel : PagedListViewModel<CommandItem<ShipmentInSummary>>
+    {
+        readonly long _Id;
+
+        string _Reference;
+
+
+
+        public InventoryOrderedInViewModel(long id, string reference)
+        {
+            _Id = id;
+            _Reference = reference;
+        }
+
+
+
+        public string Reference { get => _Reference; set => SetProperty(ref _Reference, value); }
+
+        protected override int PageSize => 15;
+
+        protected override int FirstPage => 1;
+
+        protected override string PageName => "inventory-orderedin";
+
+
+
+        /// <summary>
+        /// Runs only when no other load or navigation holds the busy flag, so overlapping page
+        /// requests are dropped rather than queued.
+        /// </summary>
+        protected override async Task LoadItemsAsync(int page)
+        {
+            if (!TrySetIsBusy())
+                return;
+
+            try
+            {
+                if (!await ViewModelHelper.IsConnectedAsync())
+                    return;
+
+                var cts = new CancellationTokenSource();
+
+                var pagedList = await ApiClient.Inventories.GetInventoryShipmentsInAsync(ApiClient.WithBearerTokenAsync, cts.Token, _Id, page, PageSize);
+
+                if (!cts.IsCancellationRequested)
+                    SetItems(pagedList, page);
+            }
+            catch (SecurityException ex)
+            {
+                // Only this exact message, compared ignoring case, keeps the user here, marked
+                // loaded and retryable; any other security failure sends them to login.
+                if (string.Compare(ex.Message, "Insufficient party authorization.", StringComparison.OrdinalIgnoreCase) == 0)
+                {
+                    SetStatus(isLoaded: true, canRetry: true);
+                    return;
+                }
+
+                await ViewModelHelper.NavigateToLoginAsync();
+            }
+            catch (Exception ex) 
+            {
+                ViewModelHelper.SetExceptionStatus(Status, ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+
+        /// <summary>
+        /// A null result clears the list only on the first page; on later pages the items already
+        /// shown are kept as they are.
+        /// </summary>
+        void SetItems(PagedList<ShipmentInSummary> list, int page)
+        {
+            if (list != null)
+            {
+                // Each shipment is wrapped so that tapping it opens its details; if PagingInfo is
+                // missing, the totals and page number are passed as null.
+                SetItems(list.Items.Select(i => new CommandItem<ShipmentInSummary>(i, OnNavigateShipmentAsync)), list.PagingInfo?.TotalItems, list.PagingInfo?.PageNumber);
+                return;
+            }
+
+            if (page == FirstPage)
+            {
+                SetItems(Enumerable.Empty<CommandItem<ShipmentInSummary>>());
+            }
+        }
+
+
+        /// <summary>
+        /// Shares the busy flag with loading, so a tap during a page load is ignored, and a load
+        /// started during navigation is dropped.
+        /// </summary>
+        async Task OnNavigateShipmentAsync(ShipmentInSummary item)
+        {
+            if (!TrySetIsBusy())
+                return;
+
+            try
+            {
+                if (!await ViewModelHelper.IsConnectedAsync())
+                    return;
+
+                // The flag values are passed unchanged to the shared shipment detail screen.
+                await NavigationService.Instance.ShipmentDetailAsync(item.Id, false, true);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+    }
+}

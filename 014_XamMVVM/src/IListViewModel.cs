@@ -1,0 +1,10 @@
+namespace Xam.MVVM
+{
+    public interface IListViewModel : IViewModel
+    {
+        /// <summary>
+        /// True while a refresh or page load is running.
+        /// </summary>
+        bool IsRefreshing { get; }
+    }
+}
