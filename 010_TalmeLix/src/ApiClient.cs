@@ -373,7 +373,7 @@ namespace TalmeLix
             }
 
             // Verify by client call
-            if (await AuthService.RevokeTokenAsync(Api.Authentication.Sdk.TokenType.Impersonate, ct))
+            if (await AuthService.RevokeTokenAsync(Api.Authentication.Sdk.TokenType.ImpersonateAccess, ct))
             {
                 // the token was revoked, notify the user
                 await NotifyImpersonationExpired();
@@ -543,7 +543,7 @@ namespace TalmeLix
                         await SetSecureStorageValueAsync(AccessTokenKey, token);
                         break;
 
-                    case Api.Authentication.Sdk.TokenType.Impersonate:
+                    case Api.Authentication.Sdk.TokenType.ImpersonateAccess:
                         // If this write throws, the next line is skipped and IsImpersonating keeps
                         // its old value.
                         await SetSecureStorageValueAsync(ImpersonateTokenKey, token);

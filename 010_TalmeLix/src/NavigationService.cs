@@ -519,7 +519,7 @@ namespace TalmeLix
         }
 
         //
-        public async Task PhoneNumberAsync(Profile profile, ChangePhoneNumberViewModel.CallbackDelegate callback)
+        public async Task PhoneNumberAsync(Api.Users.Sdk.Models.Users.Profile profile, ChangePhoneNumberViewModel.CallbackDelegate callback)
         {
             // null profile
             if (profile == null)
@@ -758,7 +758,7 @@ namespace TalmeLix
                 return await RebuildMainPageAsync(label, async () =>
                 {
                     // request stop impersonation
-                    var success = await ApiClient.AuthService.RevokeTokenAsync(TokenType.Impersonate);
+                    var success = await ApiClient.AuthService.RevokeTokenAsync(TokenType.ImpersonateAccess);
                     if (!success)
                     {
                         return false;

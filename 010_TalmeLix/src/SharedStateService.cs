@@ -50,7 +50,7 @@ namespace TalmeLix
             // When offline, the earlier cached list (or null) is kept.
             if (!await ViewModelHelper.IsConnectedAsync()) return;
 
-            _SharedStates = (await ApiClient.User.GetSharedStatesAsync<long>(ApiClient.WithBearerTokenAsync, ct, "talmelix", SharedName))?.ToList();
+            _SharedStates = (await ApiClient.User.GetSharedStateAsync<long>(ApiClient.WithBearerTokenAsync, ct, "talmelix", SharedName))?.ToList();
         }
 
         /// <summary>

@@ -193,7 +193,7 @@ namespace TalmeLix.ViewModel
             {
                 // Nothing is navigated to while offline. The finally block still clears IsBusy on
                 // this early return.
-                if (!await this.IsConnectedAsync(verify: true))
+                if (!await ViewModelHelper.IsConnectedAsync(true))
                 {
                     return;
                 }
@@ -217,7 +217,7 @@ namespace TalmeLix.ViewModel
                         }
                     case NavigateToTarget.Settings:
                         {
-                            await NavigationService.Instance.SettingsAsync(showMenu: true);
+                            await NavigationService.Instance.SettingsAsync(true);
                             break;
                         }
                 }
@@ -237,7 +237,7 @@ namespace TalmeLix.ViewModel
 
             try
             {
-                if (!await this.IsConnectedAsync(verify: true))
+                if (!await ViewModelHelper.IsConnectedAsync(true))
                 {
                     return;
                 }
@@ -270,7 +270,7 @@ namespace TalmeLix.ViewModel
         /// </summary>
         private async Task<bool> OnImpersonateUserSelected(Api.Users.Sdk.Models.Users.User user)
         {
-            if (!await this.IsConnectedAsync(verify: true))
+            if (!await ViewModelHelper.IsConnectedAsync(true))
             {
                 return false;
             }
@@ -286,7 +286,7 @@ namespace TalmeLix.ViewModel
             }
 
 
-            this.NotifyError();
+            ViewModelHelper.NotifyError();
             return false;
         }
 
@@ -299,7 +299,7 @@ namespace TalmeLix.ViewModel
 
             try
             {
-                if (!await this.IsConnectedAsync(verify: true))
+                if (!await ViewModelHelper.IsConnectedAsync(true))
                 {
                     return;
                 }
@@ -315,10 +315,10 @@ namespace TalmeLix.ViewModel
                 }
 
                 // show progress during navigation
-                this.ShowProgress(message: string.Empty);
+                ViewModelHelper.ShowProgress(string.Empty);
 
                 // navigate to login!
-                await this.NavigateToLoginAsync(remember: false);
+                await ViewModelHelper.NavigateToLoginAsync(false);
             }
             catch (Exception e)
             {
@@ -332,7 +332,7 @@ namespace TalmeLix.ViewModel
                 IsBusy = false;
 
                 // hide progress
-                this.HideProgress();
+                ViewModelHelper.HideProgress();
             }
         }
 

@@ -80,7 +80,7 @@ namespace TalmeLix.ViewModel
 
             try
             {
-                if (!await this.IsConnectedAsync(verify: true))
+                if (!await ViewModelHelper.IsConnectedAsync(true))
                 {
                     return;
                 }
@@ -92,10 +92,10 @@ namespace TalmeLix.ViewModel
                     case ResourceInfoType.Invoice:
                         // Item Id must be convertible to a 64-bit integer; otherwise Convert
                         // throws, and nothing here catches it.
-                        await NavigationService.Instance.InvoiceDetailAsync(Convert.ToInt64(item.Id), type: null, showMenu: true);
+                        await NavigationService.Instance.InvoiceDetailAsync(Convert.ToInt64(item.Id), null, true);
                         break;
                     case ResourceInfoType.Shipment:
-                        await NavigationService.Instance.ShipmentDetailAsync(Convert.ToInt64(item.Id), bypassConfig: true, showMenu: true);
+                        await NavigationService.Instance.ShipmentDetailAsync(Convert.ToInt64(item.Id), true, true);
                         break;
                 }
             }

@@ -82,7 +82,7 @@ namespace TalmeLix.ViewModel
                 if (added) return;
 
                 // Is connected?
-                if (!await ViewModelHelper.IsConnectedAsync(navigate: true)) return;
+                if (!await ViewModelHelper.IsConnectedAsync(true)) return;
 
                 // get all countires from server
                 AllCountries = await ApiClient.Countries.GetCountriesAsync(ApiClient.WithBasicClientAsync, _cts.Token);

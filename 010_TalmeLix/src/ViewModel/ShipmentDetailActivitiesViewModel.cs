@@ -179,7 +179,7 @@ namespace TalmeLix.ViewModel
             {
                 // A null result clears the list only when the first page was asked for; a null on
                 // a later page leaves the loaded rows alone.
-                if (page == FirstPage) SetItems(Enumerable.Empty<ActivityItem<EventSummary>>(), cancel: true);
+                if (page == FirstPage) SetItems(Enumerable.Empty<ActivityItem<EventSummary>>(), true);
             }
         }
 

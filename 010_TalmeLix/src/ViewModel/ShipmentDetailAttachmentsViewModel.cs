@@ -149,7 +149,7 @@ namespace TalmeLix.ViewModel
             {
                 // A null result clears the list only on the first page; earlier pages stay on
                 // screen.
-                if (page == FirstPage) SetItems(Enumerable.Empty<ShowMoreItem<DocumentSummary>>(), cancel: true);
+                if (page == FirstPage) SetItems(Enumerable.Empty<ShowMoreItem<DocumentSummary>>(), true);
             }
         }
     }

@@ -131,7 +131,7 @@ namespace TalmeLix.ViewModel
             }
             else if (page == this.FirstPage)
             {
-                this.SetItems(Enumerable.Empty<ContactSummary>(), clear: true);
+                this.SetItems(Enumerable.Empty<ContactSummary>(), true);
             }
         }
         #endregion

@@ -49,7 +49,7 @@ namespace TalmeLix.ViewModel
 
             try
             {
-                if (!await ViewModelHelper.IsConnectedAsync(suppressPopup: true)) return;
+                if (!await ViewModelHelper.IsConnectedAsync(false)) return;
 
                 _cts = new CancellationTokenSource();
 
