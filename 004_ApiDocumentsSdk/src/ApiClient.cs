@@ -11,16 +11,16 @@ namespace Api.Documents.Sdk
 		/// </summary>
 		private static readonly HttpClient httpClient = new HttpClient();
 
-		private static V2DocumentsClient generatedDocumentsv2;
+		private static DocumentsClient generatedDocumentsv2;
 
-		public static V2DocumentsClient DocumentsGenerated
+		public static DocumentsClient DocumentsGenerated
 		{
 			get
 			{
 				// Racing threads may each build a client, but CompareExchange keeps only the first
 				// stored one, so all callers share it.
 				if (generatedDocumentsv2 == null)
-					System.Threading.Interlocked.CompareExchange(ref generatedDocumentsv2, new V2DocumentsClient(httpClient), null);
+					System.Threading.Interlocked.CompareExchange(ref generatedDocumentsv2, new DocumentsClient(httpClient), null);
 
 				return generatedDocumentsv2;
 			}

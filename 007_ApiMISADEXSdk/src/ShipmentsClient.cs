@@ -584,7 +584,7 @@ namespace Api.MISADEX.Sdk
         ///<param name="sortBy">The sort criteria to apply to the data.</param>
         ///<param name="func">The Authentication function</param>
         ///<param name="cancellationToken">Cancellation token for the asynchronous operation</param>
-        public Task<UnpagedList<RouteSummary>> GetShipmentRoutesAsync(
+        public Task<ItemList<RouteSummary>> GetShipmentRoutesAsync(
             BaseClient.WithAuthenticationFunction func,
             CancellationToken cancellationToken,
             long id,
@@ -596,9 +596,9 @@ namespace Api.MISADEX.Sdk
                 throw new InvalidOperationException("No Api base address specified in the SDK");
             }
 
-            // Routes return an UnpagedList, so there are no page checks here; only the base
+            // Routes return an ItemList, so there are no page checks here; only the base
             // address is validated.
-            async Task<UnpagedList<RouteSummary>> GetShipmentRoutesInternal()
+            async Task<ItemList<RouteSummary>> GetShipmentRoutesInternal()
             {
                 var endpoint =
                     FluentUriBuilder.WithBaseUri(BaseAddress)
@@ -608,7 +608,7 @@ namespace Api.MISADEX.Sdk
                                     .AddQueryParameters(filters)
                                     .AddQueryParameters(sortBy);
 
-                var result = await this.GetAsync<UnpagedList<RouteSummary>>(endpoint, func, cancellationToken);
+                var result = await this.GetAsync<ItemList<RouteSummary>>(endpoint, func, cancellationToken);
 
                 return result;
             }

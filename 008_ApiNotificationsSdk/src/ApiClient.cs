@@ -13,8 +13,8 @@ namespace Api.Notifications.Sdk
     {
         private static readonly HttpClient httpClient = new HttpClient();
 
-        private static V1NotificationsClient generatedNotificationsv1;
-        public static V1NotificationsClient Notifications
+        private static NotificationsClient generatedNotificationsv1;
+        public static NotificationsClient Notifications
         {
             get
             {
@@ -22,7 +22,7 @@ namespace Api.Notifications.Sdk
                 {
                     // Only the first instance to reach the field is stored; a racing thread's
                     // extra instance is dropped, and everyone returns the stored one.
-                    Interlocked.CompareExchange(ref generatedNotificationsv1, new V1NotificationsClient(httpClient), null);
+                    Interlocked.CompareExchange(ref generatedNotificationsv1, new NotificationsClient(httpClient), null);
                 }
                 return generatedNotificationsv1;
             }

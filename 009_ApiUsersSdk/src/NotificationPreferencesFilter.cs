@@ -1,6 +1,7 @@
 using System;
 using Api.Common.Sdk;
 using Api.Users.Sdk.Models.Users;
+using NotificationPreferences = Api.Users.Sdk.Models.Users.NotificationPreferences;
 using System.Collections.Generic;
 
 namespace Api.Users.Sdk

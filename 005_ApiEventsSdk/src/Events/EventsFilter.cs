@@ -111,7 +111,7 @@ namespace Api.Events.Sdk.Events
 		{
 			// Each type is sent by its EnumMember value; for example, Shipment and Quote give
 			// entityTypes=shipment and entityTypes=quote.
-			return value.Select(v => new KeyValuePair<string, string>(key, v.ToEnumMemberString()));
+			return value.Select(v => new KeyValuePair<string, string>(key, ToEnumMemberString(v)));
 		}
 	}
 }

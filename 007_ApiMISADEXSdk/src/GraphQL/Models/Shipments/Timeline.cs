@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Api.Common.Sdk.Dataloader;
 using Api.Common.Sdk.Models;
 using Api.MISADEX.Sdk.Models.Shipments;
 using Newtonsoft.Json;
