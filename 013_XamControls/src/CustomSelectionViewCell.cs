@@ -34,7 +34,8 @@ namespace Xam.Controls
 			/// Default is pinned to 3 rather than following None, so any code relying on the
 			/// numeric value must keep it at 3.
 			/// </summary>
-			Default = 3
+			Default = 3,
+			Checkmark
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Xam.Controls
 		/// </summary>
 		/// <value>The is read only property.</value>
 		public static readonly BindableProperty IsReadOnlyProperty =
-			BindableProperty.Create(nameof(IsReadOnly), typeof(bool), typeof(ExtendedEntry), default(bool), BindingMode.OneWay);
+			BindableProperty.Create(nameof(IsReadOnly), typeof(bool), typeof(ExtendedEntry), default(bool), BindingMode.OneWay, propertyChanged: (b, o, n) => ((InputView)b).IsReadOnly = (bool)n);
 
 		/// <summary>
 		/// Gets or sets whether this Entry is read only.
