@@ -95,7 +95,7 @@ namespace Xam.MVVM
 
         protected void EndUpdateStatus() => RaiseStatusChanged = true;
 
-        protected void SetStatus(bool isSuccess, bool isLoaded, bool? hasNoData = null)
+        protected void SetStatus(bool isSuccess = true, bool isLoaded = true, bool? hasNoData = null)
         {
             // The previous state is restored instead of forced to true so a call inside a
             // Begin/EndUpdateStatus block does not end the batch early.

@@ -65,7 +65,7 @@ namespace TalmeLix.ViewModel
                 // loaded and retryable; any other security failure sends them to login.
                 if (string.Compare(ex.Message, "Insufficient party authorization.", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    SetStatus(isLoaded: true, canRetry: true);
+                    SetStatus(true, true, true);
                     return;
                 }
 

@@ -125,7 +125,7 @@ namespace TalmeLix.ViewModel
                 // security failure forces a new login.
                 if(string.Compare(se.Message, "Insufficient party authorization.", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    SetStatus(true, true, showEmptyViewWithReloadButton: true);
+                    SetStatus(true, true, true);
                 }
                 else
                 {
@@ -179,7 +179,7 @@ namespace TalmeLix.ViewModel
             {
                 if (string.Compare(se.Message, "Insufficient party authorization.", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    SetStatus(true, true, showEmptyViewWithReloadButton: true);
+                    SetStatus(true, true, true);
                 }
                 else
                 {

@@ -73,7 +73,7 @@ namespace TalmeLix.ViewModel
                 // treated as an expired login and goes to the login page.
                 if (string.Compare(ex.Message, "Insufficient party authorization.", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    SetStatus(true, popupMessage: true, title: true);
+                    SetStatus(true, true, true);
                     return;
                 }
 
