@@ -29,7 +29,7 @@ namespace TalmeLix
             InitializeComponent();
 
             ApiClient.AuthService.Init(
-                "https://login.freight-portal.example",
+                Settings.LoginServerAddress,
                 "<authorization-server-id>",
                 "<client-id>",
                 "<client-secret>",
@@ -38,7 +38,7 @@ namespace TalmeLix
             );
 
             ApiClient.Init(
-                "https://api.freight-portal.example",
+                Settings.ApiServerAddress,
                 20000
             );
 

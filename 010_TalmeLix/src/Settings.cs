@@ -77,6 +77,24 @@ namespace TalmeLix
         }
 
         /// <summary>
+        /// Gets or sets the address of the login server.
+        /// </summary>
+        public static string LoginServerAddress
+        {
+            get => Preferences.Get(nameof(LoginServerAddress), "https://login.freight-portal.example");
+            set => Preferences.Set(nameof(LoginServerAddress), value);
+        }
+
+        /// <summary>
+        /// Gets or sets the address of the API server.
+        /// </summary>
+        public static string ApiServerAddress
+        {
+            get => Preferences.Get(nameof(ApiServerAddress), "https://api.freight-portal.example");
+            set => Preferences.Set(nameof(ApiServerAddress), value);
+        }
+
+        /// <summary>
         /// Clears all user settings (so will not clear private setting like Authentication token).
         /// The fingerprint settings will be default to false (hence disable).
         /// </summary>

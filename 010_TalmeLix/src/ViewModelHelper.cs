@@ -65,7 +65,7 @@ namespace TalmeLix
         {
             if (Xamarin.Essentials.Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
-                var remote = await CrossConnectivity.Current.IsRemoteReachable(new Uri("https://api.renroto.example"), TimeSpan.FromSeconds(3));
+                var remote = await CrossConnectivity.Current.IsRemoteReachable(new Uri(Settings.ApiServerAddress), TimeSpan.FromSeconds(3));
                 if (remote)
                     return true;
             }
