@@ -19,6 +19,7 @@ namespace Api.Common.Sdk
 	public enum SortOrder
 	{
 		Ascending,
-		Descending
+		Descending,
+		Undefined
 	}
 }

@@ -39,6 +39,6 @@ namespace Api.Documents.Sdk
 		/// <summary>
 		/// Passes both direction strings; SortBy picks one using order.
 		/// </summary>
-		public static ISortCriteria ForCreationDate(SortOrder order, string description = null) => new SortBy(CreationDate, order, CreationDate_Ascending, CreationDate_Descending, description);
+		public static ISortCriteria ForCreationDate(SortOrder order = SortOrder.Descending, string description = null) => new SortBy(CreationDate, order, CreationDate_Ascending, CreationDate_Descending, description);
 	}
 }

@@ -132,18 +132,18 @@ namespace TalmeLix
                 Settings.CurrentRegion = _CurrentRegion.Name;
 
                 var region = new RegionInfo(value.Name);
-                // GB is checked before IsMetric, so it always gets Imperial. Other regions get
-                // Metric or USOnly from IsMetric.
+                // GB is checked before IsMetric, so it always gets ImperialUK. Other regions get
+                // Metric or Imperial from IsMetric.
                 if (string.Equals(region.Name, "GB", StringComparison.Ordinal))
                 {
-                    CurrentUnits = Api.MISADEX.Sdk.Models.Shipments.Units.Imperial;
+                    CurrentUnits = Api.MISADEX.Sdk.Models.Shipments.Units.ImperialUK;
                 }
                 else
                 {
                     if (region.IsMetric)
                         CurrentUnits = Api.MISADEX.Sdk.Models.Shipments.Units.Metric;
                     else
-                        CurrentUnits = Api.MISADEX.Sdk.Models.Shipments.Units.USOnly;
+                        CurrentUnits = Api.MISADEX.Sdk.Models.Shipments.Units.Imperial;
                 }
             }
         }

@@ -49,7 +49,7 @@ namespace TalmeLix
 
             switch (value.Unit.Value)
             {
-                case Api.Common.Sdk.Models.DistanceUnitCode.Miles:
+                case Api.Common.Sdk.Models.DistanceUnitCode.SMI:
                     // Miles go through a plural-aware resource that receives both the number and
                     // its formatted text; any other unit is shown as kilometres.
                     return ConverterHelper.Convert2ICUString("label_mile", ("miles", new PluralValue<double>(distanceValue, distance)));

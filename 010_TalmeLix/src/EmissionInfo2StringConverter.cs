@@ -48,8 +48,8 @@ namespace TalmeLix
             // Only well-to-wheels CO2 figures are shown; every other type or calculation yields no
             // text.
             if (value == null ||
-                value.Type != EmissionType.C02 ||
-                value.Calculation != EmissionCalculation.WellToWheels)
+                value.Type != EmissionType.CO2 ||
+                value.Calculation != EmissionCalculation.WTW)
             {
                 return null;
             }
@@ -68,26 +68,26 @@ namespace TalmeLix
         private bool Convert2Boolean(EmissionInfo value)
         {
             return value != null &&
-                   value.Type == EmissionType.C02 &&
-                   value.Calculation == EmissionCalculation.WellToWheels;
+                   value.Type == EmissionType.CO2 &&
+                   value.Calculation == EmissionCalculation.WTW;
         }
 
         private string ConvertEmissionUnit(EmissionUnitCode unit)
         {
             switch (unit)
             {
-                case EmissionUnitCode.Kilogram:
+                case EmissionUnitCode.KGM:
                     return InvariantResources.emission_kilogram;
-                case EmissionUnitCode.KilowatthourPerKilometer:
+                case EmissionUnitCode.KWH:
                     return InvariantResources.emission_kilowatthour;
-                case EmissionUnitCode.LiterDieselPerKilometer:
+                case EmissionUnitCode.Dieselequivalent:
                     return InvariantResources.emission_diesel;
-                case EmissionUnitCode.MegajoulePerKilometer:
+                case EmissionUnitCode.MJ:
                     return InvariantResources.emission_megajoule;
                 // Both tonne units share one label, so a per-100-kilometre value is labelled the
                 // same as an absolute one.
-                case EmissionUnitCode.Tonne:
-                case EmissionUnitCode.TonnePer100Kilometer:
+                case EmissionUnitCode.TNE:
+                case EmissionUnitCode.LTN:
                     return InvariantResources.emission_tonnes;
             }
 

@@ -96,11 +96,11 @@ namespace TalmeLix
             var result = new StringBuilder();
             foreach (var item in value)
             {
-                if (item == EquipmentFitting.Insulated)
+                if (item == EquipmentFitting.Insulation)
                 {
                     result.Append("INS ");
                 }
-                else if (item == EquipmentFitting.FlexiTank)
+                else if (item == EquipmentFitting.Flexitank)
                 {
                     result.Append("FLX ");
                 }

@@ -84,7 +84,7 @@ namespace TalmeLix
                     return "activity_airport_of_departure.png";
                 case EventTypeCode.MilestoneV3_ContainerArrivalToPortOfDischarge:
                     return "activity_airport_of_arrival.png";
-                case EventTypeCode.NotificationV3_DocumentUploaded:
+                case EventTypeCode.docupl:
                     return "activity_upload.png";
                 case EventTypeCode.NotificationV3_EventSummary:
                     return "activity_message.png";

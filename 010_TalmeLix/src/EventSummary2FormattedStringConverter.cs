@@ -258,7 +258,7 @@ namespace TalmeLix
             {
                 return ConverterHelper.Convert2DateTimeString(outDate, "D");
             }
-            if (format == JsonDataType.DataTypeFormat.DateTime && DateTime.TryParse(value, out var outDateTime))
+            if (format == JsonDataType.DataTypeFormat.Datetime && DateTime.TryParse(value, out var outDateTime))
             {
                 return outDateTime.ToString(CultureService.Instance.CurrentCulture);
             }

@@ -25,9 +25,9 @@ namespace TalmeLix
         {
             switch (code)
             {
-                case EventTypeCode.UploadVisualDocument:
+                case EventTypeCode.docupl:
                     return DocumentTemplate;
-                case EventTypeCode.Comment:
+                case EventTypeCode.shpnewcmt:
                     return CommentTemplate;
             }
 

@@ -47,6 +47,9 @@ namespace TalmeLix
             return false;
         }
 
+        public static bool Contains(this string text, string value, StringComparison comparison)
+            => text.IndexOf(value, comparison) >= 0;
+
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (var item in items)

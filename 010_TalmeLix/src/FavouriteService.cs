@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Api.Common.Sdk;
-using Api.Documents.Sdk.Models.Documents;
 using Api.Users.Sdk.Models.Users;
 using Xamarin.Forms.Internals;
 

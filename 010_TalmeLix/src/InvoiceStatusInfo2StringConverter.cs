@@ -34,7 +34,7 @@ namespace TalmeLix
                     return Resources.AppResources.invoice_status_open;
                 case InvoiceStatusInfo.Paid:
                     return Resources.AppResources.invoice_status_paid;
-                case InvoiceStatusInfo.InProcess:
+                case InvoiceStatusInfo.Processing:
                     return Resources.AppResources.invoice_status_processing;
                 // Any status not listed here has no label and stays blank.
                 default:

@@ -33,7 +33,7 @@ namespace TalmeLix
             }
             // A null value counts as an ordinary invoice, so only an explicit credit note switches
             // to the credit-note wording.
-            var type = (InvoiceType?)value ?? InvoiceType.InCurrency;
+            var type = (InvoiceType?)value ?? InvoiceType.Invoice;
             // IsDefined rejects numeric strings such as "1" that TryParse alone would accept, so
             // only a member name selects a message.
             if (parameter is string parameterValue &&

@@ -37,7 +37,7 @@ namespace TalmeLix
             // is false and negates it when true.
             if (value is HandledBy handledBy)
             {
-                return (handledBy == HandledBy.HLCU) != Inverse;
+                return (handledBy == HandledBy.SelreVel) != Inverse;
             }
 
             // A null or non-HandledBy value counts as not handled, so it returns true only when

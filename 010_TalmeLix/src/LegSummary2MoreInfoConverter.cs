@@ -69,14 +69,14 @@ namespace TalmeLix
 
             // Legs not handled by HLCU always show the not-involved label, even when a vessel is
             // known.
-            if (value.HandledBy != HandledBy.HLCU)
+            if (value.HandledBy != HandledBy.SelreVel)
             {
                 return Resources.AppResources.label_shipment_notinvolved;
             }
 
             // For HLCU sea legs the vessel name replaces the generic more-info label; an empty
             // name falls back to it.
-            if (value.Modality == Modality.Sea && !string.IsNullOrEmpty(value.Vessel?.Name))
+            if (value.Modality == Modality.Maritime && !string.IsNullOrEmpty(value.Vessel?.Name))
             {
                 return value.Vessel.Name;
             }
@@ -86,7 +86,7 @@ namespace TalmeLix
 
         private bool Convert2Boolean(LegSummary value)
         {
-            return value != null && value.HandledBy == HandledBy.HLCU;
+            return value != null && value.HandledBy == HandledBy.SelreVel;
         }
 
         private object Convert2Color(LegSummary value)

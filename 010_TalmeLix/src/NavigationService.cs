@@ -20,7 +20,6 @@ using Api.MISADEX.Sdk;
 using Api.MISADEX.Sdk.Models;
 using Api.MISADEX.Sdk.Models.Shipments;
 using Api.MISADEX.Sdk.Models.Invoices;
-using Api.MISADEX.Sdk.Models.Inventories;
 using Api.Inventories.Sdk.Models;
 using Api.Users.Sdk.Models.Users;
 using Api.Users.Sdk.Models.Users.NotificationPreferences;

@@ -32,7 +32,7 @@ namespace TalmeLix
 
             if (targetType == typeof(Color))
             {
-                return push.Shipment.State != StateEnum.Disabled ? ConverterHelper.Convert2Color("Renroto") : ConverterHelper.Convert2Color("Wolf");
+                return push.Shipment.State != StateEnum.None ? ConverterHelper.Convert2Color("Renroto") : ConverterHelper.Convert2Color("Wolf");
             }
             else if (targetType == typeof(bool))
             {
@@ -68,7 +68,7 @@ namespace TalmeLix
             switch (type)
             {
                 case ResultType.Status:
-                    return notification.Shipment.State == StateEnum.Disabled ? AppResources.label_off : AppResources.label_on;
+                    return notification.Shipment.State == StateEnum.None ? AppResources.label_off : AppResources.label_on;
 
                 case ResultType.Channels:
                     // A null list and an empty list both read as no channel.
@@ -99,7 +99,7 @@ namespace TalmeLix
         {
             // Channels come from every stored preference, not only the one bound; any enabled,
             // non-disabled Email or Sms entry adds its label once thanks to Distinct.
-            var items = PreferencesService.Instance.NotificationPreferences?.Items?.Where(o => o.Shipment != null && o.Shipment.Enabled && o.Shipment.State != StateEnum.Disabled).Select(o => o.Type);
+            var items = PreferencesService.Instance.NotificationPreferences?.Items?.Where(o => o.Shipment != null && o.Shipment.Enabled && o.Shipment.State != StateEnum.None).Select(o => o.Type);
             List<string> resultChannels = new List<string>();
             if (items != null)
             {
@@ -120,7 +120,7 @@ namespace TalmeLix
             }
             // Push is appended last and only when this preference's shipment is enabled and not
             // disabled, so the list order is email/sms first, then push.
-            if (notification.Shipment.Enabled && notification.Shipment.State != StateEnum.Disabled)
+            if (notification.Shipment.Enabled && notification.Shipment.State != StateEnum.None)
             {
                 resultChannels.Add(AppResources.button_channel_push);
             }

@@ -41,9 +41,9 @@ namespace TalmeLix
             {
                 case CodeEnum.ShipmentDelivering:
                 case CodeEnum.ShipmentClosed:
-                case CodeEnum.InvoiceAvailable:
+                case CodeEnum.Invnew:
                     return "notification_invoice.png";
-                case CodeEnum.DeliverySlipAvailable:
+                case CodeEnum.Docupl:
                     return "notification_attachment.png";
                 default:
                     return "notification_shipment.png";

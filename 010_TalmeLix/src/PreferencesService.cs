@@ -184,7 +184,7 @@ namespace TalmeLix
             Billing = new NotificationPreferenceEvents
             {
               Enabled = false,
-              State = StateEnum.Disabled,
+              State = StateEnum.None,
               Events = Array.Empty<string>()
             }
           }, cts.Token);
@@ -194,7 +194,7 @@ namespace TalmeLix
             Billing = new NotificationPreferenceEvents
             {
               Enabled = false,
-              State = StateEnum.Disabled,
+              State = StateEnum.None,
               Events = Array.Empty<string>()
             }
           }, cts.Token);
@@ -241,13 +241,13 @@ namespace TalmeLix
 
           if (currentDevicePreferences != null)
           {
-            // Restores with State Always, whatever the state was before the unsubscribe.
+            // Restores with State All, whatever the state was before the unsubscribe.
             await UpdateNotificationPreferencesAsync("web", new
             {
               Billing = new NotificationPreferenceEvents
               {
                 Enabled = true,
-                State = StateEnum.Always,
+                State = StateEnum.All,
                 Events = PreviousBillingEventsSettings
               }
             }, cts.Token);
@@ -257,7 +257,7 @@ namespace TalmeLix
               Billing = new NotificationPreferenceEvents
               {
                 Enabled = true,
-                State = StateEnum.Always,
+                State = StateEnum.All,
                 Events = PreviousBillingEventsSettings
               }
             }, cts.Token);
@@ -430,7 +430,7 @@ namespace TalmeLix
         return new NotificationPreferenceEvents
         {
           Enabled = enabled,
-          State = StateEnum.Always,
+          State = StateEnum.All,
           Events = new[] { "shpsupdeppln", "shpsupdepcnf", "shpprtdeppln", "shpprtdepcnf", "shpprtarrpln", "shpprtarrcnf", "shpcusarrpln",
             "shpcusarrcnf", "shpairdeppln", "shpairarrpln", "shpairdepcnf", "shpairarrcnf", "shpprtarrplnupd", "shpcusarrplnupd", "shpprtarrdue", "docupl", "shprdy",
             "shpprtarrplndel", "shpcusarrplndel", "shpprtarrcnfdel", "shpcusarrcnfdel" }
@@ -453,7 +453,7 @@ namespace TalmeLix
         return new NotificationPreferenceEvents
         {
           Enabled = true,
-          State = StateEnum.Always,
+          State = StateEnum.All,
           Events = new[] { "paysuc" }
         };
       }
@@ -476,7 +476,7 @@ namespace TalmeLix
         Billing = new NotificationPreferenceEvents
         {
           Enabled = false,
-          State = StateEnum.Disabled,
+          State = StateEnum.None,
           Events = Array.Empty<string>()
         },
         Payment= GetDefaultPaymentNotificationPreferenceEvents(targetType)
@@ -499,7 +499,7 @@ namespace TalmeLix
         Billing = new NotificationPreferenceEvents
         {
           Enabled = false,
-          State = StateEnum.Disabled,
+          State = StateEnum.None,
           Events = Array.Empty<string>()
         },
         Payment= GetDefaultPaymentNotificationPreferenceEvents(TypeEnum.Push)

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Api.Common.Sdk.BaseClient;
+using static Api.Common.Sdk.BaseClient;
 using Api.Users.Sdk.Models.Users;
 using Xamarin.Forms;
 

@@ -62,11 +62,11 @@ namespace TalmeLix
 					// Unit codes other than these two give null.
 					switch (value.GrossWeightUnit.Value)
 					{
-						case WeightUnitCode.Kilogram:
+						case WeightUnitCode.KGM:
 							// Formats with CultureService's current culture and ignores the
 							// culture argument.
 							return string.Format(CultureService.Instance.CurrentCulture, WeightFormat, value.GrossWeight.Value, InvariantResources.weight_kilogram);
-						case WeightUnitCode.Pound:
+						case WeightUnitCode.LBR:
 							return string.Format(CultureService.Instance.CurrentCulture, WeightFormat, value.GrossWeight.Value, InvariantResources.weight_pound);
 					}
 				}

@@ -94,7 +94,7 @@ namespace TalmeLix
 			var completedLeg = value.Location.Status > LocationStatus.Actual;
 
 			// Legs not handled by Daltaro always get the unknown image, whatever their modality.
-			if (value.Leg.HandledBy != HandledBy.Daltaro)
+			if (value.Leg.HandledBy != HandledBy.SelreVel)
 			{
 				return !completedLeg ? "shipping_modality_unknown_todo.png" : "shipping_modality_unknown.png";
 			}
@@ -106,11 +106,11 @@ namespace TalmeLix
 		{
 			switch (value)
 			{
-				// Water and Cartage share the ocean image.
-				case Modality.Water:
-				case Modality.Cartage:
+				// Maritime and InlandWater share the ocean image.
+				case Modality.Maritime:
+				case Modality.InlandWater:
 					return !completed ? "shipping_modality_ocean_todo.png" : "shipping_modality_ocean.png";
-				case Modality.Rail:
+				case Modality.Train:
 					return !completed ? "shipping_modality_railway_todo.png" : "shipping_modality_railway.png";
 				case Modality.Truck:
 					return !completed ? "shipping_modality_truck_todo.png" : "shipping_modality_truck.png";
@@ -137,7 +137,7 @@ namespace TalmeLix
 
 			switch (value.Location.Type)
 			{
-				case LocationType.HandOver:
+				case LocationType.Hub:
 					return Convert2HubImage(value.Location.Status);
 				case LocationType.Port:
 					return Convert2PortImage(value.Location.Status, value.Location.SubType);
@@ -253,9 +253,9 @@ namespace TalmeLix
 			// modalities.
 			switch (value.Leg.Modality)
 			{
-				case Modality.Water:
-				case Modality.Cartage:
-				case Modality.Rail:
+				case Modality.Maritime:
+				case Modality.InlandWater:
+				case Modality.Train:
 				case Modality.Truck:
 				case Modality.Air:
 					return true;

@@ -102,10 +102,10 @@ namespace TalmeLix
 			// An unknown unit is labelled as Celsius.
 			switch (unit)
 			{
-				case Api.Common.Sdk.Models.TemperatureUnitCode.Celsius:
+				case Api.Common.Sdk.Models.TemperatureUnitCode.CEL:
 					// ToString(Format) formats with the current culture.
 					return degrees.ToString(Format) + " " + Resources.InvariantResources.temperature_celcius;
-				case Api.Common.Sdk.Models.TemperatureUnitCode.Fahrenheit:
+				case Api.Common.Sdk.Models.TemperatureUnitCode.FAH:
 					return degrees.ToString(Format) + " " + Resources.InvariantResources.temperature_fahrenheit;
 				default:
 					return degrees.ToString(Format) + " " + Resources.InvariantResources.temperature_celcius;
@@ -121,16 +121,16 @@ namespace TalmeLix
 				return string.Empty;
 			}
 
-			// Bands other than Cold, Cool, Hot and Warm get MildImage, which is null unless it was
+			// Bands other than VeryCold, Cold, Hot and VeryHot get MildImage, which is null unless it was
 			// set in a constructor.
 			switch (value.TemperatureInfo.Band)
 			{
 			case TemperatureBand.Bands.Cold:
-			case TemperatureBand.Bands.Cool:
+			case TemperatureBand.Bands.VeryCold:
 					return ColdImage;
 
 			case TemperatureBand.Bands.Hot:
-			case TemperatureBand.Bands.Warm:
+			case TemperatureBand.Bands.VeryHot:
 					return HotImage;
 
 			default:
@@ -154,15 +154,15 @@ namespace TalmeLix
 				return (Color)colors["Wolf"];
 			}
 
-			// Cold and Cool use "Cold", Hot and Warm use "Hot"; every other band uses "Wolf".
+			// VeryCold and Cold use "Cold", Hot and VeryHot use "Hot"; every other band uses "Wolf".
 			switch (value.TemperatureInfo.Band)
 			{
 				case TemperatureBand.Bands.Cold:
-				case TemperatureBand.Bands.Cool:
+				case TemperatureBand.Bands.VeryCold:
 					return (Color)colors["Cold"];
 
 				case TemperatureBand.Bands.Hot:
-				case TemperatureBand.Bands.Warm:
+				case TemperatureBand.Bands.VeryHot:
 					return (Color)colors["Hot"];
 
 				default:

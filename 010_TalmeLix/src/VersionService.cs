@@ -4,7 +4,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using Api.Common.Sdk.BaseClient;
+using static Api.Common.Sdk.BaseClient;
 using Api.Common.Sdk.Helpers;
 using TalmeLix.Models;
 using TalmeLix.Resources;

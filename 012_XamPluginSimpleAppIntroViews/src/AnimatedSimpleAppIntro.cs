@@ -185,4 +185,12 @@ namespace Xam.Plugin.SimpleAppIntro
 
         private static Color ToColor(string hex, Color fallback) => string.IsNullOrEmpty(hex) ? fallback : Color.FromHex(hex);
     }
+
+    /// <summary>
+    /// The intro takes its colours as hex texts.
+    /// </summary>
+    public static class ColorExtensions
+    {
+        public static string ToHexString(this Color color) => color.ToHex();
+    }
 }

@@ -58,7 +58,7 @@ namespace Api.MISADEX.Sdk.Shipments
 		/// </summary>
 		/// <param name="value">The value.</param>
 		/// <param name="description">A description for the filter (optional).</param>
-		public static IFilterT<bool> ForPolylines(bool value, string description = null)
+		public static IFilterT<bool> ForPolylines(bool value = true, string description = null)
 		{
 			// The query key is the singular "polyline" even though the method name is plural.
 			return new FilterT<bool>(Polyline, value, ToQueryParameters, description);

@@ -107,7 +107,7 @@ namespace Api.MISADEX.Sdk.Shipments
             return new SortBy(ShipmentReference, order, ShipmentReference_Ascending, ShipmentReference_Descending, description);
         }
 
-        public static ISortCriteria ForFavourite(SortOrder order, string? description = null)
+        public static ISortCriteria ForFavourite(SortOrder order = SortOrder.Descending, string? description = null)
         {
             return new SortBy(Favourite, order, Favourite_Ascending, Favourite_Descending, description);
         }

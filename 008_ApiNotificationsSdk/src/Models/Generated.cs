@@ -563,6 +563,12 @@ namespace Api.Notifications.Sdk.Models
 
         [System.Runtime.Serialization.EnumMember(Value = @"shpnotrdy")]
         Shpnotrdy = 26,
+
+        [System.Runtime.Serialization.EnumMember(Value = @"shipmentDelivering")]
+        ShipmentDelivering = 27,
+
+        [System.Runtime.Serialization.EnumMember(Value = @"shipmentClosed")]
+        ShipmentClosed = 28,
     }
 
 }

@@ -1,4 +1,4 @@
-using Api.Common.Sdk.BaseClient;
+using static Api.Common.Sdk.BaseClient;
 using Api.Common.Sdk;
 using System;
 using System.Net;

@@ -196,7 +196,7 @@ namespace TalmeLix.ViewModel
             {
                 Owner = invPartyModel.Items.FirstOrDefault(i => i.ProductCodes != null && i.ProductCodes.Any(pc => pc.Role == InventoryPartyRoleEnum.Owner))?.Name;
                 SoldBy = invPartyModel.Items.FirstOrDefault(i => i.ProductCodes != null && i.ProductCodes.Any(pc => pc.Role == InventoryPartyRoleEnum.SoldBy))?.Name;
-                Location = invPartyModel.Items.FirstOrDefault(i => i.ProductCodes != null && i.ProductCodes.Any(pc => pc.Role == InventoryPartyRoleEnum.Warehouse));
+                Location = invPartyModel.Items.FirstOrDefault(i => i.ProductCodes != null && i.ProductCodes.Any(pc => pc.Role == InventoryPartyRoleEnum.Location));
                 Principal = invPartyModel.Items.FirstOrDefault(i => i.ProductCodes != null && i.ProductCodes.Any(pc => pc.Role == InventoryPartyRoleEnum.Principal))?.Name;
             }
         }

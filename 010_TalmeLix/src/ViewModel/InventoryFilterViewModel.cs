@@ -203,7 +203,7 @@ namespace TalmeLix.ViewModel
                         AllSoldbys,
                         new DateTimeOffset(DateTime.Now).AddDays(5));
 
-                    AllWarehouses = result.Where(t => t.Role == InventoryPartyRoleEnum.Warehouse).OrderBy(o => o.Name).ToArray();
+                    AllWarehouses = result.Where(t => t.Role == InventoryPartyRoleEnum.Location).OrderBy(o => o.Name).ToArray();
                     await Cache.StoreInCacheAsync(
                         "warehouses",
                         AllWarehouses,

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Api.Common.Sdk;
-using Api.Common.Sdk.BaseClient;
+using static Api.Common.Sdk.BaseClient;
 using Api.Inventories.Sdk.Models;
 
 using Xam.MVVM;

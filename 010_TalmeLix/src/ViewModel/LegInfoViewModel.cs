@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Api.MISADEX.Sdk.Models.Shipments;
-using Api.MISADEX.Sdk.Models.Products;
 using Xam.MVVM;
 using System;
 
@@ -42,8 +41,8 @@ namespace TalmeLix.ViewModel
 		{
 			// Only sea and barge legs can show vessel info, and only when the vessel has a
 			// non-empty name; a null item, leg or vessel gives false.
-			if (Data?.Leg?.Modality == Modality.Sea ||
-				Data?.Leg?.Modality == Modality.Barge)
+			if (Data?.Leg?.Modality == Modality.Maritime ||
+				Data?.Leg?.Modality == Modality.InlandWater)
 			{
 				ShowVesselInfo = !String.IsNullOrEmpty(Data.Leg?.Vessel?.Name);
 			}

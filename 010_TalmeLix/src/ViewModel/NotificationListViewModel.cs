@@ -13,7 +13,6 @@ using Api.Notifications.Sdk;
 using Api.Notifications.Sdk.Models;
 using Api.Users.Sdk.Models.Users;
 using TalmeLix.Resources;
-using TalmeLix.Service;
 using Xam.MVVM;
 using Xamarin.Forms;
 

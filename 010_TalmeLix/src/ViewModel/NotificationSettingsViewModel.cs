@@ -5,8 +5,6 @@ using System.Security;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Api.Users.Sdk.Models.Users.NotificationPreferences;
-using TalmeLix.Core.Extensions.Xam.Forms;
-using TalmeLix.Core.Resources;
 using Plugin.Connectivity;
 using Xam.MVVM;
 using Xamarin.Essentials;
@@ -73,7 +71,7 @@ namespace TalmeLix.ViewModel
             try
             {
                 NotificationPushPreference = await PreferencesService.Instance.GetPushNotificationPreferenceAsync(true);
-                NotificationWebPreference = PreferencesService.Instance.GetNotificationPreference(TypeEnum.InApp);
+                NotificationWebPreference = PreferencesService.Instance.GetNotificationPreference(TypeEnum.Web);
                 // When Billing or its Events is missing, the switch keeps its current value and is
                 // not reset to off.
                 if (NotificationWebPreference?.Billing?.Events != null)
@@ -111,7 +109,7 @@ namespace TalmeLix.ViewModel
                 // Starts from the current list so events that are not billing events survive the
                 // change.
                 events.AddRange(NotificationWebPreference.Billing.Events);
-                StateEnum state = StateEnum.Enabled;
+                StateEnum state = StateEnum.All;
                 if (IsBillingEnabled)
                 {
                     events.AddRange(_BillingEvents);
@@ -119,10 +117,10 @@ namespace TalmeLix.ViewModel
                 else
                 {
                     // Removes every copy of both billing codes. For example,
-                    // ["invnew","invovd","x"] becomes ["x"], so State stays Enabled; an empty
-                    // result sets Disabled. Turning the switch on always leaves State Enabled.
+                    // ["invnew","invovd","x"] becomes ["x"], so State stays All; an empty
+                    // result sets None. Turning the switch on always leaves State All.
                     events.RemoveAll(o => _BillingEvents.Contains(o));
-                    if (events.Count <= 0) state = StateEnum.Disabled;
+                    if (events.Count <= 0) state = StateEnum.None;
                 }
                 // The same payload goes to the "web" and "email" preferences. Only the second call
                 // refreshes, so the reload happens once, after both writes.

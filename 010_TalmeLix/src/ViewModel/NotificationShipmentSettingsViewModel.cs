@@ -176,10 +176,10 @@ namespace TalmeLix.ViewModel
             CurrentNotification = settings;
             if (CurrentNotification?.Shipment != null)
             {
-                _AllowNotifications = CurrentNotification.Shipment.State != StateEnum.Disabled;
+                _AllowNotifications = CurrentNotification.Shipment.State != StateEnum.None;
                 _IsFlagged = CurrentNotification.Shipment.State == StateEnum.Flagged;
-                // A Disabled state shows push off even when Enabled is true on the server.
-                _IsChannelPush = CurrentNotification.Shipment.State != StateEnum.Disabled && CurrentNotification.Shipment.Enabled;
+                // A None state shows push off even when Enabled is true on the server.
+                _IsChannelPush = CurrentNotification.Shipment.State != StateEnum.None && CurrentNotification.Shipment.Enabled;
                 if (CurrentNotification?.Shipment?.Events != null)
                 {
                     _CargoReadyEnabled = CurrentNotification.Shipment.Events.Contains(PreferencesService.CargoReadyEvents);
@@ -199,15 +199,15 @@ namespace TalmeLix.ViewModel
             }
             SmsNotification = PreferencesService.Instance.GetNotificationPreference(TypeEnum.Sms);
             EmailNotification = PreferencesService.Instance.GetNotificationPreference(TypeEnum.Email);
-            WebNotification = PreferencesService.Instance.GetNotificationPreference(TypeEnum.InApp);
+            WebNotification = PreferencesService.Instance.GetNotificationPreference(TypeEnum.Web);
             // Without a preference, the SMS and e-mail switches stay off.
             if (SmsNotification?.Shipment != null)
             {
-                _IsChannelSms = SmsNotification.Shipment.State != StateEnum.Disabled && SmsNotification.Shipment.Enabled;
+                _IsChannelSms = SmsNotification.Shipment.State != StateEnum.None && SmsNotification.Shipment.Enabled;
             }
             if (EmailNotification?.Shipment != null)
             {
-                _IsChannelEmail = EmailNotification.Shipment.State != StateEnum.Disabled && EmailNotification.Shipment.Enabled;
+                _IsChannelEmail = EmailNotification.Shipment.State != StateEnum.None && EmailNotification.Shipment.Enabled;
             }
         }
 
@@ -281,12 +281,12 @@ namespace TalmeLix.ViewModel
                     await OnToggleChannelAsync(ChannelType.Email, false);
                     await OnToggleChannelAsync(ChannelType.Sms, false);
                 }
-                // The preset always covers all shipments. The State sent next is Enabled or
-                // Disabled, never Flagged.
+                // The preset always covers all shipments. The State sent next is All or
+                // None, never Flagged.
                 IsFlagged = false;
                 _Callback?.Invoke(CurrentNotification.Id, new
                 {
-                    Shipment = new { Events = enabledEvents, State = AllowNotifications ? StateEnum.Enabled : StateEnum.Disabled }
+                    Shipment = new { Events = enabledEvents, State = AllowNotifications ? StateEnum.All : StateEnum.None }
                 }, true);
             }
             finally
@@ -309,9 +309,9 @@ namespace TalmeLix.ViewModel
             // Creates an empty Shipment so a state can be set. CurrentNotification itself must not
             // be null here.
             if (CurrentNotification.Shipment == null) CurrentNotification.Shipment = new NotificationPreferenceEvents();
-            if (!_AllowNotifications) CurrentNotification.Shipment.State = StateEnum.Disabled;
+            if (!_AllowNotifications) CurrentNotification.Shipment.State = StateEnum.None;
             else if (IsFlagged) CurrentNotification.Shipment.State = StateEnum.Flagged;
-            else CurrentNotification.Shipment.State = StateEnum.Enabled;
+            else CurrentNotification.Shipment.State = StateEnum.All;
             _Callback?.Invoke(CurrentNotification.Id, new { Shipment = new { CurrentNotification.Shipment.State } }, true);
         }
     }

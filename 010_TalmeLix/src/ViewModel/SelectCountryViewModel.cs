@@ -1,6 +1,4 @@
 using Api.MISADEX.Sdk.Models.Country;
-using Api.MISADEX.Sdk.Models.Localizations;
-using Api.MISADEX.Sdk.Models.Situations;
 using TalmeLix.Resources;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xam.MVVM;
-using Xam.Plugins;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

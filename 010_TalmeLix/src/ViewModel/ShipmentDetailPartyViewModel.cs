@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Api.Common.Sdk;
-using Api.MISADEX.Sdk.Contacts;
 using Api.MISADEX.Sdk.Models.Contacts;
 using Api.MISADEX.Sdk.Models.Shipments;
 using TalmeLix.Resources;

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
-using Api.Common.Sdk.BaseClient;
+using static Api.Common.Sdk.BaseClient;
 using Api.MISADEX.Sdk.Models.Shipments;
 using Xam.MVVM;
 

@@ -1,5 +1,4 @@
 using Api.Common.Sdk;
-using Api.MISADEX.Sdk.Models.Locations;
 using Api.MISADEX.Sdk.Models.Shipments;
 using Api.MISADEX.Sdk.Shipments;
 using TalmeLix.Models;

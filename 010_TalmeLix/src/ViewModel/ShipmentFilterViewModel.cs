@@ -8,12 +8,11 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 
 using Api.Common.Sdk;
-using Api.Common.Sdk.BaseClient;
+using static Api.Common.Sdk.BaseClient;
 
 using Api.MISADEX.Sdk.Models.Shipments;
 using Api.MISADEX.Sdk.Shipments;
 
-using TalmeLix.Model;
 
 using Xam.MVVM;
 

@@ -179,7 +179,46 @@ namespace Api.MISADEX.Sdk.Models.Shipments
 
         [Description("New comment on a shipment")]
         [EnumMember(Value = "shpnewcmt")]
-        shpnewcmt = 38
+        shpnewcmt = 38,
 
+        // Codes of the v3 event feed (wire name = member name, like the codes above)
+        [EnumMember(Value = "MilestoneV3_EmptyEquipmentPickup")]
+        MilestoneV3_EmptyEquipmentPickup = 40,
+        [EnumMember(Value = "MilestoneV3_EmptyEquipmentPickupScheduled")]
+        MilestoneV3_EmptyEquipmentPickupScheduled = 41,
+        [EnumMember(Value = "MilestoneV3_FullEquipmentReadyForPickupByOwnerContainerHaulier")]
+        MilestoneV3_FullEquipmentReadyForPickupByOwnerContainerHaulier = 42,
+        [EnumMember(Value = "MilestoneV3_FullEquipmentReadyForPickupBySoleContainerHaulier")]
+        MilestoneV3_FullEquipmentReadyForPickupBySoleContainerHaulier = 43,
+        [EnumMember(Value = "MilestoneV3_ContainerUnloadedAtDestination")]
+        MilestoneV3_ContainerUnloadedAtDestination = 44,
+        [EnumMember(Value = "MilestoneV3_FullEquipmentEmptyDelivery")]
+        MilestoneV3_FullEquipmentEmptyDelivery = 45,
+        [EnumMember(Value = "MilestoneV3_OriginFullEquipmentDelivery")]
+        MilestoneV3_OriginFullEquipmentDelivery = 46,
+        [EnumMember(Value = "MilestoneV3_DestinationFullEquipmentPickup")]
+        MilestoneV3_DestinationFullEquipmentPickup = 47,
+        [EnumMember(Value = "MilestoneV3_NotificationEmptyEquipmentReturn")]
+        MilestoneV3_NotificationEmptyEquipmentReturn = 48,
+        [EnumMember(Value = "MilestoneV3_NotificationEmptyEquipmentReturnScheduled")]
+        MilestoneV3_NotificationEmptyEquipmentReturnScheduled = 49,
+        [EnumMember(Value = "MilestoneV3_FullOutbound")]
+        MilestoneV3_FullOutbound = 50,
+        [EnumMember(Value = "MilestoneV3_InboundLcl")]
+        MilestoneV3_InboundLcl = 51,
+        [EnumMember(Value = "MilestoneV3_ContainerLoadedIntoVessel")]
+        MilestoneV3_ContainerLoadedIntoVessel = 52,
+        [EnumMember(Value = "MilestoneV3_AwaitingCustomsClearanceUsingContainerPorts")]
+        MilestoneV3_AwaitingCustomsClearanceUsingContainerPorts = 53,
+        [EnumMember(Value = "MilestoneV3_FullDelivery")]
+        MilestoneV3_FullDelivery = 54,
+        [EnumMember(Value = "MilestoneV3_EmptyEquipmentReceive")]
+        MilestoneV3_EmptyEquipmentReceive = 55,
+        [EnumMember(Value = "MilestoneV3_ContainerDepartureFromAirportOfLoading")]
+        MilestoneV3_ContainerDepartureFromAirportOfLoading = 56,
+        [EnumMember(Value = "MilestoneV3_ContainerArrivalToPortOfDischarge")]
+        MilestoneV3_ContainerArrivalToPortOfDischarge = 57,
+        [EnumMember(Value = "NotificationV3_EventSummary")]
+        NotificationV3_EventSummary = 58
     }
 }

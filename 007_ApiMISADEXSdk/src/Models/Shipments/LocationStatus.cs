@@ -8,6 +8,8 @@ namespace Api.MISADEX.Sdk.Models.Shipments
     /// </summary>
     public enum LocationStatus
     {
+        [EnumMember(Value = "notInvolved")]
+        NotInvolved = 0,
         [EnumMember(Value = "noActualDates")]
         NoActualDates = 1,
         [EnumMember(Value = "arrived")]
@@ -19,6 +21,14 @@ namespace Api.MISADEX.Sdk.Models.Shipments
         /// ShipmentStatusCode.Delivered uses.
         /// </summary>
         [EnumMember(Value = "delivered")]
-        ConfirmedArrived = 4
+        ConfirmedArrived = 4,
+        // The app's names for the same states: an arrival counts from "arrived", a departure from "departed".
+        Planned = NoActualDates,
+        KnownByProvider = ConfirmedArrivedNotDeparted,
+        Sending = ConfirmedArrivedNotDeparted,
+        Actual = ConfirmedArrivedNotDeparted,
+        Confirmed = ConfirmedDeparted,
+        Loaded = ConfirmedDeparted,
+        Delivered = ConfirmedArrived
     }
 }

@@ -31,5 +31,7 @@ namespace Api.MISADEX.Sdk.Models.Shipments
         ShipTo = 8,
         [EnumMember(Value = "serviceCustomer")]
         ServiceCustomer = 9,
+        [EnumMember(Value = "customer")]
+        Customer = 10,
     }
 }

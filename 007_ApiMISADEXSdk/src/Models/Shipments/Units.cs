@@ -13,5 +13,7 @@ namespace Api.MISADEX.Sdk.Models.Shipments
         Imperial = 1,
         [EnumMember(Value = "imperialUk")]
         ImperialUK = 2,
+        [EnumMember(Value = "userDefault")]
+        UserDefault = 3,
     }
 }

@@ -17,7 +17,11 @@ namespace Api.Users.Sdk.Models.Users
 
         [EnumMember(Value= "E")]
         [Display(Name="E")]
-        External
+        External,
+
+        [EnumMember(Value= "N")]
+        [Display(Name="N")]
+        Null
     }
 
     /// <summary>
