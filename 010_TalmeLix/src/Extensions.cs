@@ -60,5 +60,10 @@ namespace TalmeLix
         {
             yield return item;
         }
+
+        /// <summary>
+        /// Milliseconds since 1970-01-01 UTC, the unit Android's date pickers take.
+        /// </summary>
+        public static long ToUnixTimeStamp(this DateTime date) => new DateTimeOffset(date).ToUnixTimeMilliseconds();
     }
 }

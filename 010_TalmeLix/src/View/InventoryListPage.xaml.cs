@@ -1,7 +1,9 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace TalmeLix.View
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InventoryListPage : ContentPage
     {
         public InventoryListPage()

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Api.Inventories.Sdk.Data.InventoryLots;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xam.MVVM;
 

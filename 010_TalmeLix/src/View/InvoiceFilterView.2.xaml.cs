@@ -66,7 +66,7 @@ namespace TalmeLix.View
                 IsPullToRefreshEnabled = false,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 Header = header,
-                ItemTemplate = new DataTemplate(LoadCurrencyTemplate),
+                ItemTemplate = CreateFilterItemTemplate(),
                 Footer = footer
             };
             currencyList.SetBinding(ListView.ItemsSourceProperty, "Currencies");

@@ -4,7 +4,6 @@ using TalmeLix.Controls;
 
 namespace TalmeLix.View
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InvoiceFilterView : ContentView
     {
         private DataTemplate CreateFilterItemTemplate()

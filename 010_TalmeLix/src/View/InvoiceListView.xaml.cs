@@ -1,5 +1,3 @@
-using TalmeLix.Components.FilterComponents;
-using TalmeLix.Reactive;
 using TalmeLix.Resources;
 using TalmeLix.ViewModel;
 using System.Reactive.Linq;

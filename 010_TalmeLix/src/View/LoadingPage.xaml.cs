@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalmeLix.View
 {
-    [XamlFilePath("View\\Page\\LoadingPage.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LoadingPage : ContentPage
     {

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalmeLix.View
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MoreView : ContentView
     {
         public MoreView()

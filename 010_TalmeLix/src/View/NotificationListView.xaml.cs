@@ -3,8 +3,6 @@ using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using Xam.Controls;
 
-using TalmeLix.Model;
-using TalmeLix.Model.Resx;
 using TalmeLix.ViewModel;
 
 using TalmeLix.Helpers;

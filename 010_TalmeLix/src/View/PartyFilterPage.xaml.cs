@@ -17,7 +17,6 @@ using Rg.Plugins.Popup.Pages;
 namespace TalmeLix.View
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("View\\Page\\PartyFilterPage.xaml")]
 	public partial class PartyFilterPage : ContentPage
 	{
 		public PartyFilterPage (PartyFilterViewModel viewmodel)

@@ -1,5 +1,4 @@
 using System.Reactive.Linq;
-using Api.Users.Sdk.Enums;
 using Xam.Controls;
 using Xam.MVVM;
 using Xamarin.Essentials;

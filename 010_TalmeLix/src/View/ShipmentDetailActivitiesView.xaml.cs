@@ -1,6 +1,4 @@
 using Xam.MVVM;
-using TalmeLix.Model.Data;
-using TalmeLix.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

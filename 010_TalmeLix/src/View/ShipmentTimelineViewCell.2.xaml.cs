@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalmeLix.View
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShipmentTimelineViewCell : CustomSelectionViewCell
     {
         void __InitComponentRuntime()

@@ -4,8 +4,14 @@ using Xam.Controls;
 
 namespace TalmeLix.View
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ShipmentViewCellTablet : CustomSelectionViewCell
     {
+        public ShipmentViewCellTablet()
+        {
+            InitializeComponent();
+        }
+
         private void __InitComponentRuntime()
         {
             // Must run before the lookups below; FindByName only finds elements this loaded layout

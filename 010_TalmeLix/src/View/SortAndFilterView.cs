@@ -2,9 +2,11 @@ using System.Windows.Input;
 using TalmeLix.Resources;
 using Xam.Effects;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace TalmeLix.View
 {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SortAndFilterView : ContentView
 	{
 		/// <summary>

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalmeLix.View
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NotificationShipmentSettingsView : ContentView
+    {
+        public NotificationShipmentSettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
