@@ -14,7 +14,7 @@ namespace TalmeLix
     
     public class LocationSummary2ArrivalDateConverter : IValueConverter
     {
-        private enum ReturnType
+        public enum ReturnType
         {
             Value,
             Description
@@ -73,8 +73,7 @@ namespace TalmeLix
                 return Resources.AppResources.value_shipmentdetail_timeline_unknown;
             }
 
-            // Only a ReturnType value selects the description; ReturnType is private, so a string
-            // parameter is always treated as a date format.
+            // Only a ReturnType value selects the description.
             if (parameter is ReturnType returnType && returnType == ReturnType.Description)
             {
                 return arrivalDate.description;

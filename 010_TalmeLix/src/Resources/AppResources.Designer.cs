@@ -145,6 +145,9 @@ namespace TalmeLix.Resources {
         public static string shipment_partyrole_shipto { get { return ResourceManager.GetString("shipment_partyrole_shipto", resourceCulture); } }
         public static string shipment_partyrole_soldby { get { return ResourceManager.GetString("shipment_partyrole_soldby", resourceCulture); } }
         public static string shipment_partyrole_soldto { get { return ResourceManager.GetString("shipment_partyrole_soldto", resourceCulture); } }
+        public static string shipment_status_delivered { get { return ResourceManager.GetString("shipment_status_delivered", resourceCulture); } }
+        public static string shipment_status_notshipped { get { return ResourceManager.GetString("shipment_status_notshipped", resourceCulture); } }
+        public static string shipment_status_shipped { get { return ResourceManager.GetString("shipment_status_shipped", resourceCulture); } }
         public static string shipmentlocationtype_address { get { return ResourceManager.GetString("shipmentlocationtype_address", resourceCulture); } }
         public static string title_dialing_code { get { return ResourceManager.GetString("title_dialing_code", resourceCulture); } }
         public static string title_filter_inventory { get { return ResourceManager.GetString("title_filter_inventory", resourceCulture); } }

@@ -120,7 +120,7 @@ namespace TalmeLix.ViewModel
             }, true);
         }
 
-        enum ChannelType { Email, Sms, Push, Web }
+        public enum ChannelType { Email, Sms, Push, Web }
         private async Task OnToggleChannelAsync(ChannelType channel, bool? specificValue = null)
         {
             // Channel changes are ignored while notifications are off. The master switch handler
@@ -296,7 +296,7 @@ namespace TalmeLix.ViewModel
             }
         }
 
-        enum SettingsType { Flagged, All }
+        public enum SettingsType { Flagged, All }
         private void OnSetStateAsync(SettingsType type)
         {
             if (!AllowNotifications) return;
