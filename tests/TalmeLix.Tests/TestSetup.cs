@@ -1,0 +1,18 @@
+// Test-wide setup: the app's stand-ins keep their files in a folder of this test run, and tests run
+// one at a time because the app and the SDK keep their state in statics.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalmeLix.Tests
+{
+    static class TestSetup
+    {
+        [ModuleInitializer]
+        internal static void Init()
+            => Environment.SetEnvironmentVariable("TALMELIX_DATA", Path.Combine(Path.GetTempPath(), "talmelix-tests-" + Environment.ProcessId));
+    }
+}
