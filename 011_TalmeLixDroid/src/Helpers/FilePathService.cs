@@ -1,7 +1,7 @@
 using System;
 using Android.App;
 using TalmeLix.Droid.Helpers;
-using TalmeLix.Services.FileService;
+using static TalmeLix.Services.FileService;
 using Plugin.CurrentActivity;
 
 [assembly: Xamarin.Forms.Dependency(typeof(FilePathService))]

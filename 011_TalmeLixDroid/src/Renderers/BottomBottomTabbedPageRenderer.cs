@@ -92,7 +92,7 @@ namespace TalmeLix.Droid.Renderers
             var index = Element.Children.IndexOf(Element.CurrentPage);
             // Badge entries are read in dictionary value order and assumed to line up with the
             // Children order; with fewer entries than tabs this index throws.
-            if (_bottomTabbedPage.PageBadge.Values.ToArray()[index].isHidden)
+            if (_bottomTabbedPage.PageBadge.Values.ToArray()[index].WillAutoHideWhenSelection)
             {
                 // Selecting a tab whose badge is marked hidden removes its badge.
                 CreatePageBadge(index, false, 0);
@@ -119,8 +119,8 @@ namespace TalmeLix.Droid.Renderers
             for (int i = 0; i < _bottomTabbedPage.PageBadge.Count; i++)
             {
                 var item = _bottomTabbedPage.PageBadge.Values.ElementAt(i);
-                var ShowBadge = item.isShown;
-                var BadgeCount = item.badgeCount;
+                var ShowBadge = item.ShowBadge;
+                var BadgeCount = item.BadgeCount;
                 CreatePageBadge(i, ShowBadge, BadgeCount);
             }
         }

@@ -11,7 +11,7 @@ namespace TalmeLix.Droid.Renderers
     /// </summary>
     public class CustomFingerprintDialogFragment : FingerprintDialogFragment
     {
-        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        public override Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             // Set before base.OnCreateView so the base view is built with this colour.
             DefaultColor = Color.ParseColor("#003153");
