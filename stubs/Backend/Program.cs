@@ -17,7 +17,7 @@ public static class Program
     public static void Main(string[] args) => Start(args).WaitForShutdown();
 
     /// <summary>Builds and starts the backend. Arguments as on the command line: --urls (default http://127.0.0.1:5080), --seed,
-    /// --TokenLifetime (seconds), --ClientId/--ClientSecret (login host), --ApiClientId/--ApiClientSecret (Basic calls of the API host).</summary>
+    /// --TokenLifetime (seconds), --GeoCountry, --ClientId/--ClientSecret (login host), --ApiClientId/--ApiClientSecret (Basic calls of the API host).</summary>
     public static WebApplication Start(params string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
@@ -130,6 +130,11 @@ sealed partial class Server
             if (u != null) Console.WriteLine($"Password recovery mail sent to {S(u["profile"]?["emailAddress"])}");
             return Results.Json(new JsonObject { ["status"] = "RECOVERY_CHALLENGE", ["factorType"] = "EMAIL" });
         });
+        // The geo-IP service the app asks for the device's country: the country comes from --GeoCountry (default NL).
+        app.MapGet("/v1/ip/country.json", (HttpContext c) => Results.Json(new JsonObject
+        {
+            ["country"] = cfg["GeoCountry"] ?? "NL", ["ip"] = c.Connection.RemoteIpAddress?.ToString()
+        }));
     }
 
     string Jwt(string uid, string sid, params Claim[] extra)
