@@ -53,6 +53,9 @@ namespace Android.OS
 
         public static Looper MainLooper => main.Value;
 
+        /// <summary>Set by a host that outlives the app (a test run): it gets the exception instead of the process ending.</summary>
+        public static Action<Exception> UncaughtExceptionHandler;
+
         public Thread Thread { get; }
 
         internal void Post(Action action) => queue.Add(action);
@@ -92,7 +95,8 @@ namespace Android.OS
                 {
                     // As on a device, an exception escaping to the main loop ends the app.
                     HostLog.Write("FATAL EXCEPTION: main " + e);
-                    System.Environment.Exit(1);
+                    if (UncaughtExceptionHandler != null) UncaughtExceptionHandler(e);
+                    else System.Environment.Exit(1);
                 }
             }
         }

@@ -11,8 +11,14 @@ namespace TalmeLix.Tests
 {
     static class TestSetup
     {
+        /// <summary>The last exception that escaped to the app's main thread (on a device, the end of the app).</summary>
+        internal static Exception Fatal;
+
         [ModuleInitializer]
         internal static void Init()
-            => Environment.SetEnvironmentVariable("TALMELIX_DATA", Path.Combine(Path.GetTempPath(), "talmelix-tests-" + Environment.ProcessId));
+        {
+            Environment.SetEnvironmentVariable("TALMELIX_DATA", Path.Combine(Path.GetTempPath(), "talmelix-tests-" + Environment.ProcessId));
+            Android.OS.Looper.UncaughtExceptionHandler = e => Fatal = e;
+        }
     }
 }

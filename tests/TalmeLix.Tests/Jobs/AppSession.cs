@@ -71,6 +71,7 @@ namespace TalmeLix.Tests.Jobs
             foreach (var queue in new[] { Acr.UserDialogs.UserDialogs.Answers, Android.App.Dialog.Answers, Plugin.Fingerprint.CrossFingerprint.Answers, Plugin.Permissions.CrossPermissions.Answers })
                 queue.Clear();
             Console_.Clear();
+            TestSetup.Fatal = null;
             Activity = new MainActivity();
             Activity.PerformCreate(null);
             Activity.PerformStart();
@@ -100,6 +101,8 @@ namespace TalmeLix.Tests.Jobs
         {
             for (var end = DateTime.UtcNow.AddSeconds(seconds); ; await Task.Delay(50))
             {
+                if (TestSetup.Fatal != null)
+                    throw new InvalidOperationException("The app crashed.", TestSetup.Fatal);
                 var value = Main(probe);
                 if (value != null && !(value is bool b && !b))
                     return value;
