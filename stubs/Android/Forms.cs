@@ -14,12 +14,13 @@ namespace Xamarin.Forms
 
         public static void Init(Context activity, Bundle bundle)
         {
-            if (IsInitialized) return;
+            // Each activity's Init installs the platform services it runs on; the rest is done once a process.
             Device.PlatformServices = new AndroidPlatformServices();
+            DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
+            if (IsInitialized) return;
             Device.Info = new AndroidDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             Device.SetFlowDirection(FlowDirection.LeftToRight);
-            DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
             DependencyService.Register<IDeserializer, Deserializer>();
             AppIndexProvider = new AndroidAppIndexProvider();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
