@@ -30,11 +30,13 @@ namespace Plugin.Permissions
 
         private class PromptPermissions : IPermissions
         {
-            // What the user answered, kept like the device keeps it for the app.
-            private readonly ConcurrentDictionary<Permission, PermissionStatus> _Answered = new ConcurrentDictionary<Permission, PermissionStatus>();
+            // What the user answered, kept like the device (its data folder, TALMELIX_DATA) keeps it for the app.
+            private readonly ConcurrentDictionary<(string, Permission), PermissionStatus> _Answered = new ConcurrentDictionary<(string, Permission), PermissionStatus>();
+
+            private static (string, Permission) Key(Permission permission) => (Environment.GetEnvironmentVariable("TALMELIX_DATA"), permission);
 
             public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission)
-                => Task.FromResult(_Answered.TryGetValue(permission, out var status) ? status : PermissionStatus.Unknown);
+                => Task.FromResult(_Answered.TryGetValue(Key(permission), out var status) ? status : PermissionStatus.Unknown);
 
             public Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions)
             {
@@ -43,7 +45,7 @@ namespace Plugin.Permissions
                 {
                     var status = Answers.TryDequeue(out var answer) && Enum.TryParse(answer, true, out PermissionStatus given) ? given : PermissionStatus.Denied;
                     Console.WriteLine($"[permission] allow {permission}? {status}");
-                    result[permission] = _Answered[permission] = status;
+                    result[permission] = _Answered[Key(permission)] = status;
                 }
                 return Task.FromResult(result);
             }

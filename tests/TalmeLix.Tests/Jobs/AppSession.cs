@@ -153,6 +153,9 @@ namespace TalmeLix.Tests.Jobs
             foreach (var type in assemblies.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters))
                 foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsInitOnly && !f.IsLiteral))
                     field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            // Xamarin.Forms too (another test may have started it without the app): Forms.Init runs again and reads the [assembly: Dependency] registrations again.
+            typeof(Forms).GetProperty(nameof(Forms.IsInitialized)).SetValue(null, false);
+            typeof(DependencyService).GetField("s_initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         }
 
         /// <summary>Keeps what is written to the console, and still writes it.</summary>
