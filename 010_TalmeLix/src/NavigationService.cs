@@ -1091,26 +1091,26 @@ namespace TalmeLix
                 var id = segments[segments.IndexOf("shipments/") + 1].TrimEnd(new char[] { '/' });
                 // Opened now when signed in; otherwise kept as RedirectPage and shown after the
                 // next MainPageAsync.
-                await SetRedirectPage(Instance.ShipmentDetailAsync(long.Parse(id), false, true), Instance.GetShipmentDetailPage(long.Parse(id)));
+                await SetRedirectPage(() => Instance.ShipmentDetailAsync(long.Parse(id), false, true), Instance.GetShipmentDetailPage(long.Parse(id)));
             }
 
             // invoice detail
             else if (segments.Contains("invoices/"))
             {
                 var id = segments[segments.IndexOf("invoices/") + 1].TrimEnd(new char[] { '/' });
-                await SetRedirectPage(Instance.InvoiceDetailAsync(long.Parse(id), null, false), Instance.GetInvoiceDetailPage(long.Parse(id)));
+                await SetRedirectPage(() => Instance.InvoiceDetailAsync(long.Parse(id), null, false), Instance.GetInvoiceDetailPage(long.Parse(id)));
             }
 
             // profile
             else if (segments.Contains("profile"))
             {
-                await SetRedirectPage(Instance.ProfileAsync(), new ProfilePage());
+                await SetRedirectPage(() => Instance.ProfileAsync(), new ProfilePage());
             }
 
             // notifications
             else if (segments.Contains("notifications"))
             {
-                await SetRedirectPage(Instance.NotificationAsync(), new NotificationSettingsPage());
+                await SetRedirectPage(() => Instance.NotificationAsync(), new NotificationSettingsPage());
             }
 
             // shipments page
@@ -1219,7 +1219,7 @@ namespace TalmeLix
         }
 
         //
-        private static async Task SetRedirectPage(Task openPage, Page redirectPage, bool shouldLogOff = false)
+        private static async Task SetRedirectPage(Func<Task> openPage, Page redirectPage, bool shouldLogOff = false)
         {
             // Signed in here means the app page is a NavigationPage and CurrentUser reports a
             // session.
@@ -1244,7 +1244,7 @@ namespace TalmeLix
                     await PopupNavigation.Instance.PopAllAsync(false);
                 }
 
-                await openPage;
+                await openPage();
             }
             else
             {
