@@ -181,6 +181,7 @@ namespace TalmeLix.Tests.Jobs
             var login = await app.ViewModelAsync<LoginViewModel>();
             Link(app, "/invoices");
             Link(app, "/shipments/1001");
+            await app.WaitForAsync(() => NavigationService.Instance.RedirectPage is ShipmentDetailPage, "the link to wait for sign-in");
             Assert.IsType<LoginPage>(app.Top);
 
             app.Main(() => { login.UserName = AppSession.Customer; login.Password = AppSession.Password; });
@@ -230,8 +231,8 @@ namespace TalmeLix.Tests.Jobs
         [Fact]
         public async Task Job43_AnExpiredImpersonationShowsThePopupAndStops()
         {
-            using var app = await AppSession.StartAsync(AppSession.Staff, backendArgs: new[] { "--TokenLifetime", "4" });
-            await ImpersonateAsync(app, await OpenPickerAsync(app), "claire");
+            using var app = await AppSession.StartAsync(AppSession.Staff, backendArgs: new[] { "--TokenLifetime", "3" });
+            await ImpersonateAsync(app, await OpenPickerAsync(app), "claire", wait: false);
 
             var popup = await app.ViewModelAsync<InfoPopupViewModel>();
             Assert.Equal(AppResources.info_impersonationexpired_title, app.Main(() => popup.Config.Title));
@@ -242,7 +243,10 @@ namespace TalmeLix.Tests.Jobs
         [Fact]
         public async Task Job44_SignOutCancelStaysAndConfirmGivesLogin()
         {
+            // On a later start the device's push preference is known.
             using var app = await AppSession.StartAsync(AppSession.Customer);
+            app.Restart();
+            await app.WaitForAsync(() => app.Top is MainPage && app.Printed.Contains("/v1/users/me/notificationpreferences/push-"), "the device's push preference");
             var more = (MoreViewModel)app.Main(() => ((MainPage)app.Top).Children[3].BindingContext);
 
             await Expect(app, more.SignOut, "[confirm] " + AppResources.question_logoff_title);
@@ -253,6 +257,10 @@ namespace TalmeLix.Tests.Jobs
             var login = await app.ViewModelAsync<LoginViewModel>();
             Assert.False(CurrentUser.IsLoggedIn);
             Assert.Equal(AppSession.Customer, app.Main(() => login.UserName));
+
+            // The device's push is off on the server.
+            var items = (await ServerAsync(app, "v1/users/me/notificationpreferences", await TokenAsync(app, AppSession.Customer)))["items"].AsArray();
+            Assert.False((bool)items.Single(p => (string)p["type"] == "push")["shipment"]["enabled"]);
         }
 
         /// <summary>Runs a command and waits for the text to be printed after it.</summary>
@@ -284,6 +292,15 @@ namespace TalmeLix.Tests.Jobs
             return JsonNode.Parse(await http.GetStringAsync(path));
         }
 
+        /// <summary>A token of the user's own, as another device signing in would get.</summary>
+        static async Task<string> TokenAsync(AppSession app, string user)
+        {
+            using var http = new HttpClient { BaseAddress = new Uri(app.Url) };
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("<client-id>:<client-secret>")));
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["grant_type"] = "password", ["username"] = user, ["password"] = AppSession.Password });
+            return (string)JsonNode.Parse(await (await http.PostAsync("oauth2/x/v1/token", form)).Content.ReadAsStringAsync())["access_token"];
+        }
+
         static string SeedWithoutTerms()
         {
             var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
@@ -312,13 +329,14 @@ namespace TalmeLix.Tests.Jobs
             return await app.ViewModelAsync<SelectImpersonateUserViewModel>();
         }
 
-        static async Task ImpersonateAsync(AppSession app, SelectImpersonateUserViewModel picker, string search)
+        static async Task ImpersonateAsync(AppSession app, SelectImpersonateUserViewModel picker, string search, bool wait = true)
         {
             app.Main(() => picker.SearchText = search);
             var user = await app.WaitForAsync(() => picker.Items.FirstOrDefault(), "a user found");
             app.Run(picker.ListViewItemTapped, user);
             app.Run(picker.Impersonate);
-            await app.WaitForAsync(() => ApiClient.IsImpersonating && app.Top is MainPage && ImpersonationViewModel.Instance.IsVisible, "the customer's tabs with the banner");
+            if (wait)
+                await app.WaitForAsync(() => ApiClient.IsImpersonating && app.Top is MainPage && ImpersonationViewModel.Instance.IsVisible, "the customer's tabs with the banner");
         }
 
         /// <summary>A fingerprint scan the person makes only when the test says so.</summary>
