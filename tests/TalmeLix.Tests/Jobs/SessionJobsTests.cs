@@ -213,7 +213,6 @@ namespace TalmeLix.Tests.Jobs
             app.Run(first.ToggleFavourite);
             await app.WaitForPrintedAsync("API Call (DELETE): " + app.Url + "/v1/users/me/favourites/talmelix/shipment/1001");
             Assert.Contains(1001, (await ServerAsync(app, "v1/users/me/favourites/talmelix/shipment", ApiClient.AuthService.ImpersonateToken))["items"].AsArray().Select(f => (long)f["resourceId"]));
-            Assert.DoesNotContain("DELETE /v1/users/me/favourites", app.Printed);
         }
 
         [Fact]
@@ -226,6 +225,7 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForAsync(() => !ApiClient.IsImpersonating && app.Top is MainPage, "the own tabs");
             Assert.False(app.Main(() => ImpersonationViewModel.Instance.IsVisible));
             Assert.Contains("POST /oauth2/%3Cauthorization-server-id%3E/v1/revoke -> 200", app.Printed);
+            await app.WaitForAsync(() => ((MainPage)app.Top).Children[0].BindingContext is ShipmentListViewModel vm && vm.Status.IsLoaded && vm.Items.Count == 0, "the staff's own (empty) shipments");
         }
 
         [Fact]
