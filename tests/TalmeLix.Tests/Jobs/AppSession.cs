@@ -68,8 +68,6 @@ namespace TalmeLix.Tests.Jobs
         void Launch()
         {
             ResetStatics();
-            // A new process: Forms.Init installs the platform again (other tests may have put their own in place).
-            typeof(Xamarin.Forms.Forms).GetProperty(nameof(Xamarin.Forms.Forms.IsInitialized)).SetValue(null, false);
             foreach (var queue in new[] { Acr.UserDialogs.UserDialogs.Answers, Android.App.Dialog.Answers, Plugin.Fingerprint.CrossFingerprint.Answers, Plugin.Permissions.CrossPermissions.Answers })
                 queue.Clear();
             Console_.Clear();
