@@ -3,6 +3,8 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Api.MISADEX.Sdk.Models.Invoices;
+using Api.Notifications.Sdk.Models;
+using Api.Users.Sdk.Models.Users.NotificationPreferences;
 using TalmeLix.Resources;
 using TalmeLix.View;
 using TalmeLix.ViewModel;
@@ -126,6 +128,98 @@ namespace TalmeLix.Tests.Jobs
             Assert.False(unknown.Status.IsSuccess);
         }
 
+        [Fact]
+        public async Task Job31_NotificationsGroupByDayStyleUnreadAndATapMarksReadAndOpensWhatItRefersTo()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var feed = await TabAsync<NotificationListViewModel>(app, 2);
+            await Loaded(app, feed);
+            var period = new ActivityFeedPeriod2StringConverter();
+            Assert.Equal($"{AppResources.label_activityfeed_lastday} 2|{AppResources.label_activityfeed_earlier} 6",
+                app.Main(() => string.Join("|", feed.Items.Select(g => $"{period.Convert(g.Key, typeof(string), null, null)} {g.Count}"))));
+            NotificationItem<NotificationSummary> Row(long id) => app.Main(() => feed.Items.SelectMany(g => g).Single(i => i.Item.Id == id));
+            var page = app.Main(() => ((MainPage)app.Top).CurrentPage);
+            Assert.Equal(Color.FromHex("#fffbf7"), RowColor(app, page, Row(7008)));
+            Assert.Equal(Color.FromHex("#ffffff"), RowColor(app, page, Row(7001)));
+
+            foreach (var (id, opens) in new[] { (7008L, typeof(ShipmentDetailViewModel)), (7005L, typeof(InvoiceDetailViewModel)), (7007L, typeof(NotificationDetailListViewModel)) })
+            {
+                var row = Row(id);
+                app.Run(feed.ListViewItemTapped, row);
+                var opened = await app.WaitForAsync(() => opens.IsInstanceOfType(app.Top.BindingContext) ? app.Top.BindingContext : null, opens.Name);
+                await app.WaitForPrintedAsync($"/v1/notifications/{id} -> 200");
+                Assert.True(row.IsRead);
+                if (opened is NotificationDetailListViewModel resources)
+                    Assert.Equal("TLX-1001,TLX-1002", await app.WaitForAsync(() => resources.Items.Count == 2 ? string.Join(",", resources.Items.Select(r => r.Reference)) : null, "the resources"));
+                app.Activity.PerformBackPressed();
+                await app.WaitForAsync(() => app.Top is MainPage, "the notifications tab");
+            }
+            app.Run(feed.Refresh);
+            await Loaded(app, feed);
+            Assert.True(Row(7008).IsRead && Row(7005).IsRead && !Row(7006).IsRead);
+        }
+
+        [Fact]
+        public async Task Job32_RemoveANotificationAndUnsubscribeFromItsKindWithUndo()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var feed = await TabAsync<NotificationListViewModel>(app, 2);
+            await Loaded(app, feed);
+            NotificationItem<NotificationSummary> Row(long id) => app.Main(() => feed.Items.SelectMany(g => g).Single(i => i.Item.Id == id));
+            bool Listed(long id) => app.Main(() => feed.Items.SelectMany(g => g).Any(i => i.Item.Id == id));
+
+            app.Answer(AppResources.action_remove_notification);
+            app.Run(feed.ShowActions, Row(7006));
+            await app.WaitForPrintedAsync("[toast] " + AppResources.toast_information_notification_delete);
+            Assert.False(Listed(7006));
+            app.Run(feed.Refresh);
+            await Loaded(app, feed);
+            Assert.False(Listed(7006));
+
+            // A shipment kind leaves every preference without its event group; a billing kind turns billing off.
+            app.Answer(AppResources.action_unsubscribe_notification);
+            app.Run(feed.ShowActions, Row(7004));
+            await app.WaitForPrintedAsync("[toast] " + AppResources.toast_notifications_unsubscribed + " [" + AppResources.button_undo + "]");
+            Assert.All(await PreferencesAsync(app), p => Assert.DoesNotContain(p.Shipment.Events, PreferencesService.PlannedArrivePortEvents.Contains));
+            app.Answer(AppResources.action_unsubscribe_notification);
+            app.Run(feed.ShowActions, Row(7005));
+            await app.WaitForAsync(() => Count(app.Printed, "[toast] " + AppResources.toast_notifications_unsubscribed) == 2, "the second unsubscribe");
+            Assert.All((await PreferencesAsync(app)).Where(p => p.Id == "web" || p.Id == "email"), p => Assert.False(p.Billing.Enabled || p.Billing.Events.Any()));
+
+            // Undo puts back what the last unsubscribe took.
+            var before = (await PreferencesAsync(app)).Single(p => p.Id == "web").Shipment.Events;
+            app.Answer(AppResources.action_unsubscribe_notification, AppResources.button_undo);
+            app.Run(feed.ShowActions, Row(7008));
+            await app.WaitForAsync(() => Count(app.Printed, "/v1/users/me/notificationpreferences/all -> 200") == 3, "the undo");
+            Assert.Equal(before, (await PreferencesAsync(app)).Single(p => p.Id == "web").Shipment.Events);
+            Assert.Contains(PreferencesService.DeliveryDestinationEvent, before);
+        }
+
+        [Fact]
+        public async Task Job33_NotificationSettingsShowTheShipmentSummaryAndSaveTheInvoiceSwitch()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var feed = await TabAsync<NotificationListViewModel>(app, 2);
+            await Loaded(app, feed);
+            Assert.True(feed.OpenSettings.CanExecute(null));
+            app.Run(feed.OpenSettings);
+            var settings = await app.ViewModelAsync<NotificationSettingsViewModel>();
+            await app.WaitForAsync(() => settings.Status.IsLoaded, "the settings");
+            var shown = Texts(app, app.Top);
+            Assert.Equal($"{AppResources.button_channel_email}, {AppResources.button_channel_push}", shown["shipmentUpdateMethods"]);
+            Assert.Equal(AppResources.label_on, shown["shipmentNotificationState"]);
+            Assert.True(settings.IsBillingEnabled);
+
+            foreach (var on in new[] { false, true })
+            {
+                app.Main(() => settings.IsBillingEnabled = on);
+                await app.WaitForAsync(() => !settings.IsBusy, "the save");
+                Assert.Equal(on, app.Main(() => settings.IsBillingEnabled));
+                var billing = (await PreferencesAsync(app)).Where(p => p.Id == "web" || p.Id == "email").Select(p => p.Billing).ToList();
+                Assert.All(billing, b => Assert.Equal(on, b.Enabled && b.Events.Contains("invnew") && b.Events.Contains("invovd")));
+            }
+        }
+
         static async Task<T> TabAsync<T>(AppSession app, int index) where T : class
         {
             app.Main(() => { var tabs = (MainPage)app.Top; tabs.CurrentPage = tabs.Children[index]; });
@@ -159,6 +253,23 @@ namespace TalmeLix.Tests.Jobs
         /// <summary>The first message a status view shows on the page (error, no data, no results).</summary>
         static Task<string> StatusMessage(AppSession app, Element root) => app.WaitForAsync(() => Descendants(root).OfType<ViewModelStatusView>()
             .Where(v => v.FindByName<StackLayout>("MessageLayout").IsVisible).Select(v => v.FindByName<Label>("PrimaryMessage").Text).FirstOrDefault(), "a status message");
+
+        /// <summary>The background a notification row shows for an item (read and unread differ).</summary>
+        static Color RowColor(AppSession app, Page page, object item) => app.Main(() =>
+        {
+            var cell = (ViewCell)Descendants(page).OfType<ListView>().First().ItemTemplate.CreateContent();
+            cell.BindingContext = item;
+            return Descendants(cell.View).OfType<StackLayout>().First(l => l.BackgroundColor != Color.Default).BackgroundColor;
+        });
+
+        /// <summary>The user's notification preferences as the server now holds them, read through the app's service.</summary>
+        static async Task<System.Collections.Generic.List<NotificationPreference>> PreferencesAsync(AppSession app)
+        {
+            await app.Main(() => PreferencesService.Instance.GetPushNotificationPreferenceAsync(true));
+            return PreferencesService.Instance.NotificationPreferences.Items.ToList();
+        }
+
+        static int Count(string text, string part) => (text.Length - text.Replace(part, "").Length) / part.Length;
 
         static System.Collections.Generic.IEnumerable<Element> Descendants(Element e)
             => new[] { e }.Concat(((IElementController)e).LogicalChildren.Concat(e is ListView l ? new[] { ((IListViewController)l).HeaderElement, ((IListViewController)l).FooterElement } : new Element[0])
