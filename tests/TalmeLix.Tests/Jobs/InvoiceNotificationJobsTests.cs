@@ -1,5 +1,6 @@
 // Jobs 28-34: invoices and notifications, through the app as MainActivity starts it.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Api.MISADEX.Sdk.Models.Invoices;
@@ -26,7 +27,7 @@ namespace TalmeLix.Tests.Jobs
             var first = app.Main(() => list.Items[0][0]);
             var row = Shown(app, new InvoiceListViewCell(), first);
             Assert.Equal("INV-24001", row["InvoiceNumber"]);
-            Assert.Contains(first.PaymentDueDate.Value.ToString("d"), row["InvoiceDate"]);
+            Assert.Contains(first.PaymentDueDate.Value.ToString("dd/MM/yyyy"), row["InvoiceDate"]);
             Assert.Contains("1,850.00", row["InvoiceTotalAmount"]);
 
             app.Main(() => list.FilterReference = "INV-24002, INV-24005");
@@ -37,7 +38,7 @@ namespace TalmeLix.Tests.Jobs
             app.Main(() => list.FilterReference = "INV-99999");
             app.Run(list.Search);
             await Loaded(app, list);
-            Assert.True(app.Main(() => list.Status.HasNoData && list.Items.Sum(g => g.Count) == 0));
+            Assert.Equal(AppResources.ResourceManager.GetString("label_no_searchresults"), await StatusMessage(app, app.Main(() => ((MainPage)app.Top).CurrentPage)));
         }
 
         [Fact]
@@ -180,18 +181,18 @@ namespace TalmeLix.Tests.Jobs
             app.Answer(AppResources.action_unsubscribe_notification);
             app.Run(feed.ShowActions, Row(7004));
             await app.WaitForPrintedAsync("[toast] " + AppResources.toast_notifications_unsubscribed + " [" + AppResources.button_undo + "]");
-            Assert.All(await PreferencesAsync(app), p => Assert.DoesNotContain(p.Shipment.Events, PreferencesService.PlannedArrivePortEvents.Contains));
+            Assert.All(await PreferencesAsync(), p => Assert.DoesNotContain(p.Shipment.Events, PreferencesService.PlannedArrivePortEvents.Contains));
             app.Answer(AppResources.action_unsubscribe_notification);
             app.Run(feed.ShowActions, Row(7005));
             await app.WaitForAsync(() => Count(app.Printed, "[toast] " + AppResources.toast_notifications_unsubscribed) == 2, "the second unsubscribe");
-            Assert.All((await PreferencesAsync(app)).Where(p => p.Id == "web" || p.Id == "email"), p => Assert.False(p.Billing.Enabled || p.Billing.Events.Any()));
+            Assert.All((await PreferencesAsync()).Where(p => p.Id == "web" || p.Id == "email"), p => Assert.False(p.Billing.Enabled || p.Billing.Events.Any()));
 
             // Undo puts back what the last unsubscribe took.
-            var before = (await PreferencesAsync(app)).Single(p => p.Id == "web").Shipment.Events;
+            var before = (await PreferencesAsync()).Single(p => p.Id == "web").Shipment.Events;
             app.Answer(AppResources.action_unsubscribe_notification, AppResources.button_undo);
             app.Run(feed.ShowActions, Row(7008));
             await app.WaitForAsync(() => Count(app.Printed, "/v1/users/me/notificationpreferences/all -> 200") == 3, "the undo");
-            Assert.Equal(before, (await PreferencesAsync(app)).Single(p => p.Id == "web").Shipment.Events);
+            Assert.Equal(before, (await PreferencesAsync()).Single(p => p.Id == "web").Shipment.Events);
             Assert.Contains(PreferencesService.DeliveryDestinationEvent, before);
         }
 
@@ -199,12 +200,7 @@ namespace TalmeLix.Tests.Jobs
         public async Task Job33_NotificationSettingsShowTheShipmentSummaryAndSaveTheInvoiceSwitch()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
-            var feed = await TabAsync<NotificationListViewModel>(app, 2);
-            await Loaded(app, feed);
-            Assert.True(feed.OpenSettings.CanExecute(null));
-            app.Run(feed.OpenSettings);
-            var settings = await app.ViewModelAsync<NotificationSettingsViewModel>();
-            await app.WaitForAsync(() => settings.Status.IsLoaded, "the settings");
+            var settings = await OpenSettingsAsync(app);
             var shown = Texts(app, app.Top);
             Assert.Equal($"{AppResources.button_channel_email}, {AppResources.button_channel_push}", shown["shipmentUpdateMethods"]);
             Assert.Equal(AppResources.label_on, shown["shipmentNotificationState"]);
@@ -215,9 +211,46 @@ namespace TalmeLix.Tests.Jobs
                 app.Main(() => settings.IsBillingEnabled = on);
                 await app.WaitForAsync(() => !settings.IsBusy, "the save");
                 Assert.Equal(on, app.Main(() => settings.IsBillingEnabled));
-                var billing = (await PreferencesAsync(app)).Where(p => p.Id == "web" || p.Id == "email").Select(p => p.Billing).ToList();
+                var billing = (await PreferencesAsync()).Where(p => p.Id == "web" || p.Id == "email").Select(p => p.Billing).ToList();
                 Assert.All(billing, b => Assert.Equal(on, b.Enabled && b.Events.Contains("invnew") && b.Events.Contains("invovd")));
             }
+        }
+
+        [Fact]
+        public async Task Job34_ShipmentNotificationSettingsSaveEachChangeAndAllEventsOffTurnTheMasterOff()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var settings = await OpenSettingsAsync(app);
+            app.Run(settings.OpenShipment);
+            var shipment = await app.ViewModelAsync<NotificationShipmentSettingsViewModel>();
+            var push = "push-" + Plugin.DeviceInfo.CrossDeviceInfo.Current.Id;
+            NotificationPreferenceEvents Of(List<NotificationPreference> prefs, string id) => prefs.SingleOrDefault(p => p.Id == id)?.Shipment;
+            Assert.True(shipment.AllowNotifications && shipment.IsChannelPush && shipment.IsChannelEmail && !shipment.IsChannelSms && !shipment.IsFlagged
+                && shipment.CargoReadyEnabled && !shipment.PlannedDepartOriginEnabled);
+
+            app.Run(shipment.ToggleChannel, NotificationShipmentSettingsViewModel.ChannelType.Email);
+            await SavedAsync(p => !Of(p, "email").Enabled, "e-mail off");
+            app.Run(shipment.ToggleChannel, NotificationShipmentSettingsViewModel.ChannelType.Sms);
+            await SavedAsync(p => Of(p, "sms")?.Enabled == true, "SMS on");
+            app.Run(shipment.SetState, NotificationShipmentSettingsViewModel.SettingsType.Flagged);
+            await SavedAsync(p => Of(p, push).State == StateEnum.Flagged, "flagged only");
+            app.Main(() => shipment.PlannedDepartOriginEnabled = true);
+            await SavedAsync(p => Of(p, push).Events.Contains(PreferencesService.PlannedDepartOriginEvent), "an event on");
+
+            // Every event switch off, one by one: the last one turns notifications off.
+            foreach (var property in typeof(NotificationShipmentSettingsViewModel).GetProperties().Where(p => p.Name.EndsWith("Enabled")))
+                app.Main(() => property.SetValue(shipment, false));
+            Assert.False(shipment.AllowNotifications || shipment.IsChannelPush || shipment.IsChannelEmail || shipment.IsChannelSms);
+            await SavedAsync(p => p.All(x => x.Shipment.State == StateEnum.None) && !Of(p, push).Events.Any(), "notifications off");
+            app.Run(shipment.ToggleChannel, NotificationShipmentSettingsViewModel.ChannelType.Email);
+            Assert.False(shipment.IsChannelEmail);
+
+            app.Main(() => shipment.AllowNotifications = true);
+            var preset = new[] { shipment.CargoReadyEnabled, shipment.PickupOriginEnabled, shipment.DeparturePortEnabled, shipment.ArrivalPortEnabled, shipment.DeliveryDestinationEnabled, shipment.AttachmentEnabled, shipment.DisruptionsEnabled };
+            Assert.True(preset.All(on => on) && shipment.IsChannelPush && shipment.IsChannelEmail && !shipment.IsChannelSms && !shipment.PlannedArrivePortEnabled);
+            await SavedAsync(p => Of(p, push).State == StateEnum.All && Of(p, push).Enabled && Of(p, "email").Enabled && !Of(p, "sms").Enabled
+                && Of(p, push).Events.OrderBy(e => e).SequenceEqual(new[] { PreferencesService.CargoReadyEvents, PreferencesService.PickupOriginEvent, PreferencesService.DeliveryDestinationEvent, PreferencesService.AttachmentEvent }
+                    .Concat(PreferencesService.DeparturePortEvents).Concat(PreferencesService.ArrivalPortEvents).Concat(PreferencesService.DisruptionsEvents).OrderBy(e => e)), "the preset");
         }
 
         static async Task<T> TabAsync<T>(AppSession app, int index) where T : class
@@ -240,13 +273,13 @@ namespace TalmeLix.Tests.Jobs
             => app.Main(() => string.Join("|", list.Items.Select(g => $"{new InvoiceStatusInfo2StringConverter().Convert(g.Key.Status, typeof(string), null, null)} {g.Key.Count}")));
 
         /// <summary>The texts a row shows for an item.</summary>
-        static System.Collections.Generic.Dictionary<string, string> Shown(AppSession app, ViewCell cell, object item)
+        static Dictionary<string, string> Shown(AppSession app, ViewCell cell, object item)
         {
             app.Main(() => cell.BindingContext = item);
             return Texts(app, cell.View);
         }
 
-        static System.Collections.Generic.Dictionary<string, string> Texts(AppSession app, Element root) => app.Main(()
+        static Dictionary<string, string> Texts(AppSession app, Element root) => app.Main(()
             => Descendants(root).OfType<Label>().Select((l, n) => (Key: l.AutomationId ?? "#" + n, Text: l.Text ?? l.FormattedText?.ToString()))
                 .GroupBy(l => l.Key).ToDictionary(g => g.Key, g => g.First().Text));
 
@@ -262,16 +295,32 @@ namespace TalmeLix.Tests.Jobs
             return Descendants(cell.View).OfType<StackLayout>().First(l => l.BackgroundColor != Color.Default).BackgroundColor;
         });
 
-        /// <summary>The user's notification preferences as the server now holds them, read through the app's service.</summary>
-        static async Task<System.Collections.Generic.List<NotificationPreference>> PreferencesAsync(AppSession app)
+        static async Task<NotificationSettingsViewModel> OpenSettingsAsync(AppSession app)
         {
-            await app.Main(() => PreferencesService.Instance.GetPushNotificationPreferenceAsync(true));
-            return PreferencesService.Instance.NotificationPreferences.Items.ToList();
+            var feed = await TabAsync<NotificationListViewModel>(app, 2);
+            await Loaded(app, feed);
+            Assert.True(feed.OpenSettings.CanExecute(null));
+            app.Run(feed.OpenSettings);
+            var settings = await app.ViewModelAsync<NotificationSettingsViewModel>();
+            await app.WaitForAsync(() => settings.Status.IsLoaded, "the settings");
+            return settings;
+        }
+
+        /// <summary>The user's notification preferences as the server now holds them, read with the app's client.</summary>
+        static async Task<List<NotificationPreference>> PreferencesAsync()
+            => (await ApiClient.User.GetNotificationPreferencesAsync(ApiClient.WithBearerTokenAsync, System.Threading.CancellationToken.None)).Items.ToList();
+
+        /// <summary>Waits until the server holds what the check expects.</summary>
+        static async Task SavedAsync(Func<List<NotificationPreference>, bool> check, string what)
+        {
+            for (var end = DateTime.UtcNow.AddSeconds(20); !check(await PreferencesAsync()); await Task.Delay(50))
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException($"Waited for {what} to be saved.");
         }
 
         static int Count(string text, string part) => (text.Length - text.Replace(part, "").Length) / part.Length;
 
-        static System.Collections.Generic.IEnumerable<Element> Descendants(Element e)
+        static IEnumerable<Element> Descendants(Element e)
             => new[] { e }.Concat(((IElementController)e).LogicalChildren.Concat(e is ListView l ? new[] { ((IListViewController)l).HeaderElement, ((IListViewController)l).FooterElement } : new Element[0])
                 .Where(c => c != null).SelectMany(Descendants));
     }

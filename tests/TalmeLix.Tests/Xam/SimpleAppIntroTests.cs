@@ -11,9 +11,19 @@ using Xunit;
 
 namespace TalmeLix.Tests.Xam
 {
-    public class SimpleAppIntroTests
+    public class SimpleAppIntroTests : IDisposable
     {
+        // The platform a started app installed, put back afterwards for the tests that follow.
+        readonly IPlatformServices _Platform = Forms.IsInitialized ? Device.PlatformServices : null;
+        readonly ISystemResourcesProvider _Resources = Forms.IsInitialized ? DependencyService.Get<ISystemResourcesProvider>() : null;
+
         public SimpleAppIntroTests() => TestPlatform.Init();
+
+        public void Dispose()
+        {
+            Device.PlatformServices = _Platform;
+            if (_Resources != null) DependencyService.RegisterSingleton(_Resources);
+        }
 
         static AnimatedSimpleAppIntro NewIntro() => new AnimatedSimpleAppIntro(
             Enumerable.Range(1, 3).Select(i => new Slide(new SlideConfig($"title {i}", $"description {i}", $"{i}.json"))));
