@@ -639,10 +639,9 @@ namespace Api.Authentication.Sdk
         }
 
         /// <summary>
-        /// Serializes token checks across callers. The AutoResetEvent starts signaled, so the first
-        /// caller enters and every later caller blocks its thread in WaitOne until Set runs. The
-        /// event has no thread affinity, so calling Set from the continuation after the await is
-        /// fine.
+        /// Serializes token checks across callers. The semaphore starts free, so the first caller
+        /// enters and every later caller waits, without blocking its thread, until Release runs.
+        /// A blocked UI thread could not run the first caller's continuation and would hang.
         /// </summary>
         private async Task<bool> CheckAccessTokenAsync(CancellationToken ct, bool forceRefresh = false)
         {
@@ -653,7 +652,7 @@ namespace Api.Authentication.Sdk
             // Waits at most TimeoutInMilliseconds (7000 by default). If the wait times out, the
             // method returns true without refreshing, and the request goes ahead with whatever
             // token is currently held.
-            if (_Event.WaitOne(TimeSpan.FromMilliseconds(TimeoutInMilliseconds)))
+            if (await _Event.WaitAsync(TimeSpan.FromMilliseconds(TimeoutInMilliseconds)))
             {
                 Console.WriteLine($"AuthService - CheckAccessTokenAsync - Entered ({threadId})");
                 try
@@ -668,9 +667,9 @@ namespace Api.Authentication.Sdk
                 finally
                 {
                     Console.WriteLine($"AuthService - CheckAccessTokenAsync - Set ({threadId})");
-                    // Set runs in finally, so the next waiter is released even when
+                    // Release runs in finally, so the next waiter is released even when
                     // RefreshTokenAsync throws a SecurityException or a cancellation.
-                    _Event.Set();
+                    _Event.Release();
                 }
             }
             return true;
@@ -788,8 +787,8 @@ namespace Api.Authentication.Sdk
         private static AuthService _Instance;
 
         /// <summary>
-        /// Starts signaled so that the first token check can enter.
+        /// Starts free so that the first token check can enter.
         /// </summary>
-        private readonly AutoResetEvent _Event = new AutoResetEvent(true);
+        private readonly SemaphoreSlim _Event = new SemaphoreSlim(1, 1);
     }
 }
