@@ -191,6 +191,11 @@ namespace TalmeLix.ViewModel
 			{
 				ViewModelHelper.NotifyException(ex, AppResources.toast_error_credentials);
 			}
+			catch (OperationCanceledException) when (cts.IsCancellationRequested)
+			{
+				// The SDK throws, not returns false, when the progress dialog's Cancel cancels the login.
+				UserDialogs.Instance.Toast(AppResources.toast_login_cancel);
+			}
 			catch (Exception ex)
 			{
 				ViewModelHelper.NotifyException(ex);
