@@ -14,12 +14,13 @@ namespace Xamarin.Forms
 
         public static void Init(Context activity, Bundle bundle)
         {
-            if (IsInitialized) return;
+            // Each activity sets the device services again, whatever was set since the first one.
             Device.PlatformServices = new AndroidPlatformServices();
             Device.Info = new AndroidDeviceInfo();
+            DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
+            if (IsInitialized) return;
             Device.SetIdiom(TargetIdiom.Phone);
             Device.SetFlowDirection(FlowDirection.LeftToRight);
-            DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
             DependencyService.Register<IDeserializer, Deserializer>();
             AppIndexProvider = new AndroidAppIndexProvider();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
