@@ -22,7 +22,6 @@ namespace TalmeLix.Tests.Jobs
             var welcome = await app.WaitForAsync(() => app.Top as WelcomePage, "the welcome slides on a first run");
             Assert.IsType<LoginPage>(app.Main(() => ((NavigationPage)Application.Current.MainPage).CurrentPage));
             Tap(app, welcome, AppResources.button_skip);
-            await app.ViewModelAsync<LoginViewModel>();
 
             await app.SignInAsync(AppSession.Customer);
             app.Restart();
