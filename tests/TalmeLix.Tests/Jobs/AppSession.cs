@@ -42,6 +42,8 @@ namespace TalmeLix.Tests.Jobs
             Settings.LoginServerAddress = Url;
             Settings.ApiServerAddress = Url;
             Settings.GeoServerAddress = Url;
+            foreach (var queue in new[] { Acr.UserDialogs.UserDialogs.Answers, Android.App.Dialog.Answers, Plugin.Fingerprint.CrossFingerprint.Answers, Plugin.Permissions.CrossPermissions.Answers })
+                queue.Clear();
         }
 
         /// <summary>
@@ -68,8 +70,6 @@ namespace TalmeLix.Tests.Jobs
         void Launch()
         {
             ResetStatics();
-            foreach (var queue in new[] { Acr.UserDialogs.UserDialogs.Answers, Android.App.Dialog.Answers, Plugin.Fingerprint.CrossFingerprint.Answers, Plugin.Permissions.CrossPermissions.Answers })
-                queue.Clear();
             Console_.Clear();
             TestSetup.Fatal = null;
             Activity = new MainActivity();
