@@ -2,6 +2,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
+using Api.MISADEX.Sdk.Models.Shipments;
 using TalmeLix.Resources;
 using TalmeLix.View;
 using TalmeLix.ViewModel;
@@ -44,12 +46,111 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForAsync(() => list.Items.Count == 15 && !list.IsRefreshing && list.Status.IsLoaded, "the refreshed first page");
         }
 
+        [Fact]
+        public async Task Job13_FilterAndSortReloadTheListAndTheFilterButtonCountsTheGroups()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var list = await ShipmentsAsync(app);
+            var today = System.DateTime.Today;
+
+            var filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            await app.WaitForAsync(() => filter.Status.IsLoaded, "the filter's countries");
+            await PickCountryAsync(app, filter.SelectOrigin, "NL", apply: true);
+            await PickCountryAsync(app, filter.SelectDestination, "US", apply: true);
+            await PickCountryAsync(app, filter.SelectDestination, "GB", apply: false);
+            var dates = await OpenAsync<DateFilterViewModel>(app, filter.SelectShipDate, "Ship date");
+            app.Run(app.Main(() => dates.Presets.Single(p => p.StartDays == -29 && p.EndDays == 0)).ToggleChecked);
+            await BackToAsync<ShipmentFilterViewModel>(app, dates.Apply);
+            dates = await OpenAsync<DateFilterViewModel>(app, filter.SelectArrivalDate, "Arrival date");
+            Android.App.Dialog.Answers.Enqueue(today.AddDays(-25).ToString("yyyy-MM-dd"));
+            app.Run(dates.SelectStartDate);
+            await app.WaitForAsync(() => dates.StartDate == today.AddDays(-25) && dates.EndDate == today.AddDays(-25), "the picked start date on both ends");
+            Android.App.Dialog.Answers.Enqueue(today.AddDays(12).ToString("yyyy-MM-dd"));
+            app.Run(dates.SelectEndDate);
+            await app.WaitForAsync(() => dates.EndDate == today.AddDays(12), "the picked end date");
+            await BackToAsync<ShipmentFilterViewModel>(app, dates.Apply);
+            app.Run(filter.ToggleIsStatusShipped);
+            app.Run(filter.ToggleIsStatusDelivered);
+            await BackToAsync<MainViewModel>(app, filter.Apply);
+            await app.WaitForAsync(() => list.Status.IsLoaded && !list.IsBusy && list.FilterCount == 5, "the filtered list");
+            Assert.Equal(new long[] { 1001, 1007 }, Ids(app, list));
+
+            // The filter opens on the applied filters; Clear, then only the late ones.
+            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            await app.WaitForAsync(() => filter.Status.IsLoaded, "the filter's countries");
+            Assert.Equal(("NL", "US", true, false), app.Main(() => (filter.SelectedOriginCountries.Single().Code, filter.SelectedDestinationCountries.Single().Code, filter.IsStatusShipped, filter.IsLate)));
+            app.Run(filter.Clear);
+            app.Run(filter.ToggleIsLate);
+            await BackToAsync<MainViewModel>(app, filter.Apply);
+            await app.WaitForAsync(() => !list.IsBusy && list.FilterCount == 1 && list.Items.Count == 4, "the late shipments");
+            Assert.Equal(new long[] { 1002, 1006, 1012, 1018 }, Ids(app, list));
+
+            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            app.Run(filter.ToggleIsLate);
+            app.Run(filter.ToggleIsFlagged);
+            await BackToAsync<MainViewModel>(app, filter.Apply);
+            await app.WaitForAsync(() => !list.IsBusy && list.Items.Count == 2, "the flagged shipments");
+            Assert.Equal("1: 1001 1004", app.Main(() => list.FilterCount) + ": " + string.Join(" ", Ids(app, list)));
+
+            // Cancel closes the filter and keeps the list.
+            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            app.Run(filter.Clear);
+            await BackToAsync<MainViewModel>(app, filter.Cancel);
+            Assert.Equal("1: 1001 1004", app.Main(() => list.FilterCount) + ": " + string.Join(" ", Ids(app, list)));
+
+            // Each sort choice, both ways, without filters.
+            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            app.Run(filter.Clear);
+            await BackToAsync<MainViewModel>(app, filter.Apply);
+            await app.WaitForAsync(() => !list.IsBusy && list.FilterCount == 0 && list.Items.Count == 15, "the list without filters");
+            var keys = new Dictionary<string, System.Func<ShipmentSummary, object>>
+            {
+                ["arrivalDate"] = s => s.ArrivalDate, ["departureDate"] = s => s.DepartureDate, ["shipmentReference"] = s => s.References[0].Reference,
+                ["equipmentNumber"] = s => s.Equipment.Number, ["favourite"] = s => s.Favourite.Favourite
+            };
+            foreach (var (key, descending) in keys.Keys.SelectMany(k => new[] { (k, false), (k, true) }))
+            {
+                var sort = await OpenAsync<ShipmentSortViewModel>(app, list.ChangeSorting);
+                app.Run(app.Main(() => sort.Criteria.Single(c => c.Key == key)).ToggleChecked);
+                app.Run(descending ? sort.SetDescending : sort.SetAscending);
+                await BackToAsync<MainViewModel>(app, sort.Apply);
+                await app.WaitForAsync(() => !list.IsBusy && list.Status.IsLoaded && list.Items.Count == 15, "the list sorted by " + key);
+                var values = app.Main(() => list.Items.Select(i => keys[key](i.Item)).ToList());
+                Assert.Equal(descending ? values.OrderByDescending(v => v) : values.OrderBy(v => v), values);
+            }
+            var last = await OpenAsync<ShipmentSortViewModel>(app, list.ChangeSorting);
+            await BackToAsync<MainViewModel>(app, last.Cancel);
+        }
+
         static async Task<ShipmentListViewModel> ShipmentsAsync(AppSession app)
         {
             var list = app.Main(() => (ShipmentListViewModel)((TabbedPage)app.Top).Children[0].BindingContext);
             await app.WaitForAsync(() => list.Status.IsLoaded && !list.IsBusy, "the shipments");
             return list;
         }
+
+        static async Task<T> OpenAsync<T>(AppSession app, ICommand command, object parameter = null) where T : class
+        {
+            app.Run(command, parameter);
+            return await app.ViewModelAsync<T>();
+        }
+
+        /// <summary>Taps a modal's button and waits for the page under it.</summary>
+        static async Task BackToAsync<T>(AppSession app, ICommand command) where T : class
+        {
+            app.Run(command);
+            await app.ViewModelAsync<T>();
+        }
+
+        static async Task PickCountryAsync(AppSession app, ICommand open, string code, bool apply)
+        {
+            var countries = await OpenAsync<CountryFilterViewModel>(app, open, code);
+            var item = await app.WaitForAsync(() => countries.Items.SelectMany(g => g).FirstOrDefault(c => c.Key == code), "country " + code);
+            app.Run(item.ToggleChecked);
+            await BackToAsync<ShipmentFilterViewModel>(app, apply ? countries.Apply : countries.Cancel);
+        }
+
+        static long[] Ids(AppSession app, ShipmentListViewModel list) => app.Main(() => list.Items.Select(i => i.Item.Id).OrderBy(i => i).ToArray());
 
         static async Task SearchAsync(AppSession app, ShipmentListViewModel list, string text)
         {
