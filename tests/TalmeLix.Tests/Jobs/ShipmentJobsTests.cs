@@ -122,6 +122,33 @@ namespace TalmeLix.Tests.Jobs
             await BackToAsync<MainViewModel>(app, last.Cancel);
         }
 
+        [Fact]
+        public async Task Job14_AFavouriteChangesInTheListAndTheDetailAndComesFirst()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var list = await ShipmentsAsync(app);
+            Assert.Equal(new long[] { 1001, 1004 }, app.Main(() => list.Items.Where(i => i.IsFavourite).Select(i => i.Item.Id).ToArray()));
+            Assert.Equal(new long[] { 1001, 1004 }, app.Main(() => list.Items.Take(2).Select(i => i.Item.Id).OrderBy(i => i).ToArray()));
+
+            // The star on a row, then the list again: the flagged one comes first.
+            var row = app.Main(() => list.Items.Single(i => i.Item.Id == 1003));
+            app.Run(row.ToggleFavourite);
+            await app.WaitForPrintedAsync("POST /v1/users/me/favourites/talmelix/shipment -> 200");
+            app.Run(list.Refresh);
+            await app.WaitForAsync(() => !list.IsRefreshing && list.Status.IsLoaded && list.Items.Count == 15, "the refreshed list");
+            Assert.Equal(new long[] { 1001, 1003, 1004 }, app.Main(() => list.Items.Take(3).Where(i => i.IsFavourite).Select(i => i.Item.Id).OrderBy(i => i).ToArray()));
+
+            // The star in the detail's title changes the row too.
+            row = app.Main(() => list.Items.Single(i => i.Item.Id == 1003));
+            var detail = await OpenAsync<ShipmentDetailViewModel>(app, list.ListViewItemTapped, row);
+            await app.WaitForAsync(() => detail.Status.IsLoaded, "the detail");
+            Assert.True(app.Main(() => detail.IsFavourite));
+            app.Run(detail.ToggleFavourite);
+            await app.WaitForAsync(() => !row.IsFavourite, "the row's star off");
+            Assert.False(app.Main(() => detail.IsFavourite));
+            await app.WaitForPrintedAsync("DELETE /v1/users/me/favourites/talmelix/shipment/1003 -> 200");
+        }
+
         static async Task<ShipmentListViewModel> ShipmentsAsync(AppSession app)
         {
             var list = app.Main(() => (ShipmentListViewModel)((TabbedPage)app.Top).Children[0].BindingContext);
