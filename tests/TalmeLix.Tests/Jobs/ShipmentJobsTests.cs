@@ -149,6 +149,38 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForPrintedAsync("DELETE /v1/users/me/favourites/talmelix/shipment/1003 -> 200");
         }
 
+        [Fact]
+        public async Task Job15_TheDetailShowsTheSummaryAndOpensEachEntry()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var list = await ShipmentsAsync(app);
+            var detail = await DetailAsync(app, list, 1001);
+            Assert.Equal(("TLX-1001", 2, 1, true), app.Main(() => (detail.Shipment.References[0].Reference, detail.AttachmentCount, detail.RelatedCount, detail.ShowRelated)));
+            foreach (var (entry, type) in new (ICommand, System.Type)[] { (detail.NavigateTimeline, typeof(ShipmentDetailTimelineViewModel)), (detail.NavigateActivityFeed, typeof(ShipmentDetailActivitiesViewModel)),
+                (detail.NavigateAttachments, typeof(ShipmentDetailAttachmentsViewModel)), (detail.NavigateRelated, typeof(RelatedShipmentListViewModel)),
+                (detail.NavigateProducts, typeof(ShipmentDetailProductsViewModel)), (detail.NavigateParties, typeof(ShipmentDetailPartiesViewModel)) })
+            {
+                app.Run(entry);
+                await app.WaitForAsync(() => app.Top.BindingContext?.GetType() == type, type.Name);
+                await BackAsync(app);
+                await app.ViewModelAsync<ShipmentDetailViewModel>();
+            }
+
+            // Without related shipments the entry is hidden.
+            await BackAsync(app);
+            detail = await DetailAsync(app, list, 1003);
+            Assert.Equal((0, false), app.Main(() => (detail.RelatedCount, detail.ShowRelated)));
+
+            // An unknown id (here from an app link) stays not loaded.
+            await BackAsync(app);
+            await app.ViewModelAsync<MainViewModel>();
+            app.Main(() => app.Activity.PerformNewIntent(new Android.Content.Intent(Android.Content.Intent.ActionView).SetData(Android.Net.Uri.Parse("https://my.freight-portal.example/shipments/9999"))));
+            await app.WaitForPrintedAsync("GET /v2/shipments/9999?");
+            detail = await app.ViewModelAsync<ShipmentDetailViewModel>();
+            await app.WaitForAsync(() => !detail.IsBusy, "the end of the load");
+            Assert.Equal((false, null), app.Main(() => (detail.Status.IsLoaded, detail.Shipment)));
+        }
+
         static async Task<ShipmentListViewModel> ShipmentsAsync(AppSession app)
         {
             var list = app.Main(() => (ShipmentListViewModel)((TabbedPage)app.Top).Children[0].BindingContext);
@@ -176,6 +208,15 @@ namespace TalmeLix.Tests.Jobs
             app.Run(item.ToggleChecked);
             await BackToAsync<ShipmentFilterViewModel>(app, apply ? countries.Apply : countries.Cancel);
         }
+
+        static async Task<ShipmentDetailViewModel> DetailAsync(AppSession app, ShipmentListViewModel list, long id)
+        {
+            var detail = await OpenAsync<ShipmentDetailViewModel>(app, list.ListViewItemTapped, app.Main(() => list.Items.Single(i => i.Item.Id == id)));
+            await app.WaitForAsync(() => detail.Status.IsLoaded && !detail.IsBusy, "the detail of " + id);
+            return detail;
+        }
+
+        static Task BackAsync(AppSession app) => app.Main(() => Application.Current.MainPage.Navigation.PopAsync());
 
         static long[] Ids(AppSession app, ShipmentListViewModel list) => app.Main(() => list.Items.Select(i => i.Item.Id).OrderBy(i => i).ToArray());
 
