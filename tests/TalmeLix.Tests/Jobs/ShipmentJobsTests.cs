@@ -181,6 +181,30 @@ namespace TalmeLix.Tests.Jobs
             Assert.Equal((false, null), app.Main(() => (detail.Status.IsLoaded, detail.Shipment)));
         }
 
+        [Fact]
+        public async Task Job16_ShareSendsThePublicTrackingLinkOnlyWithACustomerReference()
+        {
+            // The seed with 1003's customer contact lacking its reference.
+            var seed = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
+            seed["shipments"].AsArray().Single(s => (long)s["id"] == 1003)["contacts"].AsArray().Single(c => (string)c["role"] == "serviceCustomer").AsObject().Remove("reference");
+            var path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(path, seed.ToJsonString());
+
+            using var app = await AppSession.StartAsync(AppSession.Customer, false, "--seed", path);
+            System.IO.File.Delete(path);
+            var list = await ShipmentsAsync(app);
+            var detail = await DetailAsync(app, list, 1001);
+            app.Run(detail.Share);
+            await app.WaitForPrintedAsync("[share] title: Share; subject: Claire Jansen shared a shipment with you; text: ; uri: https://tracking.example/public-tracking/TRACK-1001");
+
+            await BackAsync(app);
+            detail = await DetailAsync(app, list, 1003);
+            app.Run(detail.Share);
+            await app.WaitForPrintedAsync("GET /v2/shipments/1003/contacts?");
+            await app.WaitForAsync(() => !detail.IsBusy, "the end of the share");
+            Assert.Single(app.Printed.Split('\n'), l => l.StartsWith("[share]"));
+        }
+
         static async Task<ShipmentListViewModel> ShipmentsAsync(AppSession app)
         {
             var list = app.Main(() => (ShipmentListViewModel)((TabbedPage)app.Top).Children[0].BindingContext);
