@@ -32,7 +32,7 @@ namespace TalmeLix
 
         private HttpClient _Client;
         private static GeoService _Instance;
-        private const string _Url = "https://get.geojs.io/v1/ip/country.json";
+        private static string _Url => Settings.GeoServerAddress + "/v1/ip/country.json";
 
         public async Task<GeoInfo> GetGeoInfo()
         {

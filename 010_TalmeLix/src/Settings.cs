@@ -95,6 +95,15 @@ namespace TalmeLix
         }
 
         /// <summary>
+        /// Gets or sets the address of the geo lookup server.
+        /// </summary>
+        public static string GeoServerAddress
+        {
+            get => Preferences.Get(nameof(GeoServerAddress), "https://get.geojs.io");
+            set => Preferences.Set(nameof(GeoServerAddress), value);
+        }
+
+        /// <summary>
         /// Clears all user settings (so will not clear private setting like Authentication token).
         /// The fingerprint settings will be default to false (hence disable).
         /// </summary>

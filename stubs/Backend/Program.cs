@@ -17,7 +17,7 @@ public static class Program
     public static void Main(string[] args) => Start(args).WaitForShutdown();
 
     /// <summary>Builds and starts the backend. Arguments as on the command line: --urls (default http://127.0.0.1:5080), --seed,
-    /// --TokenLifetime (seconds), --ClientId/--ClientSecret (login host), --ApiClientId/--ApiClientSecret (Basic calls of the API host).</summary>
+    /// --TokenLifetime (seconds), --ClientId/--ClientSecret (login host), --ApiClientId/--ApiClientSecret (Basic calls of the API host), --Country (geo lookup).</summary>
     public static WebApplication Start(params string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
@@ -66,6 +66,11 @@ sealed partial class Server
         });
         MapLogin(app);
         MapApi(app);
+        // The geo lookup host (GeoService): the caller's country is the configured one (--Country, default NL).
+        app.MapGet("/v1/ip/country.json", (HttpContext c) => Json(new JsonObject
+        {
+            ["country"] = cfg["Country"] ?? "NL", ["name"] = S(List("countries").FirstOrDefault(x => S(x["code"]) == (cfg["Country"] ?? "NL"))?["name"]), ["ip"] = c.Connection.RemoteIpAddress?.ToString()
+        }));
     }
 
     // ---- Login host (AuthService, 002) ----

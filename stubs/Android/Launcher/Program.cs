@@ -31,6 +31,7 @@ static class Launcher
         var server = args.Length > 0 ? args[0] : "http://127.0.0.1:5080";
         TalmeLix.Settings.LoginServerAddress = server;
         TalmeLix.Settings.ApiServerAddress = server;
+        TalmeLix.Settings.GeoServerAddress = server;
 
         var activity = new TalmeLix.Droid.MainActivity();
         activity.PerformCreate(null);

@@ -41,6 +41,7 @@ namespace TalmeLix.Tests.Jobs
             Url = Backend.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
             Settings.LoginServerAddress = Url;
             Settings.ApiServerAddress = Url;
+            Settings.GeoServerAddress = Url;
         }
 
         /// <summary>

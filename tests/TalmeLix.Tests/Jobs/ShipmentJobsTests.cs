@@ -1,6 +1,7 @@
 // Jobs 12-19: the shipments tab, its filter and sort, favourites, the detail, sharing, the timeline, the map and leg info.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Api.MISADEX.Sdk.Models.Shipments;
@@ -8,6 +9,7 @@ using TalmeLix.Resources;
 using TalmeLix.View;
 using TalmeLix.ViewModel;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace TalmeLix.Tests.Jobs
@@ -184,14 +186,8 @@ namespace TalmeLix.Tests.Jobs
         [Fact]
         public async Task Job16_ShareSendsThePublicTrackingLinkOnlyWithACustomerReference()
         {
-            // The seed with 1003's customer contact lacking its reference.
-            var seed = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
-            seed["shipments"].AsArray().Single(s => (long)s["id"] == 1003)["contacts"].AsArray().Single(c => (string)c["role"] == "serviceCustomer").AsObject().Remove("reference");
-            var path = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(path, seed.ToJsonString());
-
-            using var app = await AppSession.StartAsync(AppSession.Customer, false, "--seed", path);
-            System.IO.File.Delete(path);
+            // 1003's customer contact without its reference.
+            using var app = await StartWithAsync(s => s["contacts"].AsArray().Single(c => (string)c["role"] == "serviceCustomer").AsObject().Remove("reference"));
             var list = await ShipmentsAsync(app);
             var detail = await DetailAsync(app, list, 1001);
             app.Run(detail.Share);
@@ -203,6 +199,49 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForPrintedAsync("GET /v2/shipments/1003/contacts?");
             await app.WaitForAsync(() => !detail.IsBusy, "the end of the share");
             Assert.Single(app.Printed.Split('\n'), l => l.StartsWith("[share]"));
+        }
+
+        [Fact]
+        public async Task Job17_TheTimelineListsTheStopsScrollsToTheCurrentOneAndExplains()
+        {
+            // A reefer: 1003's third stop has a temperature.
+            using var app = await StartWithAsync(s => s["locations"][2]["temperature"] = new JsonObject { ["degrees"] = -18, ["unit"] = "CEL" });
+            var list = await ShipmentsAsync(app);
+            var detail = await DetailAsync(app, list, 1003);
+            var timeline = await OpenAsync<ShipmentDetailTimelineViewModel>(app, detail.NavigateTimeline);
+            await app.WaitForAsync(() => timeline.Status.IsLoaded && timeline.RouteStatus.IsLoaded, "the timeline");
+            var page = app.Main(() => app.Top);
+            var lv = app.Main(() => All(page).OfType<ListView>().Single());
+            var cells = app.Main(() => timeline.Items.Select((item, i) => ((ViewCell)((ITemplatedItemsView<Cell>)lv).TemplatedItems[i]).View).ToArray());
+            Assert.Equal(new[] { "Suzhou, China", "Shanghai, China", "Rotterdam, Netherlands", "Amsterdam, Netherlands" }, app.Main(() => cells.Select(c => Label(c, "Location").Text)));
+
+            // The stop reached last shows its actual arrival, the next one its planned arrival; the list scrolls to the former.
+            var (reached, next) = app.Main(() => (timeline.Items[2].Location.ArrivalDates, timeline.Items[3].Location.ArrivalDates));
+            Assert.Equal((reached.ActualDate.Value.ToString("d"), next.EstimatedDate.Value.ToString("d"), (System.DateTime?)null),
+                app.Main(() => (Label(cells[2], "ArrivalDate").Text, Label(cells[3], "ArrivalDate").Text, next.ActualDate)));
+            await app.WaitForAsync(() => timeline.ScrollToItem == timeline.Items[2], "the scroll to the current stop");
+
+            // The temperature of the reefer's stop and the carbon footprint explain themselves in a popup.
+            foreach (var (label, text) in new[] { (app.Main(() => Label(cells[2], "Temperature")), "info_shipmenttimeline_temperature"), (app.Main(() => Label(lv.FooterElement, "CarbonFootprint")), "info_shipmenttimeline_emission") })
+            {
+                Assert.True(app.Main(() => label.IsVisible && !string.IsNullOrEmpty(label.Text)));
+                Tap(app, label);
+                var popup = await app.ViewModelAsync<InfoPopupViewModel>();
+                Assert.Equal((app.Main(() => label.Text), Res(text)), (popup.Config.Title, popup.Config.Message.Template));
+                await BackToAsync<ShipmentDetailTimelineViewModel>(app, popup.Close);
+            }
+            Assert.False(app.Main(() => Label(cells[1], "Temperature").IsVisible));
+        }
+
+        /// <summary>Starts on the seed with shipment 1003 changed.</summary>
+        static Task<AppSession> StartWithAsync(System.Action<JsonNode> change)
+        {
+            var seed = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
+            change(seed["shipments"].AsArray().Single(s => (long)s["id"] == 1003));
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "seed-" + System.Guid.NewGuid() + ".json");
+            System.IO.File.WriteAllText(path, seed.ToJsonString());
+            try { return AppSession.StartAsync(AppSession.Customer, false, "--seed", path); }
+            finally { System.IO.File.Delete(path); }
         }
 
         static async Task<ShipmentListViewModel> ShipmentsAsync(AppSession app)
@@ -250,6 +289,11 @@ namespace TalmeLix.Tests.Jobs
             app.Run(list.Search);
             await app.WaitForAsync(() => list.Status.IsLoaded && !list.IsBusy, "the search for " + text);
         }
+
+        /// <summary>A tap on a view: its tap gesture's command with its parameter.</summary>
+        static void Tap(AppSession app, Xamarin.Forms.View view) => app.Main(() => { var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().Single(); tap.Command.Execute(tap.CommandParameter); });
+
+        static Label Label(Element e, string automationId) => All(e).OfType<Label>().Single(l => l.AutomationId == automationId);
 
         static string Res(string key) => AppResources.ResourceManager.GetString(key, AppResources.Culture);
 
