@@ -233,6 +233,30 @@ namespace TalmeLix.Tests.Jobs
             Assert.False(app.Main(() => Label(cells[1], "Temperature").IsVisible));
         }
 
+        [Fact]
+        public async Task Job18_TheRouteMapShowsThePinsTheVesselAndTheRoutesInView()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var list = await ShipmentsAsync(app);
+            var detail = await DetailAsync(app, list, 1001);
+            var timeline = await OpenAsync<ShipmentDetailTimelineViewModel>(app, detail.NavigateTimeline);
+            await app.WaitForAsync(() => timeline.Status.IsLoaded && timeline.RouteStatus.IsLoaded, "the timeline");
+            Tap(app, app.Main(() => (Xamarin.Forms.View)All(app.Top).OfType<ListView>().Single().HeaderElement));
+            var map = await app.ViewModelAsync<ShipmentDetailMapViewModel>();
+            await app.WaitForAsync(() => map.Status.IsLoaded && !map.IsBusy, "the map");
+            await app.WaitForPrintedAsync("GET /v1/ip/country.json -> 200");
+
+            // A pin per stop and one for the vessel half way on the sea leg; a travelled and a planned line per leg.
+            var pins = app.Main(() => map.Pins.Select(p => (p.Label, System.Math.Round(p.Position.Latitude, 3), System.Math.Round(p.Position.Longitude, 3))).ToArray());
+            Assert.Equal(new[] { ("Acme BV", 52.37, 4.9), ("Rotterdam", 51.95, 4.14), ("New York", 40.68, -74.04), ("Globex Inc", 41.88, -87.63), ("MSC Demo", 46.315, -34.95) }, pins);
+            var lines = app.Main(() => map.Polylines.Select(l => (l.StrokeColor.ToHex(), l.Positions.First().Latitude, l.Positions.Last().Latitude)).ToArray());
+            Assert.Equal(new[] { ("#FF003153", 52.37, 51.95), ("#FF9B9B9B", 51.95, 51.95), ("#FF003153", 51.95, 46.315), ("#FF9B9B9B", 46.315, 40.68), ("#FF003153", 40.68, 40.68), ("#FF9B9B9B", 40.68, 41.88) }, lines);
+            var target = app.Main(() => map.CameraPosition.Target);
+            Assert.Equal((46.525, -41.365), (System.Math.Round(target.Latitude, 3), System.Math.Round(target.Longitude, 3)));
+
+            await BackToAsync<ShipmentDetailTimelineViewModel>(app, map.Cancel);
+        }
+
         /// <summary>Starts on the seed with shipment 1003 changed.</summary>
         static Task<AppSession> StartWithAsync(System.Action<JsonNode> change)
         {
