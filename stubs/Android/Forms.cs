@@ -14,12 +14,13 @@ namespace Xamarin.Forms
 
         public static void Init(Context activity, Bundle bundle)
         {
-            if (IsInitialized) return;
+            // Each activity's Init installs the platform services again; the registrations are made once.
             Device.PlatformServices = new AndroidPlatformServices();
             Device.Info = new AndroidDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             Device.SetFlowDirection(FlowDirection.LeftToRight);
             DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
+            if (IsInitialized) return;
             DependencyService.Register<IDeserializer, Deserializer>();
             AppIndexProvider = new AndroidAppIndexProvider();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
