@@ -1,7 +1,6 @@
 // Jobs 12-19: the shipments tab, its filter and sort, favourites, the detail, sharing, the timeline, the map and leg info.
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Api.MISADEX.Sdk.Models.Shipments;
@@ -28,7 +27,7 @@ namespace TalmeLix.Tests.Jobs
             // A row above the last ones loads nothing; the last row loads the next (and last) page.
             app.Run(list.ListViewItemAppearing, app.Main(() => list.Items[5]));
             app.Run(list.ListViewItemAppearing, app.Main(() => list.Items[14]));
-            await app.WaitForAsync(() => list.Items.Count == 18 && endOfList.IsVisible, "the second page and the end of the list");
+            await app.WaitForAsync(() => list.Items.Count == 18 && endOfList.IsVisible && !list.IsBusy, "the second page and the end of the list");
             Assert.Equal(Res("label_end_of_list"), app.Main(() => endOfList.Text));
 
             await SearchAsync(app, list, "TLX-1003");
@@ -43,7 +42,7 @@ namespace TalmeLix.Tests.Jobs
             app.Run(list.ClearFilterReference);
             await app.WaitForAsync(() => list.Items.Count == 15 && !list.IsBusy, "the list without the search");
             app.Run(list.ListViewItemAppearing, app.Main(() => list.Items[14]));
-            await app.WaitForAsync(() => list.Items.Count == 18, "the second page");
+            await app.WaitForAsync(() => list.Items.Count == 18 && !list.IsBusy, "the second page");
             app.Run(list.Refresh);
             await app.WaitForAsync(() => list.Items.Count == 15 && !list.IsRefreshing && list.Status.IsLoaded, "the refreshed first page");
         }
@@ -55,8 +54,7 @@ namespace TalmeLix.Tests.Jobs
             var list = await ShipmentsAsync(app);
             var today = System.DateTime.Today;
 
-            var filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
-            await app.WaitForAsync(() => filter.Status.IsLoaded, "the filter's countries");
+            var filter = await FilterAsync(app, list);
             await PickCountryAsync(app, filter.SelectOrigin, "NL", apply: true);
             await PickCountryAsync(app, filter.SelectDestination, "US", apply: true);
             await PickCountryAsync(app, filter.SelectDestination, "GB", apply: false);
@@ -78,8 +76,7 @@ namespace TalmeLix.Tests.Jobs
             Assert.Equal(new long[] { 1001, 1007 }, Ids(app, list));
 
             // The filter opens on the applied filters; Clear, then only the late ones.
-            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
-            await app.WaitForAsync(() => filter.Status.IsLoaded, "the filter's countries");
+            filter = await FilterAsync(app, list);
             Assert.Equal(("NL", "US", true, false), app.Main(() => (filter.SelectedOriginCountries.Single().Code, filter.SelectedDestinationCountries.Single().Code, filter.IsStatusShipped, filter.IsLate)));
             app.Run(filter.Clear);
             app.Run(filter.ToggleIsLate);
@@ -87,7 +84,7 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForAsync(() => !list.IsBusy && list.FilterCount == 1 && list.Items.Count == 4, "the late shipments");
             Assert.Equal(new long[] { 1002, 1006, 1012, 1018 }, Ids(app, list));
 
-            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            filter = await FilterAsync(app, list);
             app.Run(filter.ToggleIsLate);
             app.Run(filter.ToggleIsFlagged);
             await BackToAsync<MainViewModel>(app, filter.Apply);
@@ -95,13 +92,13 @@ namespace TalmeLix.Tests.Jobs
             Assert.Equal("1: 1001 1004", app.Main(() => list.FilterCount) + ": " + string.Join(" ", Ids(app, list)));
 
             // Cancel closes the filter and keeps the list.
-            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            filter = await FilterAsync(app, list);
             app.Run(filter.Clear);
             await BackToAsync<MainViewModel>(app, filter.Cancel);
             Assert.Equal("1: 1001 1004", app.Main(() => list.FilterCount) + ": " + string.Join(" ", Ids(app, list)));
 
             // Each sort choice, both ways, without filters.
-            filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            filter = await FilterAsync(app, list);
             app.Run(filter.Clear);
             await BackToAsync<MainViewModel>(app, filter.Apply);
             await app.WaitForAsync(() => !list.IsBusy && list.FilterCount == 0 && list.Items.Count == 15, "the list without filters");
@@ -137,13 +134,12 @@ namespace TalmeLix.Tests.Jobs
             app.Run(row.ToggleFavourite);
             await app.WaitForPrintedAsync("POST /v1/users/me/favourites/talmelix/shipment -> 200");
             app.Run(list.Refresh);
-            await app.WaitForAsync(() => !list.IsRefreshing && list.Status.IsLoaded && list.Items.Count == 15, "the refreshed list");
+            await app.WaitForAsync(() => !list.IsRefreshing && !list.IsBusy && list.Items.Count == 15, "the refreshed list");
             Assert.Equal(new long[] { 1001, 1003, 1004 }, app.Main(() => list.Items.Take(3).Where(i => i.IsFavourite).Select(i => i.Item.Id).OrderBy(i => i).ToArray()));
 
             // The star in the detail's title changes the row too.
             row = app.Main(() => list.Items.Single(i => i.Item.Id == 1003));
-            var detail = await OpenAsync<ShipmentDetailViewModel>(app, list.ListViewItemTapped, row);
-            await app.WaitForAsync(() => detail.Status.IsLoaded, "the detail");
+            var detail = await DetailAsync(app, list, 1003);
             Assert.True(app.Main(() => detail.IsFavourite));
             app.Run(detail.ToggleFavourite);
             await app.WaitForAsync(() => !row.IsFavourite, "the row's star off");
@@ -165,7 +161,7 @@ namespace TalmeLix.Tests.Jobs
                 app.Run(entry);
                 await app.WaitForAsync(() => app.Top.BindingContext?.GetType() == type, type.Name);
                 await BackAsync(app);
-                await app.ViewModelAsync<ShipmentDetailViewModel>();
+                await app.WaitForAsync(() => app.Top.BindingContext == detail && !detail.IsBusy, "the detail again");
             }
 
             // Without related shipments the entry is hidden.
@@ -186,17 +182,18 @@ namespace TalmeLix.Tests.Jobs
         [Fact]
         public async Task Job16_ShareSendsThePublicTrackingLinkOnlyWithACustomerReference()
         {
-            // 1003's customer contact without its reference.
-            using var app = await StartWithAsync(s => s["contacts"].AsArray().Single(c => (string)c["role"] == "serviceCustomer").AsObject().Remove("reference"));
+            using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await ShipmentsAsync(app);
             var detail = await DetailAsync(app, list, 1001);
             app.Run(detail.Share);
             await app.WaitForPrintedAsync("[share] title: Share; subject: Claire Jansen shared a shipment with you; text: ; uri: https://tracking.example/public-tracking/TRACK-1001");
 
+            // 1021's customer contact has no reference.
             await BackAsync(app);
-            detail = await DetailAsync(app, list, 1003);
+            await SearchAsync(app, list, "TLX-1021");
+            detail = await DetailAsync(app, list, 1021);
             app.Run(detail.Share);
-            await app.WaitForPrintedAsync("GET /v2/shipments/1003/contacts?");
+            await app.WaitForPrintedAsync("GET /v2/shipments/1021/contacts?");
             await app.WaitForAsync(() => !detail.IsBusy, "the end of the share");
             Assert.Single(app.Printed.Split('\n'), l => l.StartsWith("[share]"));
         }
@@ -204,25 +201,20 @@ namespace TalmeLix.Tests.Jobs
         [Fact]
         public async Task Job17_TheTimelineListsTheStopsScrollsToTheCurrentOneAndExplains()
         {
-            // A reefer: 1003's third stop has a temperature.
-            using var app = await StartWithAsync(s => s["locations"][2]["temperature"] = new JsonObject { ["degrees"] = -18, ["unit"] = "CEL" });
-            var list = await ShipmentsAsync(app);
-            var detail = await DetailAsync(app, list, 1003);
-            var timeline = await OpenAsync<ShipmentDetailTimelineViewModel>(app, detail.NavigateTimeline);
-            await app.WaitForAsync(() => timeline.Status.IsLoaded && timeline.RouteStatus.IsLoaded, "the timeline");
-            var page = app.Main(() => app.Top);
-            var lv = app.Main(() => All(page).OfType<ListView>().Single());
-            var cells = app.Main(() => timeline.Items.Select((item, i) => ((ViewCell)((ITemplatedItemsView<Cell>)lv).TemplatedItems[i]).View).ToArray());
-            Assert.Equal(new[] { "Suzhou, China", "Shanghai, China", "Rotterdam, Netherlands", "Amsterdam, Netherlands" }, app.Main(() => cells.Select(c => Label(c, "Location").Text)));
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var timeline = await TimelineAsync(app);
+            var lv = app.Main(() => All(app.Top).OfType<ListView>().Single());
+            var cells = Cells(app, lv);
+            Assert.Equal(new[] { "Amsterdam, Netherlands", "Rotterdam, Netherlands", "New York, United States", "Chicago, United States" }, app.Main(() => cells.Select(c => Label(c, "Location").Text)));
 
             // The stop reached last shows its actual arrival, the next one its planned arrival; the list scrolls to the former.
-            var (reached, next) = app.Main(() => (timeline.Items[2].Location.ArrivalDates, timeline.Items[3].Location.ArrivalDates));
+            var (reached, next) = app.Main(() => (timeline.Items[1].Location.ArrivalDates, timeline.Items[2].Location.ArrivalDates));
             Assert.Equal((reached.ActualDate.Value.ToString("d"), next.EstimatedDate.Value.ToString("d"), (System.DateTime?)null),
-                app.Main(() => (Label(cells[2], "ArrivalDate").Text, Label(cells[3], "ArrivalDate").Text, next.ActualDate)));
-            await app.WaitForAsync(() => timeline.ScrollToItem == timeline.Items[2], "the scroll to the current stop");
+                app.Main(() => (Label(cells[1], "ArrivalDate").Text, Label(cells[2], "ArrivalDate").Text, next.ActualDate)));
+            await app.WaitForAsync(() => timeline.ScrollToItem == timeline.Items[1], "the scroll to the current stop");
 
-            // The temperature of the reefer's stop and the carbon footprint explain themselves in a popup.
-            foreach (var (label, text) in new[] { (app.Main(() => Label(cells[2], "Temperature")), "info_shipmenttimeline_temperature"), (app.Main(() => Label(lv.FooterElement, "CarbonFootprint")), "info_shipmenttimeline_emission") })
+            // The temperature measured at a stop and the carbon footprint explain themselves in a popup.
+            foreach (var (label, text) in new[] { (app.Main(() => Label(cells[1], "Temperature")), "info_shipmenttimeline_temperature"), (app.Main(() => Label(lv.FooterElement, "CarbonFootprint")), "info_shipmenttimeline_emission") })
             {
                 Assert.True(app.Main(() => label.IsVisible && !string.IsNullOrEmpty(label.Text)));
                 Tap(app, label);
@@ -230,17 +222,14 @@ namespace TalmeLix.Tests.Jobs
                 Assert.Equal((app.Main(() => label.Text), Res(text)), (popup.Config.Title, popup.Config.Message.Template));
                 await BackToAsync<ShipmentDetailTimelineViewModel>(app, popup.Close);
             }
-            Assert.False(app.Main(() => Label(cells[1], "Temperature").IsVisible));
+            Assert.False(app.Main(() => Label(cells[2], "Temperature").IsVisible));
         }
 
         [Fact]
         public async Task Job18_TheRouteMapShowsThePinsTheVesselAndTheRoutesInView()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
-            var list = await ShipmentsAsync(app);
-            var detail = await DetailAsync(app, list, 1001);
-            var timeline = await OpenAsync<ShipmentDetailTimelineViewModel>(app, detail.NavigateTimeline);
-            await app.WaitForAsync(() => timeline.Status.IsLoaded && timeline.RouteStatus.IsLoaded, "the timeline");
+            var timeline = await TimelineAsync(app);
             Tap(app, app.Main(() => (Xamarin.Forms.View)All(app.Top).OfType<ListView>().Single().HeaderElement));
             var map = await app.ViewModelAsync<ShipmentDetailMapViewModel>();
             await app.WaitForAsync(() => map.Status.IsLoaded && !map.IsBusy, "the map");
@@ -257,15 +246,29 @@ namespace TalmeLix.Tests.Jobs
             await BackToAsync<ShipmentDetailTimelineViewModel>(app, map.Cancel);
         }
 
-        /// <summary>Starts on the seed with shipment 1003 changed.</summary>
-        static Task<AppSession> StartWithAsync(System.Action<JsonNode> change)
+        [Fact]
+        public async Task Job19_LegInfoShowsTheEndsDatesDistanceEmissionAndTheVesselOfASeaLeg()
         {
-            var seed = JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "seed.json")));
-            change(seed["shipments"].AsArray().Single(s => (long)s["id"] == 1003));
-            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "seed-" + System.Guid.NewGuid() + ".json");
-            System.IO.File.WriteAllText(path, seed.ToJsonString());
-            try { return AppSession.StartAsync(AppSession.Customer, false, "--seed", path); }
-            finally { System.IO.File.Delete(path); }
+            using var app = await AppSession.StartAsync(AppSession.Customer);
+            var timeline = await TimelineAsync(app);
+            var cells = Cells(app, app.Main(() => All(app.Top).OfType<ListView>().Single()));
+
+            // The sea leg from Rotterdam.
+            Tap(app, app.Main(() => Label(cells[1], "LegInfo")));
+            var leg = await app.ViewModelAsync<LegInfoViewModel>();
+            var page = app.Main(() => app.Top);
+            var shown = app.Main(() => All(page).OfType<Label>().Where(l => l.AutomationId != null && Visible(l)).ToDictionary(l => l.AutomationId, l => l.Text));
+            Assert.Equal(new[] { "arrivalDate", "arrivalDateLabel", "departureDate", "departureDateLabel", "destination", "distance", "legCarbonFootprint", "origin", "vesselName", "voyageNumber" }, shown.Keys.OrderBy(k => k, System.StringComparer.Ordinal));
+            Assert.Equal(("Rotterdam, Netherlands", "New York, United States", "MSC Demo", "100W"), (shown["origin"], shown["destination"], shown["vesselName"], shown["voyageNumber"]));
+            Assert.Equal((Res("label_actual_departuredate"), Res("label_estimated_arrivaldate")), (shown["departureDateLabel"], shown["arrivalDateLabel"]));
+            Assert.Equal(("5,835 km", "4,756.10 kg CO₂"), (shown["distance"], shown["legCarbonFootprint"]));
+
+            // A road leg has no vessel.
+            await BackAsync(app);
+            await app.WaitForAsync(() => app.Top.BindingContext == timeline && !timeline.IsBusy, "the timeline again");
+            Tap(app, app.Main(() => Label(cells[0], "LegInfo")));
+            await app.WaitForAsync(() => app.Top.BindingContext is LegInfoViewModel other && other != leg, "the road leg");
+            Assert.False(app.Main(() => ((LegInfoViewModel)app.Top.BindingContext).ShowVesselInfo || Visible(Label(app.Top, "vesselName"))));
         }
 
         static async Task<ShipmentListViewModel> ShipmentsAsync(AppSession app)
@@ -275,17 +278,37 @@ namespace TalmeLix.Tests.Jobs
             return list;
         }
 
+        /// <summary>Shipment 1001's timeline, reached from the list and the detail.</summary>
+        static async Task<ShipmentDetailTimelineViewModel> TimelineAsync(AppSession app)
+        {
+            var detail = await DetailAsync(app, await ShipmentsAsync(app), 1001);
+            var timeline = await OpenAsync<ShipmentDetailTimelineViewModel>(app, detail.NavigateTimeline);
+            await app.WaitForAsync(() => timeline.RouteStatus.IsLoaded && !timeline.IsBusy, "the timeline");
+            return timeline;
+        }
+
+        /// <summary>The timeline's rows as the list view makes them.</summary>
+        static Xamarin.Forms.View[] Cells(AppSession app, ListView lv)
+            => app.Main(() => Enumerable.Range(0, ((ITemplatedItemsView<Cell>)lv).TemplatedItems.Count).Select(i => ((ViewCell)((ITemplatedItemsView<Cell>)lv).TemplatedItems[i]).View).ToArray());
+
         static async Task<T> OpenAsync<T>(AppSession app, ICommand command, object parameter = null) where T : class
         {
             app.Run(command, parameter);
             return await app.ViewModelAsync<T>();
         }
 
-        /// <summary>Taps a modal's button and waits for the page under it.</summary>
+        /// <summary>Taps a modal's button and waits for the page under it, ready for the next tap.</summary>
         static async Task BackToAsync<T>(AppSession app, ICommand command) where T : class
         {
             app.Run(command);
-            await app.ViewModelAsync<T>();
+            await app.WaitForAsync(() => app.Top?.BindingContext is T vm && !(vm is global::Xam.MVVM.BaseViewModel b && b.IsBusy), typeof(T).Name);
+        }
+
+        static async Task<ShipmentFilterViewModel> FilterAsync(AppSession app, ShipmentListViewModel list)
+        {
+            var filter = await OpenAsync<ShipmentFilterViewModel>(app, list.ChangeFilters);
+            await app.WaitForAsync(() => filter.Status.IsLoaded && !filter.IsBusy, "the filter's countries");
+            return filter;
         }
 
         static async Task PickCountryAsync(AppSession app, ICommand open, string code, bool apply)
@@ -318,6 +341,9 @@ namespace TalmeLix.Tests.Jobs
         static void Tap(AppSession app, Xamarin.Forms.View view) => app.Main(() => { var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().Single(); tap.Command.Execute(tap.CommandParameter); });
 
         static Label Label(Element e, string automationId) => All(e).OfType<Label>().Single(l => l.AutomationId == automationId);
+
+        /// <summary>Shown: it and every parent are visible.</summary>
+        static bool Visible(Element e) => e == null || e is Page || (!(e is VisualElement v) || v.IsVisible) && Visible(e.Parent);
 
         static string Res(string key) => AppResources.ResourceManager.GetString(key, AppResources.Culture);
 
