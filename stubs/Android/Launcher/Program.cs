@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using Android.Content;
@@ -10,7 +11,8 @@ using Android.OS;
 
 // Usage: Launcher [server address, default http://127.0.0.1:5080] < answers
 // Each input line is "queue: answer" (dialog, android, fingerprint, permission, location, place; no known prefix: dialog),
-// "link: URL" (an app link intent) or "back" (the back button); commands wait until the app is quiet.
+// "link: URL" (an app link intent), "back" (the back button), "set: Name=text" or "tap: Name" (on the page on top's view model);
+// commands wait until the app is quiet.
 static class Launcher
 {
     static readonly QuietWriter output = new QuietWriter(Console.Out);
@@ -47,6 +49,7 @@ static class Launcher
             var value = colon < 0 ? line.Trim() : line.Substring(colon + 1).Trim();
             if (kind == "link") { WaitQuiet(); activity.PerformNewIntent(new Intent(Intent.ActionView).SetData(Android.Net.Uri.Parse(value))); }
             else if (kind == "back") { WaitQuiet(); activity.PerformBackPressed(); }
+            else if (kind == "set" || kind == "tap") { WaitQuiet(); Looper.MainLooper.Invoke(() => Act(kind, value)); }
             else if (queues.TryGetValue(kind, out var queue)) queue.Enqueue(value);
             else queues["dialog"].Enqueue(line.Trim());
         }
@@ -57,6 +60,24 @@ static class Launcher
         activity.PerformDestroy();
         WaitQuiet();
     }
+
+    /// <summary>What a person does on the page on top: "set: Name=text" types into the entry bound to Name, "tap: Name" taps the button bound to the command Name, or else the button with that text.</summary>
+    static void Act(string kind, string value)
+    {
+        var page = (Xamarin.Forms.Page)Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault()
+                   ?? Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() ?? Xamarin.Forms.Application.Current.MainPage;
+        while (page is Xamarin.Forms.NavigationPage navigation) page = navigation.CurrentPage;
+        var name = kind == "set" ? value.Split('=')[0].Trim() : value;
+        var property = page.BindingContext?.GetType().GetProperty(name);
+        var button = Descendants(page).OfType<Xamarin.Forms.Button>().FirstOrDefault(b => b.IsVisible && b.Text == name);
+        if (property == null && kind == "tap" && button != null) ((Xamarin.Forms.IButtonController)button).SendClicked();
+        else if (property == null) Console.WriteLine($"[launcher] {page.GetType().Name} has no {name}");
+        else if (kind == "set") property.SetValue(page.BindingContext, value.Substring(value.IndexOf('=') + 1).Trim());
+        else ((System.Windows.Input.ICommand)property.GetValue(page.BindingContext)).Execute(null);
+    }
+
+    static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element element)
+        => ((Xamarin.Forms.IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
     /// <summary>Waits until the main thread is idle and nothing was printed for two seconds (at most a minute).</summary>
     static void WaitQuiet()
