@@ -84,8 +84,8 @@ namespace TalmeLix
                     return InvariantResources.emission_diesel;
                 case EmissionUnitCode.MJ:
                     return InvariantResources.emission_megajoule;
-                // Both tonne units share one label, so a per-100-kilometre value is labelled the
-                // same as an absolute one.
+                // Both tonne units share one label, so a long ton is labelled the same as a
+                // metric tonne.
                 case EmissionUnitCode.TNE:
                 case EmissionUnitCode.LTN:
                     return InvariantResources.emission_tonnes;

@@ -94,7 +94,7 @@ namespace TalmeLix.Droid.Renderers
             // Children order; with fewer entries than tabs this index throws.
             if (_bottomTabbedPage.PageBadge.Values.ToArray()[index].WillAutoHideWhenSelection)
             {
-                // Selecting a tab whose badge is marked hidden removes its badge.
+                // Selecting a tab whose badge is marked to hide on selection removes its badge.
                 CreatePageBadge(index, false, 0);
             }
         }
