@@ -4,9 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Linq;
-using System.Reactive.Threading.Tasks;
 using System.Text;
-using System.Threading.Tasks;
 using Newtonsoft.Json;
 
 namespace Akavache
@@ -15,7 +13,6 @@ namespace Akavache
     {
         IObservable<Unit> Insert(string key, byte[] data, DateTimeOffset? absoluteExpiration = null);
         IObservable<byte[]> Get(string key);
-        IObservable<Unit> Invalidate(string key);
         IObservable<Unit> InvalidateAll();
     }
 
@@ -25,10 +22,6 @@ namespace Akavache
     public static class BlobCache
     {
         public static IBlobCache LocalMachine { get; } = new InMemoryBlobCache();
-
-        public static IBlobCache UserAccount { get; } = new InMemoryBlobCache();
-
-        public static IBlobCache InMemory { get; } = new InMemoryBlobCache();
 
         public static void EnsureInitialized()
         {
@@ -55,12 +48,6 @@ namespace Akavache
             return entry.Data != null ? Observable.Return(entry.Data) : Observable.Throw<byte[]>(new KeyNotFoundException($"The key '{key}' isn't in the cache."));
         }
 
-        public IObservable<Unit> Invalidate(string key)
-        {
-            _Entries.TryRemove(key, out _);
-            return Observable.Return(Unit.Default);
-        }
-
         public IObservable<Unit> InvalidateAll()
         {
             _Entries.Clear();
@@ -75,25 +62,5 @@ namespace Akavache
 
         public static IObservable<T> GetObject<T>(this IBlobCache blobCache, string key)
             => blobCache.Get(key).Select(data => JsonConvert.DeserializeObject<T>(Encoding.UTF8.GetString(data)));
-
-        public static IObservable<T> GetOrFetchObject<T>(this IBlobCache blobCache, string key, Func<Task<T>> fetchFunc, DateTimeOffset? absoluteExpiration = null)
-        {
-            async Task<T> GetOrFetchAsync()
-            {
-                try
-                {
-                    return await blobCache.GetObject<T>(key);
-                }
-                catch (KeyNotFoundException)
-                {
-                    var value = await fetchFunc();
-                    await blobCache.InsertObject(key, value, absoluteExpiration);
-                    return value;
-                }
-            }
-            return GetOrFetchAsync().ToObservable();
-        }
-
-        public static IObservable<Unit> InvalidateObject<T>(this IBlobCache blobCache, string key) => blobCache.Invalidate(key);
     }
 }

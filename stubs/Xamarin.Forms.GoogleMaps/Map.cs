@@ -118,30 +118,23 @@ namespace Xamarin.Forms.GoogleMaps
     {
     }
 
-    /// <summary>A pin image: a default marker of a colour, or image data read from a stream.</summary>
+    /// <summary>A pin image: image data read from a stream.</summary>
     public sealed class BitmapDescriptor
     {
-        internal BitmapDescriptor(Color color, byte[] data)
-        {
-            Color = color;
-            Data = data;
-        }
+        internal BitmapDescriptor(byte[] data) => Data = data;
 
-        public Color Color { get; }
         public byte[] Data { get; }
     }
 
     public static class BitmapDescriptorFactory
     {
-        public static BitmapDescriptor DefaultMarker(Color color) => new BitmapDescriptor(color, null);
-
         public static BitmapDescriptor FromStream(Stream stream)
         {
             using (var copy = new MemoryStream())
             {
                 if (stream.CanSeek) stream.Position = 0;
                 stream.CopyTo(copy);
-                return new BitmapDescriptor(Color.Default, copy.ToArray());
+                return new BitmapDescriptor(copy.ToArray());
             }
         }
     }
