@@ -595,8 +595,8 @@ namespace TalmeLix
             {
                 return;
             }
-            // The UI work runs in its own task, so the timer thread does not wait on the popup.
-            Task.Run(async () =>
+            // The UI work is posted to the UI thread, so the timer thread does not wait on the popup.
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
             {
                 await NotifyImpersonationExpired();
                 await NavigationService.Instance.StopImpersonationAsync();
