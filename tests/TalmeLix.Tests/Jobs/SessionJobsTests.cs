@@ -245,6 +245,7 @@ namespace TalmeLix.Tests.Jobs
         {
             // On a later start the device's push preference is known.
             using var app = await AppSession.StartAsync(AppSession.Customer);
+            await app.WaitForPrintedAsync("POST /v1/users/me/notificationpreferences -> 200");
             app.Restart();
             await app.WaitForAsync(() => app.Top is MainPage && app.Printed.Contains("/v1/users/me/notificationpreferences/push-"), "the device's push preference");
             var more = (MoreViewModel)app.Main(() => ((MainPage)app.Top).Children[3].BindingContext);
