@@ -68,11 +68,7 @@ namespace TalmeLix
             if (string.IsNullOrEmpty(template))
                 return template;
 
-            var data = new Dictionary<string, object>();
-            foreach (var (key, value) in values)
-                data[key] = value;
-
-            return new StringRenderer(Template.Compile(template), null).Render(data);
+            return new StringRenderer(Template.Compile(template), null).Render(ToData(values));
         }
 
         public static string GetMustacheString(this ResourceManager resourceManager, string key, params (string Key, object Value)[] values)
@@ -88,11 +84,16 @@ namespace TalmeLix
             if (string.IsNullOrEmpty(pattern))
                 return pattern;
 
+            return FormatIcu(pattern, ToData(values), Culture, null);
+        }
+
+        /// <summary>The values by key; a later value of a key replaces an earlier one.</summary>
+        static Dictionary<string, object> ToData((string Key, object Value)[] values)
+        {
             var data = new Dictionary<string, object>();
             foreach (var (key, value) in values)
                 data[key] = value;
-
-            return FormatIcu(pattern, data, Culture, null);
+            return data;
         }
 
         static string FormatIcu(string pattern, IDictionary<string, object> values, CultureInfo culture, string hash)

@@ -69,15 +69,12 @@ static class Launcher
         while (page is Xamarin.Forms.NavigationPage navigation) page = navigation.CurrentPage;
         var name = kind == "set" ? value.Split('=')[0].Trim() : value;
         var property = page.BindingContext?.GetType().GetProperty(name);
-        var button = Descendants(page).OfType<Xamarin.Forms.Button>().FirstOrDefault(b => b.IsVisible && b.Text == name);
+        var button = page.Descendants().OfType<Xamarin.Forms.Button>().FirstOrDefault(b => b.IsVisible && b.Text == name);
         if (property == null && kind == "tap" && button != null) ((Xamarin.Forms.IButtonController)button).SendClicked();
         else if (property == null) Console.WriteLine($"[launcher] {page.GetType().Name} has no {name}");
         else if (kind == "set") property.SetValue(page.BindingContext, value.Substring(value.IndexOf('=') + 1).Trim());
         else ((System.Windows.Input.ICommand)property.GetValue(page.BindingContext)).Execute(null);
     }
-
-    static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element element)
-        => ((Xamarin.Forms.IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
     /// <summary>Waits until the main thread is idle and nothing was printed for two seconds (at most a minute).</summary>
     static void WaitQuiet()

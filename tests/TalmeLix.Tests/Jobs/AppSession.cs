@@ -115,6 +115,10 @@ namespace TalmeLix.Tests.Jobs
         public Task<TViewModel> ViewModelAsync<TViewModel>() where TViewModel : class
             => WaitForAsync(() => Top?.BindingContext as TViewModel, typeof(TViewModel).Name);
 
+        /// <summary>The view model once it has loaded and is no longer busy.</summary>
+        public Task<T> LoadedAsync<T>(T viewModel) where T : global::Xam.MVVM.BaseViewModel
+            => WaitForAsync(() => viewModel.Status.IsLoaded && !viewModel.IsBusy ? viewModel : null, typeof(T).Name + " loaded");
+
         /// <summary>Runs a bound command as a tap would, on the main thread.</summary>
         public void Run(ICommand command, object parameter = null) => Main(() => command.Execute(parameter));
 

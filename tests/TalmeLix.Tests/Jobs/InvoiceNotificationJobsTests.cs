@@ -21,7 +21,7 @@ namespace TalmeLix.Tests.Jobs
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
-            await Loaded(app, list);
+            await app.LoadedAsync(list);
 
             Assert.Equal("Overdue 2|Open 3|Paid 2|Processing 1", Groups(app, list));
             var first = app.Main(() => list.Items[0][0]);
@@ -32,12 +32,12 @@ namespace TalmeLix.Tests.Jobs
 
             app.Main(() => list.FilterReference = "INV-24002, INV-24005");
             app.Run(list.Search);
-            await Loaded(app, list);
+            await app.LoadedAsync(list);
             Assert.Equal("Overdue 1|Open 1", Groups(app, list));
 
             app.Main(() => list.FilterReference = "INV-99999");
             app.Run(list.Search);
-            await Loaded(app, list);
+            await app.LoadedAsync(list);
             Assert.Equal(AppResources.ResourceManager.GetString("label_no_searchresults"), await StatusMessage(app, app.Main(() => ((MainPage)app.Top).CurrentPage)));
         }
 
@@ -46,7 +46,7 @@ namespace TalmeLix.Tests.Jobs
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
-            await Loaded(app, list);
+            await app.LoadedAsync(list);
 
             app.Run(list.ChangeFilters);
             var filter = await app.ViewModelAsync<InvoiceFilterViewModel>();
@@ -106,7 +106,7 @@ namespace TalmeLix.Tests.Jobs
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
-            await Loaded(app, list);
+            await app.LoadedAsync(list);
 
             foreach (var (number, total, lines) in new[] { ("INV-24001", "1,850.00", AppResources.label_invoice_lines_invoice), ("INV-24004", "-250.00", AppResources.label_invoice_lines_creditnote) })
             {
@@ -134,7 +134,7 @@ namespace TalmeLix.Tests.Jobs
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var feed = await TabAsync<NotificationListViewModel>(app, 2);
-            await Loaded(app, feed);
+            await app.LoadedAsync(feed);
             var period = new ActivityFeedPeriod2StringConverter();
             Assert.Equal($"{AppResources.label_activityfeed_lastday} 2|{AppResources.label_activityfeed_earlier} 6",
                 app.Main(() => string.Join("|", feed.Items.Select(g => $"{period.Convert(g.Key, typeof(string), null, null)} {g.Count}"))));
@@ -156,7 +156,7 @@ namespace TalmeLix.Tests.Jobs
                 await app.WaitForAsync(() => app.Top is MainPage, "the notifications tab");
             }
             app.Run(feed.Refresh);
-            await Loaded(app, feed);
+            await app.LoadedAsync(feed);
             Assert.True(Row(7008).IsRead && Row(7005).IsRead && !Row(7006).IsRead);
         }
 
@@ -165,7 +165,7 @@ namespace TalmeLix.Tests.Jobs
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var feed = await TabAsync<NotificationListViewModel>(app, 2);
-            await Loaded(app, feed);
+            await app.LoadedAsync(feed);
             NotificationItem<NotificationSummary> Row(long id) => app.Main(() => feed.Items.SelectMany(g => g).Single(i => i.Item.Id == id));
             bool Listed(long id) => app.Main(() => feed.Items.SelectMany(g => g).Any(i => i.Item.Id == id));
 
@@ -174,7 +174,7 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForPrintedAsync("[toast] " + AppResources.toast_information_notification_delete);
             Assert.False(Listed(7006));
             app.Run(feed.Refresh);
-            await Loaded(app, feed);
+            await app.LoadedAsync(feed);
             Assert.False(Listed(7006));
 
             // A shipment kind leaves every preference without its event group; a billing kind turns billing off.
@@ -262,12 +262,10 @@ namespace TalmeLix.Tests.Jobs
         static async Task Reloaded(AppSession app, InvoiceListViewModel list)
         {
             await app.WaitForAsync(() => app.Top is MainPage, "the invoices tab");
-            await Loaded(app, list);
+            await app.LoadedAsync(list);
         }
 
         static string Numbers(AppSession app, InvoiceListViewModel list) => app.Main(() => string.Join(",", list.Items.SelectMany(g => g).Select(i => i.Number)));
-
-        static Task Loaded(AppSession app, global::Xam.MVVM.BaseViewModel vm) => app.WaitForAsync(() => vm.Status.IsLoaded && !vm.IsBusy, vm.GetType().Name + " loaded");
 
         static string Groups(AppSession app, InvoiceListViewModel list)
             => app.Main(() => string.Join("|", list.Items.Select(g => $"{new InvoiceStatusInfo2StringConverter().Convert(g.Key.Status, typeof(string), null, null)} {g.Key.Count}")));
@@ -298,7 +296,7 @@ namespace TalmeLix.Tests.Jobs
         static async Task<NotificationSettingsViewModel> OpenSettingsAsync(AppSession app)
         {
             var feed = await TabAsync<NotificationListViewModel>(app, 2);
-            await Loaded(app, feed);
+            await app.LoadedAsync(feed);
             Assert.True(feed.OpenSettings.CanExecute(null));
             app.Run(feed.OpenSettings);
             var settings = await app.ViewModelAsync<NotificationSettingsViewModel>();

@@ -41,7 +41,7 @@ namespace TalmeLix.Tests.Jobs
             using var app = await AppSession.StartAsync();
             app.Run((await app.ViewModelAsync<LoginViewModel>()).OpenSignUp);
             var signup = await app.ViewModelAsync<SignupViewModel>();
-            var button = app.Main(() => Descendants(app.Top).OfType<Button>().Single(b => b.Command == signup.CreateAccount));
+            var button = app.Main(() => app.Top.Descendants().OfType<Button>().Single(b => b.Command == signup.CreateAccount));
 
             Assert.False(app.Main(() => button.IsEnabled));
             app.Run(signup.TogglePrivacyStatement);
@@ -281,9 +281,6 @@ namespace TalmeLix.Tests.Jobs
             await app.WaitForAsync(() => app.Top is TPage, path);
             await app.Main(() => Application.Current.MainPage.Navigation.PopToRootAsync(false));
         }
-
-        static IEnumerable<Element> Descendants(Element element)
-            => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
 
         /// <summary>GETs from the backend with the app's own token: what the server now holds.</summary>
         static async Task<JsonNode> ServerAsync(AppSession app, string path, string token = null)

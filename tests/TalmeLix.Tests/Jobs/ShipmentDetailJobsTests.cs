@@ -25,7 +25,7 @@ namespace TalmeLix.Tests.Jobs
             var detail = await OpenShipmentAsync(app, 1001);
 
             app.Run(detail.NavigateActivityFeed);
-            var feed = await LoadedAsync(app, await app.ViewModelAsync<ShipmentDetailActivitiesViewModel>());
+            var feed = await app.LoadedAsync(await app.ViewModelAsync<ShipmentDetailActivitiesViewModel>());
             Assert.Equal(new[] { 100102L, 100101, 100104, 100103 }, app.Main(() => feed.Items.Select(i => i.Item.Id).ToArray()));
 
             Permissions.Answers.Enqueue("Granted");
@@ -126,11 +126,11 @@ namespace TalmeLix.Tests.Jobs
             Assert.Equal((true, 1), (detail.ShowRelated, detail.RelatedCount));
 
             app.Run(detail.NavigateRelated);
-            var related = await LoadedAsync(app, await app.ViewModelAsync<RelatedShipmentListViewModel>());
+            var related = await app.LoadedAsync(await app.ViewModelAsync<RelatedShipmentListViewModel>());
             Assert.Equal(new[] { 1002L }, app.Main(() => related.Items.Select(i => i.Item.Id).ToArray()));
 
             app.Run(related.ListViewItemTapped, app.Main(() => related.Items[0]));
-            var other = await LoadedAsync(app, await app.WaitForAsync(() => app.Top.BindingContext is ShipmentDetailViewModel d && d != detail ? d : null, "the related shipment"));
+            var other = await app.LoadedAsync(await app.WaitForAsync(() => app.Top.BindingContext is ShipmentDetailViewModel d && d != detail ? d : null, "the related shipment"));
             Assert.Equal((1002L, false), (other.Shipment.Id, other.ShowRelated));
             Assert.DoesNotContain("/v2/shipments/1002/related", app.Printed);
         }
@@ -142,7 +142,7 @@ namespace TalmeLix.Tests.Jobs
             var detail = await OpenShipmentAsync(app, 1001);
 
             app.Run(detail.NavigateProducts);
-            var products = await LoadedAsync(app, await app.ViewModelAsync<ShipmentDetailProductsViewModel>());
+            var products = await app.LoadedAsync(await app.ViewModelAsync<ShipmentDetailProductsViewModel>());
             Assert.Equal(new[] { ("SKU-100", 100), ("SKU-300", 150) }, app.Main(() => products.Items.Select(i => (i.Item.Code, i.Item.Quantity)).ToArray()));
 
             var row = app.Main(() => products.Items[0]);
@@ -194,13 +194,13 @@ namespace TalmeLix.Tests.Jobs
         {
             var list = await app.WaitForAsync(() => app.Top is MainPage main && main.Children[0].BindingContext is ShipmentListViewModel vm && vm.Status.IsLoaded ? vm : null, "the shipment list");
             app.Run(list.ListViewItemTapped, app.Main(() => list.Items.First(i => i.Item.Id == id)));
-            return await LoadedAsync(app, await app.ViewModelAsync<ShipmentDetailViewModel>());
+            return await app.LoadedAsync(await app.ViewModelAsync<ShipmentDetailViewModel>());
         }
 
         static async Task<ShipmentDetailAttachmentsViewModel> OpenAttachmentsAsync(AppSession app, long id)
         {
             app.Run((await OpenShipmentAsync(app, id)).NavigateAttachments);
-            return await LoadedAsync(app, await app.ViewModelAsync<ShipmentDetailAttachmentsViewModel>());
+            return await app.LoadedAsync(await app.ViewModelAsync<ShipmentDetailAttachmentsViewModel>());
         }
 
         /// <summary>Taps the document's row (answering the storage prompt when one is given) and waits for the viewer to load.</summary>
@@ -209,24 +209,21 @@ namespace TalmeLix.Tests.Jobs
             if (storage != null)
                 Permissions.Answers.Enqueue(storage);
             app.Run(attachments.ListViewItemTapped, app.Main(() => attachments.Items.First(i => i.Item.FileName == fileName)));
-            return await LoadedAsync(app, await app.WaitForAsync(() => app.Top.BindingContext is AttachmentViewModel vm && vm.FileName == fileName ? vm : null, fileName));
+            return await app.LoadedAsync(await app.WaitForAsync(() => app.Top.BindingContext is AttachmentViewModel vm && vm.FileName == fileName ? vm : null, fileName));
         }
 
         static async Task<ShipmentDetailPartiesViewModel> OpenPartiesAsync(AppSession app, ShipmentDetailViewModel detail)
         {
             app.Run(detail.NavigateParties);
-            return await LoadedAsync(app, await app.ViewModelAsync<ShipmentDetailPartiesViewModel>());
+            return await app.LoadedAsync(await app.ViewModelAsync<ShipmentDetailPartiesViewModel>());
         }
 
         static async Task<ShipmentDetailPartyViewModel> OpenPartyAsync(AppSession app, long id, string partyName)
         {
             var parties = await OpenPartiesAsync(app, await OpenShipmentAsync(app, id));
             app.Run(parties.ListViewItemTapped, app.Main(() => parties.Items.First(i => i.Party.Name == partyName)));
-            return await LoadedAsync(app, await app.ViewModelAsync<ShipmentDetailPartyViewModel>());
+            return await app.LoadedAsync(await app.ViewModelAsync<ShipmentDetailPartyViewModel>());
         }
-
-        static Task<T> LoadedAsync<T>(AppSession app, T viewModel) where T : BaseViewModel
-            => app.WaitForAsync(() => viewModel.Status.IsLoaded && !viewModel.IsBusy ? viewModel : null, typeof(T).Name + " loaded");
 
         /// <summary>The first element of type T on the page.</summary>
         static T Find<T>(Element element) where T : Element
