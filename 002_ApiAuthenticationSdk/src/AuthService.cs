@@ -487,6 +487,8 @@ namespace Api.Authentication.Sdk
                                 // clone. Only one retry is made. If the forced refresh returns
                                 // false, the original 401/403 response is returned.
                                 var req = await Api.Authentication.Sdk.Helpers.Helpers.CloneHttpRequestMessageAsync(request);
+                                // The first send merged the refused token into the request's own headers.
+                                req.Headers.Authorization = client.DefaultRequestHeaders.Authorization;
                                 response = await httpClient.SendAsync(req, completionOption, cancellationToken);
                             }
                         }

@@ -44,6 +44,7 @@ namespace TalmeLix
             auth.SetUser(rememberUserName ? userName : null, null);
             ApiClient.ClearUser(rememberUserName);
             await Cache.ClearBlobCacheAsync();
+            ProfileService.Instance.ClearCache();
         }
     }
 }

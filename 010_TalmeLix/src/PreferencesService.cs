@@ -510,13 +510,13 @@ namespace TalmeLix
     {
       if (!await ViewModelHelper.IsConnectedAsync(true)) return;
 
-      // With no cached device preference there is nothing to disable.
-      if (CurrentDeviceNotification?.Shipment == null) return;
-
       var cts = new CancellationTokenSource();
 
       // Reloads before writing so the update carries the latest server values apart from Enabled.
       await GetNotificationPreferencesAsync(cts.Token);
+
+      // With no device preference there is nothing to disable.
+      if (CurrentDeviceNotification?.Shipment == null) return;
 
       CurrentDeviceNotification.Shipment.Enabled = false;
       await UpdateNotificationPreferencesAsync(CurrentDeviceNotification.Id, CurrentDeviceNotification, cts.Token);

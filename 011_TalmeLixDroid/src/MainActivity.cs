@@ -49,6 +49,11 @@ namespace TalmeLix.Droid
             LoadApplication(new App());
         }
 
+        public override void OnBackPressed()
+        {
+            Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed);
+        }
+
         public void SetStatusColor(string hexColor)
         {
             SetStatusBarColor(Android.Graphics.Color.ParseColor(hexColor));

@@ -156,6 +156,9 @@ namespace TalmeLix.ViewModel
                 // Navigation to login happens after the inner try so that it runs outside the
                 // catch blocks but before IsBusy is cleared.
                 var reloginNeeded = false;
+                // The token is tied to the cancel button of the progress dialog; the SDK throws
+                // when it is cancelled, which is reported as cancelled, not as a failure.
+                var cts = new CancellationTokenSource();
                 try
                 {
 
@@ -164,11 +167,6 @@ namespace TalmeLix.ViewModel
 
                     if (!await ViewModelHelper.IsConnectedAsync())
                         return;
-
-                    // The token is tied to the cancel button of the progress dialog, which is why
-                    // a false result is checked against cancellation before being reported as a
-                    // failure.
-                    var cts = new CancellationTokenSource();
 
                     ViewModelHelper.ShowProgress(null, cts, AppResources.button_cancel);
 
@@ -214,6 +212,12 @@ namespace TalmeLix.ViewModel
                 catch (SecurityException)
                 {
                     reloginNeeded = true;
+                }
+                catch (OperationCanceledException) when (cts.IsCancellationRequested)
+                {
+                    UserDialogs.Instance.Toast(AppResources.toast_change_password_cancel);
+                    AnalyticsService.Instance?.TrackEvent("ChangePassword",
+                        new Dictionary<string, string> { { "Category", "Cancelled" } });
                 }
                 catch (Exception e)
                 {

@@ -73,6 +73,9 @@ namespace TalmeLix.ViewModel
             // A second tap while a request is running is ignored.
             if (!TrySetIsBusy()) return;
 
+            // The progress dialog's cancel button cancels this token; the SDK then throws, which is
+            // reported as cancelled, not as a failure.
+            var cts = new CancellationTokenSource();
             try
             {
                 // Validate UserName
@@ -80,9 +83,6 @@ namespace TalmeLix.ViewModel
 
                 if (!await ViewModelHelper.IsConnectedAsync()) return;
 
-                // The progress dialog's cancel button cancels this token, so a false result after
-                // cancelling is reported as cancelled, not as a failure.
-                var cts = new CancellationTokenSource();
                 ViewModelHelper.ShowProgress(null, cts, AppResources.button_cancel);
 
                 if (await ApiClient.AuthService.ForgotPasswordAsync(new UsernameModel { Username = UserName }, cts.Token))
@@ -115,6 +115,11 @@ namespace TalmeLix.ViewModel
             catch (SecurityException e)
             {
                 ViewModelHelper.NotifyException(e, AppResources.toast_error_forgot_password);
+            }
+            catch (OperationCanceledException) when (cts.IsCancellationRequested)
+            {
+                UserDialogs.Instance.Toast(AppResources.toast_forgot_password_cancelled);
+                AnalyticsService.Instance?.TrackEvent("ForgotPassword", new Dictionary<string, string> { { "Category", "Cancelled" } });
             }
             catch (Exception e)
             {

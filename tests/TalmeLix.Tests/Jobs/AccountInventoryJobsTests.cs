@@ -26,6 +26,14 @@ namespace TalmeLix.Tests.Jobs
             Assert.Equal(AppSession.Customer, Shown(app, "profileEmail"));
             Assert.Equal("+31 6 12345678", Shown(app, "profilePhoneNumber"));
             Assert.Equal(AppSession.Customer, Shown(app, "profileUsername"));
+
+            // After a sign-out, another user's sign-in shows that user's profile.
+            app.Activity.PerformBackPressed();
+            app.Answer("ok");
+            app.Run(More(app).SignOut);
+            await app.SignInAsync(AppSession.Staff);
+            await ProfileAsync(app);
+            Assert.Equal(("Sam Staff", "+31 10 7654321"), (Shown(app, "profileName"), Shown(app, "profilePhoneNumber")));
         }
 
         [Fact]
@@ -68,6 +76,9 @@ namespace TalmeLix.Tests.Jobs
             Assert.True(app.Top is ChangePasswordPage);
 
             app.Main(() => { change.CurrentPassword = AppSession.Password; change.NewPassword = "N3wPassw0rd"; });
+            app.Answer("cancel");
+            app.Run(change.ChangePassword);
+            await app.WaitForAsync(() => !change.IsBusy && app.Printed.Contains("[toast] " + AppResources.toast_change_password_cancel), "the cancel toast");
             app.Answer("ok");
             app.Run(change.ChangePassword);
             await app.WaitForPrintedAsync("[alert] " + AppResources.toast_success_change_password_title + ": " + AppResources.toast_success_change_password);

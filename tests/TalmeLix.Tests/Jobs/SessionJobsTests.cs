@@ -30,6 +30,9 @@ namespace TalmeLix.Tests.Jobs
             Assert.False(app.Main(() => forgot.IsUserNameValid));
 
             app.Main(() => forgot.UserName = AppSession.Customer);
+            app.Answer("cancel");
+            await Expect(app, forgot.ForgotPassword, "[toast] " + AppResources.toast_forgot_password_cancelled);
+            await app.WaitForAsync(() => !forgot.IsBusy, "the request to end");
             await Expect(app, forgot.ForgotPassword, "[alert] " + AppResources.dialog_title_success_forgot_password + ": " + AppResources.toast_success_forgot_password);
             await app.WaitForAsync(() => app.Top is LoginPage, "Login");
             Assert.Contains("Password recovery mail sent to " + AppSession.Customer, app.Printed);
@@ -83,9 +86,10 @@ namespace TalmeLix.Tests.Jobs
             }
             using (var app = await AppSession.StartAsync(backendArgs: new[] { "--seed", seed }))
             {
-                var popup = await SignInToTermsAsync(app, AppSession.Customer);
-                app.Run(popup.Cancel);
-                await app.WaitForAsync(() => app.Top is LoginPage, "Login after Decline");
+                // Android's back button on the popup declines, as the popup's own back handler says.
+                await SignInToTermsAsync(app, AppSession.Customer);
+                app.Activity.PerformBackPressed();
+                await app.WaitForAsync(() => app.Top is LoginPage, "Login after Back");
                 Assert.False(CurrentUser.IsLoggedIn);
             }
         }
@@ -243,11 +247,9 @@ namespace TalmeLix.Tests.Jobs
         [Fact]
         public async Task Job44_SignOutCancelStaysAndConfirmGivesLogin()
         {
-            // On a later start the device's push preference is known.
+            // The first sign-in on this device creates its push preference; the sign-out switches it off.
             using var app = await AppSession.StartAsync(AppSession.Customer);
             await app.WaitForPrintedAsync("POST /v1/users/me/notificationpreferences -> 200");
-            app.Restart();
-            await app.WaitForAsync(() => app.Top is MainPage && app.Printed.Contains("/v1/users/me/notificationpreferences/push-"), "the device's push preference");
             var more = (MoreViewModel)app.Main(() => ((MainPage)app.Top).Children[3].BindingContext);
 
             await Expect(app, more.SignOut, "[confirm] " + AppResources.question_logoff_title);

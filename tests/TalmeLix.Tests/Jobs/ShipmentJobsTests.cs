@@ -222,6 +222,11 @@ namespace TalmeLix.Tests.Jobs
                 Assert.Equal((app.Main(() => label.Text), Res(text)), (popup.Config.Title, popup.Config.Message.Template));
                 await BackToAsync<ShipmentDetailTimelineViewModel>(app, popup.Close);
             }
+            // Android's back button closes a popup, not the page under it.
+            Tap(app, app.Main(() => Label(lv.FooterElement, "CarbonFootprint")));
+            await app.ViewModelAsync<InfoPopupViewModel>();
+            app.Activity.PerformBackPressed();
+            await app.ViewModelAsync<ShipmentDetailTimelineViewModel>();
             Assert.False(app.Main(() => Label(cells[2], "Temperature").IsVisible));
         }
 

@@ -70,5 +70,23 @@ namespace TalmeLix.Tests.Sdk
             Assert.Equal($"GET /v1/invoices/7 [Bearer {fresh}]", handler.Log[1]);
             Assert.Equal("r2", auth.RefreshToken);
         }
+
+        [Fact]
+        public async Task ARefusedTokenIsRenewedAndTheRetryCarriesTheNewOne()
+        {
+            var fresh = Jwt(Later, ("perm", "invoices.read"));
+            var handler = new FakeHandler(r => r.RequestUri.AbsolutePath.StartsWith("/oauth2")
+                ? FakeHandler.Json($"{{\"access_token\":\"{fresh}\",\"refresh_token\":\"r2\"}}")
+                : FakeHandler.Json("{}", r.Headers.Authorization.Parameter == fresh ? System.Net.HttpStatusCode.OK : System.Net.HttpStatusCode.Unauthorized));
+            var auth = new AuthService(new HttpClient(handler));
+            auth.Init("http://login.test", "srv", "cid", "secret");
+            auth.SetUser("user", "pw", Jwt(Later, ("perm", "refused")), "r1");
+            BaseClient.Init("http://api.test/");
+
+            Assert.NotNull(await new InvoicesClient(new HttpClient(handler)).GetInvoiceAsync(auth.WithBearerTokenAsync, CancellationToken.None, 7));
+
+            Assert.Equal(3, handler.Log.Count);
+            Assert.Equal($"GET /v1/invoices/7 [Bearer {fresh}]", handler.Log[2]);
+        }
     }
 }
