@@ -38,7 +38,7 @@ namespace TalmeLix.ViewModel
         {
             // The base list is filled on the main thread because it is bound to the UI; group keys
             // are compared ordinally, so "a" and "A" form separate groups.
-            Device.BeginInvokeOnMainThread(() => base.SetItems(null, items, i => GetGroupKey(i), (x, y) => string.Equals(x, y, System.StringComparison.Ordinal)));
+            Device.BeginInvokeOnMainThread(() => base.SetItems(null, items, i => GetGroupKey(i), (x, y) => string.Equals(x, y, System.StringComparison.Ordinal), true));
         }
 
         private string GetGroupKey(CheckableItem<CountrySummary, string> item)

@@ -233,7 +233,7 @@ namespace TalmeLix.ViewModel
                     SetItems(Enumerable.Empty<NotificationSummary>(), 0, FirstPage);
                 }
 
-                await Cache.StoreInCacheAsync(PageName, Items,
+                await Cache.StoreInCacheAsync(PageName, Items.SelectMany(g => g).Where(i => !i.IsDummy).Select(i => i.Item).ToList(),
                     new DateTimeOffset(DateTime.Now).AddDays(1));
             });
 

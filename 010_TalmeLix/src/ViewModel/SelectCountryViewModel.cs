@@ -164,7 +164,7 @@ namespace TalmeLix.ViewModel
             Device.BeginInvokeOnMainThread(() =>
             {
                 // Set the result
-                base.SetItems(null, result, i => GetGroupKey(i.Item), (x, y) => CurrentItem<string>.Equals(x, y));
+                base.SetItems(null, result, i => GetGroupKey(i.Item), (x, y) => CurrentItem<string>.Equals(x, y), true);
             });
         }
         /// <summary>

@@ -201,9 +201,9 @@ namespace TalmeLix.ViewModel
             {
                 if (!await ViewModelHelper.IsConnectedAsync()) return;
 
-                // Shipment must already be loaded here; this line dereferences it without a null
-                // check. The references are a lazy query, evaluated by whichever target reads
-                // them.
+                // Shipment is loaded here: the page shows these buttons only with a shipment
+                // (Status Data). The references are a lazy query, evaluated by whichever target
+                // reads them.
                 var references = Shipment.References.Select(r => r.Reference);
 
                 switch (target)

@@ -44,6 +44,13 @@ namespace TalmeLix.Tests.Jobs
             var phone = await OpenAsync<ChangePhoneNumberViewModel>(app, profile.OpenPhoneNumber);
             Assert.Equal((31, "612345678"), app.Main(() => (phone.Prefix, phone.Number)));
 
+            // The dialling code picker's search narrows the list to its match, which sets the prefix.
+            var codes = await OpenAsync<SelectCountryViewModel>(app, phone.OpenCountryDialog);
+            app.Main(() => codes.SearchText = "Belg");
+            var belgium = await app.WaitForAsync(() => codes.Items.SelectMany(g => g).Select(c => c.Item.Name).SequenceEqual(new[] { "Belgium" }) ? codes.Items[0][0] : null, "only Belgium");
+            app.Run(codes.ListViewItemTapped, belgium);
+            await app.WaitForAsync(() => app.Top is ChangePhoneNumberPage && phone.Prefix == 32, "the prefix 32");
+
             Assert.Equal(AppResources.toast_error_prefix_phonnumber, Save(app, phone, 0, "612345678"));
             Assert.Equal(AppResources.toast_error_phonenumber_valid, Save(app, phone, 31, "12"));
             // An empty number clears the stored one; with none stored, an empty number is an error.
@@ -112,6 +119,9 @@ namespace TalmeLix.Tests.Jobs
 
             app.Run(settings.SelectRegion, "Region");
             var region = await app.ViewModelAsync<SelectRegionViewModel>();
+            // Each region reads its own English name.
+            var names = await app.WaitForAsync(() => region.Items.Count > 0 ? region.Items.SelectMany(g => g).ToDictionary(i => i.Key, i => i.EnglishName) : null, "the regions");
+            Assert.Equal(("Spanish (Argentina)", "French (Belgium)", "Dutch (Belgium)"), (names["es-AR"], names["fr-BE"], names["nl-BE"]));
             app.Main(() => region.SearchText = "United");
             var us = await app.WaitForAsync(() => region.Items.SelectMany(g => g).FirstOrDefault(i => i.Key == "en-US"), "the United States");
             app.Run(region.ListViewItemTapped, us);
@@ -160,7 +170,7 @@ namespace TalmeLix.Tests.Jobs
             using (var app = await AppSession.StartAsync(AppSession.Customer))
             {
                 var detail = await DetailAsync(app, 501);
-                Assert.Equal(("Acme BV", "Acme Sales", "Acme BV", "Rotterdam DC"), app.Main(() => (detail.Owner, detail.SoldBy, detail.Principal, detail.Location.Name)));
+                Assert.Equal(("Acme BV", "Acme Sales", "Acme BV", "Rotterdam DC"), (Shown(app, "Owner"), Shown(app, "SoldBy"), Shown(app, "Principal"), Shown(app, "Location")));
                 var pin = await app.WaitForAsync(() => detail.Pins.SingleOrDefault(), "the warehouse pin");
                 Assert.Equal((51.9, 4.4), (pin.Position.Latitude, pin.Position.Longitude));
                 app.Run(detail.NavigateLocation);

@@ -108,13 +108,14 @@ namespace TalmeLix.Tests.Jobs
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
             await app.LoadedAsync(list);
 
-            foreach (var (number, total, lines) in new[] { ("INV-24001", "1,850.00", AppResources.label_invoice_lines_invoice), ("INV-24004", "-250.00", AppResources.label_invoice_lines_creditnote) })
+            foreach (var (number, total, lines) in new[] { ("INV-24001", "1,850.00 1,528.93 321.07", AppResources.label_invoice_lines_invoice), ("INV-24004", "-250.00", AppResources.label_invoice_lines_creditnote) })
             {
                 app.Run(list.ListViewItemTapped, app.Main(() => list.Items.SelectMany(g => g).Single(i => i.Number == number)));
                 var detail = await app.ViewModelAsync<InvoiceDetailViewModel>();
                 await app.WaitForAsync(() => detail.Status.IsLoaded && detail.Items.Count == 2, "the invoice lines");
                 var shown = Texts(app, app.Top);
-                Assert.Contains(total, shown["TotalAmount"]);
+                Assert.All(total.Split(' ').Zip(new[] { "TotalAmount", "TotalAmountExclTax", "TotalTax" }), t => Assert.Contains(t.First, shown[t.Second]));
+                Assert.Subset(shown.Values.ToHashSet(), new[] { "label_invoice_totalamount_excltax", "label_invoice_totaltax" }.Select(AppResources.ResourceManager.GetString).ToHashSet());
                 Assert.Contains(lines, shown.Values);
                 Assert.Equal(number, detail.Invoice.Number);
                 app.Run(detail.Items[0].ToggleShowMore);
@@ -158,6 +159,14 @@ namespace TalmeLix.Tests.Jobs
             app.Run(feed.Refresh);
             await app.LoadedAsync(feed);
             Assert.True(Row(7008).IsRead && Row(7005).IsRead && !Row(7006).IsRead);
+
+            // Offline, a refresh shows the feed as it was last loaded.
+            var shown = app.Main(() => string.Join(",", feed.Items.SelectMany(g => g).Select(i => i.Item.Id)));
+            await app.Backend.StopAsync();
+            app.Run(feed.Refresh);
+            await app.WaitForPrintedAsync("[toast] " + AppResources.toast_alert_no_internet);
+            await app.WaitForAsync(() => !feed.IsBusy, "the refresh to end");
+            await app.WaitForAsync(() => feed.Status.ErrorMessage == null && string.Join(",", feed.Items.SelectMany(g => g).Select(i => i.Item.Id)) == shown, "the cached feed");
         }
 
         [Fact]

@@ -230,6 +230,11 @@ namespace TalmeLix.Tests.Jobs
             Assert.False(app.Main(() => ImpersonationViewModel.Instance.IsVisible));
             Assert.Contains("POST /oauth2/%3Cauthorization-server-id%3E/v1/revoke -> 200", app.Printed);
             await app.WaitForAsync(() => ((MainPage)app.Top).Children[0].BindingContext is ShipmentListViewModel vm && vm.Status.IsLoaded && vm.Items.Count == 0, "the staff's own (empty) shipments");
+
+            // The customer's shipment, followed by a link, shows the empty state without the detail's rows.
+            Link(app, "/shipments/1001");
+            await app.WaitForAsync(() => app.Top.BindingContext is ShipmentDetailViewModel vm && vm.Status.HasNoData, "the empty state");
+            Assert.False(app.Main(() => app.Top.Descendants().OfType<ShipmentDetailView>().Single().IsVisible));
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace TalmeLix.Tests.Jobs
             var today = System.DateTime.Today;
 
             var filter = await FilterAsync(app, list);
-            await PickCountryAsync(app, filter.SelectOrigin, "NL", apply: true);
+            await PickCountryAsync(app, filter.SelectOrigin, "NL", apply: true, search: "Neth");
             await PickCountryAsync(app, filter.SelectDestination, "US", apply: true);
             await PickCountryAsync(app, filter.SelectDestination, "GB", apply: false);
             var dates = await OpenAsync<DateFilterViewModel>(app, filter.SelectShipDate, "Ship date");
@@ -316,9 +316,18 @@ namespace TalmeLix.Tests.Jobs
             return filter;
         }
 
-        static async Task PickCountryAsync(AppSession app, ICommand open, string code, bool apply)
+        static async Task PickCountryAsync(AppSession app, ICommand open, string code, bool apply, string search = null)
         {
             var countries = await OpenAsync<CountryFilterViewModel>(app, open, code);
+            if (search != null)
+            {
+                // A search narrows the list to its matches; clearing it gives the whole list once.
+                var all = await app.WaitForAsync(() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key)), "the countries");
+                app.Main(() => countries.SearchText = search);
+                await app.WaitForAsync(() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key)) == code, "only " + code);
+                app.Main(() => countries.SearchText = "");
+                await app.WaitForAsync(() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key)) == all, "the whole list");
+            }
             var item = await app.WaitForAsync(() => countries.Items.SelectMany(g => g).FirstOrDefault(c => c.Key == code), "country " + code);
             app.Run(item.ToggleChecked);
             await BackToAsync<ShipmentFilterViewModel>(app, apply ? countries.Apply : countries.Cancel);
