@@ -161,12 +161,13 @@ namespace TalmeLix.Tests.Jobs
             Assert.True(Row(7008).IsRead && Row(7005).IsRead && !Row(7006).IsRead);
 
             // Offline, a refresh shows the feed as it was last loaded.
-            var shown = app.Main(() => string.Join(",", feed.Items.SelectMany(g => g).Select(i => i.Item.Id)));
+            string Ids() => string.Join(",", feed.Items.SelectMany(g => g).Select(i => i.Item.Id));
+            var shown = app.Main(Ids);
             await app.Backend.StopAsync();
             app.Run(feed.Refresh);
             await app.WaitForPrintedAsync("[toast] " + AppResources.toast_alert_no_internet);
             await app.WaitForAsync(() => !feed.IsBusy, "the refresh to end");
-            await app.WaitForAsync(() => feed.Status.ErrorMessage == null && string.Join(",", feed.Items.SelectMany(g => g).Select(i => i.Item.Id)) == shown, "the cached feed");
+            await app.WaitForAsync(() => feed.Status.ErrorMessage == null && Ids() == shown, "the cached feed");
         }
 
         [Fact]

@@ -322,11 +322,12 @@ namespace TalmeLix.Tests.Jobs
             if (search != null)
             {
                 // A search narrows the list to its matches; clearing it gives the whole list once.
-                var all = await app.WaitForAsync(() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key)), "the countries");
+                string Keys() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key));
+                var all = await app.WaitForAsync(Keys, "the countries");
                 app.Main(() => countries.SearchText = search);
-                await app.WaitForAsync(() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key)) == code, "only " + code);
+                await app.WaitForAsync(() => Keys() == code, "only " + code);
                 app.Main(() => countries.SearchText = "");
-                await app.WaitForAsync(() => string.Join(" ", countries.Items.SelectMany(g => g).Select(c => c.Key)) == all, "the whole list");
+                await app.WaitForAsync(() => Keys() == all, "the whole list");
             }
             var item = await app.WaitForAsync(() => countries.Items.SelectMany(g => g).FirstOrDefault(c => c.Key == code), "country " + code);
             app.Run(item.ToggleChecked);

@@ -1,7 +1,9 @@
 // How AuthService reads a token response, the JWT's claims (perm, imp_perm, scp) and its expiry.
 using System;
+using System.Collections.Generic;
 using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Security.Claims;
 using System.Threading;
@@ -51,42 +53,44 @@ namespace TalmeLix.Tests.Sdk
             Assert.Equal(new[] { "shipments.read" }, auth.Permissions);
         }
 
-        [Fact]
-        public async Task ExpiredAccessTokenIsRefreshedBeforeTheBearerCall()
+        private static readonly string Fresh = Jwt(Later, ("perm", "invoices.read"));
+
+        /// <summary>
+        /// GETs invoice 7 holding the stored token, where the login host renews any token to Fresh
+        /// and the API accepts only Fresh; gives the service and what was sent.
+        /// </summary>
+        private static async Task<(AuthService Auth, List<string> Log)> GetInvoiceHoldingAsync(string stored)
         {
-            var fresh = Jwt(Later, ("perm", "invoices.read"));
             var handler = new FakeHandler(r => r.RequestUri.AbsolutePath.StartsWith("/oauth2")
-                ? FakeHandler.Json($"{{\"access_token\":\"{fresh}\",\"refresh_token\":\"r2\"}}")
-                : FakeHandler.Json("{}"));
+                ? FakeHandler.Json($"{{\"access_token\":\"{Fresh}\",\"refresh_token\":\"r2\"}}")
+                : FakeHandler.Json("{}", r.Headers.Authorization?.Parameter == Fresh ? HttpStatusCode.OK : HttpStatusCode.Unauthorized));
             var auth = new AuthService(new HttpClient(handler));
             auth.Init("http://login.test", "srv", "cid", "secret");
-            auth.SetUser("user", "pw", Jwt(DateTime.UtcNow.AddMinutes(-1), ("perm", "old")), "r1");
+            auth.SetUser("user", "pw", stored, "r1");
             BaseClient.Init("http://api.test/");
 
             Assert.NotNull(await new InvoicesClient(new HttpClient(handler)).GetInvoiceAsync(auth.WithBearerTokenAsync, CancellationToken.None, 7));
+            return (auth, handler.Log);
+        }
 
-            Assert.Equal(2, handler.Log.Count);
-            Assert.EndsWith("grant_type=refresh_token&refresh_token=r1", handler.Log[0]);
-            Assert.Equal($"GET /v1/invoices/7 [Bearer {fresh}]", handler.Log[1]);
+        [Fact]
+        public async Task ExpiredAccessTokenIsRefreshedBeforeTheBearerCall()
+        {
+            var (auth, log) = await GetInvoiceHoldingAsync(Jwt(DateTime.UtcNow.AddMinutes(-1), ("perm", "old")));
+
+            Assert.Equal(2, log.Count);
+            Assert.EndsWith("grant_type=refresh_token&refresh_token=r1", log[0]);
+            Assert.Equal($"GET /v1/invoices/7 [Bearer {Fresh}]", log[1]);
             Assert.Equal("r2", auth.RefreshToken);
         }
 
         [Fact]
         public async Task ARefusedTokenIsRenewedAndTheRetryCarriesTheNewOne()
         {
-            var fresh = Jwt(Later, ("perm", "invoices.read"));
-            var handler = new FakeHandler(r => r.RequestUri.AbsolutePath.StartsWith("/oauth2")
-                ? FakeHandler.Json($"{{\"access_token\":\"{fresh}\",\"refresh_token\":\"r2\"}}")
-                : FakeHandler.Json("{}", r.Headers.Authorization.Parameter == fresh ? System.Net.HttpStatusCode.OK : System.Net.HttpStatusCode.Unauthorized));
-            var auth = new AuthService(new HttpClient(handler));
-            auth.Init("http://login.test", "srv", "cid", "secret");
-            auth.SetUser("user", "pw", Jwt(Later, ("perm", "refused")), "r1");
-            BaseClient.Init("http://api.test/");
+            var (_, log) = await GetInvoiceHoldingAsync(Jwt(Later, ("perm", "refused")));
 
-            Assert.NotNull(await new InvoicesClient(new HttpClient(handler)).GetInvoiceAsync(auth.WithBearerTokenAsync, CancellationToken.None, 7));
-
-            Assert.Equal(3, handler.Log.Count);
-            Assert.Equal($"GET /v1/invoices/7 [Bearer {fresh}]", handler.Log[2]);
+            Assert.Equal(3, log.Count);
+            Assert.Equal($"GET /v1/invoices/7 [Bearer {Fresh}]", log[2]);
         }
     }
 }
