@@ -1,7 +1,8 @@
-// Stand-in for Akavache: blob caches kept in memory for the app's run, with absolute expiry, and JSON object calls on top.
+// Stand-in for Akavache: the device's blob cache, one file per key in the app's data folder (TALMELIX_DATA, else <temp>/talmelix),
+// kept across starts until its absolute expiry, with JSON object calls on top.
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Text;
@@ -17,40 +18,62 @@ namespace Akavache
     }
 
     /// <summary>
-    /// The caches of the app. They live as long as the app runs: after a restart they are empty.
+    /// The caches of the app. LocalMachine is kept on the device: a next start reads what the last run stored.
     /// </summary>
     public static class BlobCache
     {
-        public static IBlobCache LocalMachine { get; } = new InMemoryBlobCache();
+        public static IBlobCache LocalMachine { get; } = new FolderBlobCache();
 
         public static void EnsureInitialized()
         {
         }
     }
 
-    public class InMemoryBlobCache : IBlobCache
+    /// <summary>Each entry is a file: the expiry's UTC ticks (0 for none), then the bytes.</summary>
+    internal class FolderBlobCache : IBlobCache
     {
-        private readonly ConcurrentDictionary<string, (byte[] Data, DateTimeOffset? Expiration)> _Entries = new ConcurrentDictionary<string, (byte[], DateTimeOffset?)>();
+        private readonly object _Gate = new object();
+
+        private static string Folder => Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("TALMELIX_DATA") ?? Path.Combine(Path.GetTempPath(), "talmelix"), "BlobCache")).FullName;
+
+        private static string FileOf(string key) => Path.Combine(Folder, Uri.EscapeDataString(key));
 
         public IObservable<Unit> Insert(string key, byte[] data, DateTimeOffset? absoluteExpiration = null)
         {
-            _Entries[key] = (data, absoluteExpiration);
+            lock (_Gate)
+                using (var writer = new BinaryWriter(File.Create(FileOf(key))))
+                {
+                    writer.Write(absoluteExpiration?.UtcTicks ?? 0L);
+                    writer.Write(data);
+                }
             return Observable.Return(Unit.Default);
         }
 
         public IObservable<byte[]> Get(string key)
         {
-            if (_Entries.TryGetValue(key, out var entry) && entry.Expiration <= DateTimeOffset.Now)
+            lock (_Gate)
             {
-                _Entries.TryRemove(key, out _);
-                return Observable.Throw<byte[]>(new KeyNotFoundException($"The key '{key}' has expired."));
+                var file = FileOf(key);
+                if (!File.Exists(file))
+                    return Observable.Throw<byte[]>(new KeyNotFoundException($"The key '{key}' isn't in the cache."));
+                var bytes = File.ReadAllBytes(file);
+                var expiration = BitConverter.ToInt64(bytes, 0);
+                if (expiration != 0 && expiration <= DateTimeOffset.UtcNow.UtcTicks)
+                {
+                    File.Delete(file);
+                    return Observable.Throw<byte[]>(new KeyNotFoundException($"The key '{key}' has expired."));
+                }
+                var data = new byte[bytes.Length - sizeof(long)];
+                Array.Copy(bytes, sizeof(long), data, 0, data.Length);
+                return Observable.Return(data);
             }
-            return entry.Data != null ? Observable.Return(entry.Data) : Observable.Throw<byte[]>(new KeyNotFoundException($"The key '{key}' isn't in the cache."));
         }
 
         public IObservable<Unit> InvalidateAll()
         {
-            _Entries.Clear();
+            lock (_Gate)
+                foreach (var file in Directory.GetFiles(Folder))
+                    File.Delete(file);
             return Observable.Return(Unit.Default);
         }
     }

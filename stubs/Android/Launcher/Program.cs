@@ -61,12 +61,13 @@ static class Launcher
         WaitQuiet();
     }
 
-    /// <summary>What a person does on the page on top: "set: Name=text" types into the entry bound to Name, "tap: Name" taps the button bound to the command Name, or else the button with that text.</summary>
+    /// <summary>What a person does on the page on top (on the tabs, the tab shown): "set: Name=text" types into the entry bound to Name, "tap: Name" taps the button bound to the command Name, or else the button with that text.</summary>
     static void Act(string kind, string value)
     {
         var page = (Xamarin.Forms.Page)Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.LastOrDefault()
                    ?? Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() ?? Xamarin.Forms.Application.Current.MainPage;
-        while (page is Xamarin.Forms.NavigationPage navigation) page = navigation.CurrentPage;
+        while (page is Xamarin.Forms.NavigationPage || page is Xamarin.Forms.TabbedPage)
+            page = page is Xamarin.Forms.NavigationPage navigation ? navigation.CurrentPage : ((Xamarin.Forms.TabbedPage)page).CurrentPage;
         var name = kind == "set" ? value.Split('=')[0].Trim() : value;
         var property = page.BindingContext?.GetType().GetProperty(name);
         var button = page.Descendants().OfType<Xamarin.Forms.Button>().FirstOrDefault(b => b.IsVisible && b.Text == name);
