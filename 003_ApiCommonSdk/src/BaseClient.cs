@@ -61,6 +61,13 @@ namespace Api.Common.Sdk
         private readonly HttpClient _HttpClient;
 
         /// <summary>
+        /// The handler under every <see cref="HttpClient"/> built in GetHTTPClient, so their
+        /// connections are pooled and reused. It keeps no cookies, as a client of its own would
+        /// not carry them to the next request either.
+        /// </summary>
+        private static readonly HttpMessageHandler _SharedHandler = new HttpClientHandler { UseCookies = false };
+
+        /// <summary>
         /// The maximum time to wait for a response from the api, in milliseconds.
         /// </summary>
         public static double TimeoutInMilliseconds { get; protected set; } = DefaultTimeoutInMilliseconds;
@@ -172,8 +179,9 @@ namespace Api.Common.Sdk
         protected HttpClient GetHTTPClient()
         {
             // A client passed to the constructor is never disposed here; a newly built one is
-            // created per request and is not disposed either.
-            return _HttpClient ?? new HttpClient
+            // created per request, so its default headers serve that request alone, and it leaves
+            // the shared handler open.
+            return _HttpClient ?? new HttpClient(_SharedHandler, false)
             {
                 MaxResponseContentBufferSize = MaxResponseContentBufferSize,
                 Timeout = TimeSpan.FromMilliseconds(TimeoutInMilliseconds)
@@ -468,10 +476,15 @@ namespace Api.Common.Sdk
         {
             // Throws NullReferenceException before any request if uri is null; the full URI
             // including the query string is written to the console.
+            if (!uri.IsAbsoluteUri && BaseAddress != null)
+            {
+                uri = new Uri(BaseAddress, uri);
+            }
+
             Console.WriteLine($"API Call ({method.Method}): {uri.AbsoluteUri}");
 
-            // The uri is used as given; BaseAddress is not applied here, so the caller must pass
-            // an absolute uri.
+            // A relative uri is resolved against BaseAddress above; an absolute uri is used as
+            // given.
             var client = GetHTTPClient();
 
             try
