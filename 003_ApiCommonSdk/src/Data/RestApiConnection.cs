@@ -62,7 +62,7 @@ namespace Api.Common.Sdk.Data
 					// Only the first client created is kept if two threads race; the client built
 					// by the losing thread is not stored.
 					Interlocked.CompareExchange(ref this.httpClientCache,
-						(this.handler == null) ? new HttpClient() : new HttpClient(this.handler),
+						(this.handler == null) ? new HttpClient() : new HttpClient(this.handler, false),
 						null
 					);
 				}
@@ -186,7 +186,7 @@ namespace Api.Common.Sdk.Data
 			{
 				requestOptions?.Invoke(request);
 
-				request.Content = new StringContent(JsonConvert.SerializeObject(payload), Encoding.Default, "application/json");
+				request.Content = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
 
 				return await this.SendAsyncImpl(uri, request, responseInspect);
 			}
@@ -205,7 +205,7 @@ namespace Api.Common.Sdk.Data
 			{
 				requestOptions?.Invoke(request);
 
-				request.Content = new StringContent(JsonConvert.SerializeObject(payload), Encoding.Default, "application/json");
+				request.Content = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
 
 				return await this.SendAsyncImpl(uri, request, responseInspect);
 			}
@@ -238,9 +238,13 @@ namespace Api.Common.Sdk.Data
 			Action<HttpResponseMessage> responseInspect = null
 		)
 		{
-			// A 404 passes null to DeserializeObject here, unlike the GET overload, which checks
-			// for it first.
+			// A 404 returns null, which becomes default(T) here, as in the GET overload.
 			var response = await this.PostAsync(path, payload, parameters, requestOptions);
+
+			if (string.IsNullOrEmpty(response))
+			{
+				return default(T);
+			}
 			
 			return JsonConvert.DeserializeObject<T>(response);
 		}
@@ -254,6 +258,11 @@ namespace Api.Common.Sdk.Data
 		{
 			var response = await this.PostAsync(path, payload, parameters, requestOptions);
 
+			if (string.IsNullOrEmpty(response))
+			{
+				return default(T);
+			}
+
 			return JsonConvert.DeserializeObject<T>(response);
 		}
 
@@ -265,6 +274,11 @@ namespace Api.Common.Sdk.Data
 		)
 		{
 			var response = await this.PutAsync(path, payload, parameters, requestOptions);
+
+			if (string.IsNullOrEmpty(response))
+			{
+				return default(T);
+			}
 
 			return JsonConvert.DeserializeObject<T>(response);
 		}
