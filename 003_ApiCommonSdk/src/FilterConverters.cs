@@ -114,6 +114,10 @@ namespace Api.Common.Sdk
 
             // Get the name of the value being passed in.
             var name = System.Enum.GetName(type, value);
+            if (name == null)
+            {
+                return value.ToString();
+            }
 
             // Find the enum member attribute, if there is one.
             var attribute = type
