@@ -171,8 +171,8 @@ namespace Api.Common.Sdk
         {
             if (paths != null && paths.Length > 0)
             {
-                _Uri = new Uri(paths.Aggregate(_Uri.AbsoluteUri,
-                    (current, path) => current.TrimEnd(new char[] { '/' }) + "/" + path.TrimStart(new char[] { '/' })));
+                _Uri = new Uri(paths.Aggregate(_Uri.GetLeftPart(UriPartial.Path),
+                    (current, path) => current.TrimEnd(new char[] { '/' }) + "/" + path.TrimStart(new char[] { '/' })) + _Uri.Query + _Uri.Fragment);
             }
             return this;
         }
