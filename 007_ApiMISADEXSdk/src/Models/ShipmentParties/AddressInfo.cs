@@ -86,12 +86,11 @@ namespace Api.MISADEX.Sdk.Models.ShipmentParties
             string city = string.Empty;
             if (setting.ZipBeforeCity == false && setting.IncludeStateCode == false)
             {
-                // The postal code is appended only when TownName is not blank, because the test
-                // argument is TownName and not PostalCode. With no town, the postal code does not
-                // appear on this line at all. Example for "GB": "London" + " SW1A 1AA" gives
-                // "London SW1A 1AA".
-                city = TownName +
-                       AddLeadingSpaceIfNotEmpty(TownName, PostalCode);
+                // The postal code is appended with a space only when it is not blank. With no
+                // town, the postal code alone makes up this line. Example for "GB": "London" +
+                // " SW1A 1AA" gives "London SW1A 1AA".
+                city = string.IsNullOrWhiteSpace(TownName) ? PostalCode : TownName +
+                       AddLeadingSpaceIfNotEmpty(PostalCode, PostalCode);
             }
             else if (setting.ZipBeforeCity == false && setting.IncludeStateCode == true)
             {
