@@ -102,11 +102,11 @@ namespace Api.MISADEX.Sdk.Shipments
 
 		private static IEnumerable<KeyValuePair<string, string>> ToUnixTimestampQueryParameters(string key, DateTime value)
 		{
-			// The value is subtracted from 1970-01-01 with no Kind conversion, so a local time is
-			// sent as if it were UTC. Example: 1970-01-02 00:00 becomes "86400". The cast
+			// A local-kind value is converted to UTC before it is subtracted from 1970-01-01; other
+			// kinds are taken as UTC. Example: 1970-01-02 00:00 becomes "86400". The cast
 			// truncates fractional seconds toward zero, so 1.9 s sends "1" and a date before 1970
 			// sends a negative number.
-			var dtBuffer = (long)(value.Subtract(new DateTime(1970, 1, 1))).TotalSeconds;
+			var dtBuffer = (long)((value.Kind == DateTimeKind.Local ? value.ToUniversalTime() : value).Subtract(new DateTime(1970, 1, 1))).TotalSeconds;
 			// The "G" format writes plain digits with a leading minus when negative, and no group
 			// separators.
 			yield return new KeyValuePair<string, string>(key, dtBuffer.ToString("G"));
