@@ -97,9 +97,8 @@ namespace TalmeLix.Controls {
 
         public void SetPageBadge(int position, int badgeCount, bool autoHideWhenSelection = true)
         {
-            // Only the lower bound is checked; a position at or past Children.Count throws from
-            // the Children indexer.
-            if (position < 0 || PageBadge == null)
+            // Positions outside Children are ignored.
+            if (position < 0 || position >= Children.Count || PageBadge == null)
             {
                 return;
             }
@@ -116,9 +115,10 @@ namespace TalmeLix.Controls {
                 return;
             }
 
-            // Resets to hidden, zero, auto-hide on, and raises no PageBadgeChanged event, unlike
+            // Resets to hidden, zero, auto-hide on, and raises PageBadgeChanged like
             // SetPageBadge.
             PageBadge[Children[position].Id] = (false, 0, true);
+            PageBadgeChanged?.Invoke(this, new PageBadgeChangedEventArgs(position, 0, true));
         }
 
         private void OnChildRemoved(object sender, ElementEventArgs e)
