@@ -38,12 +38,13 @@ namespace TalmeLix
         private string ConvertToString(DistanceInfo value)
         {
             if (value == null ||
-                value.Unit == null)
+                value.Unit == null ||
+                value.Distance == null)
             {
                 return string.Empty;
             }
 
-            // Throws if Distance is null while a unit is present.
+            // Both Distance and Unit are present here.
             var distanceValue = (double)value.Distance.Value;
             var distance = ConverterHelper.Convert2DoubleString(distanceValue, Format);
 
