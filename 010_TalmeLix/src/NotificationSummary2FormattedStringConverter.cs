@@ -37,8 +37,8 @@ namespace TalmeLix
             }
 
             // For a value of neither notification type, result stays null and the string branch
-            // throws on result.Spans.
-            return targetType == typeof(FormattedString) ? (object)result : string.Concat(result.Spans.Select(o => o.Text).ToArray());
+            // yields empty text.
+            return targetType == typeof(FormattedString) ? (object)result : (result == null ? string.Empty : string.Concat(result.Spans.Select(o => o.Text).ToArray()));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
