@@ -46,7 +46,7 @@ namespace TalmeLix
         {
             // If the wait times out after 20 s, the cached value (possibly null) is returned
             // without fetching.
-            if (_Event.WaitOne(TimeSpan.FromMilliseconds(20000)))
+            if (await Task.Run(() => _Event.WaitOne(TimeSpan.FromMilliseconds(20000))))
             {
                 try
                 {
