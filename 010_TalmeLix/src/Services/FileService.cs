@@ -28,9 +28,16 @@ namespace TalmeLix.Services
 
         public static async Task<bool> IsFolderExistAsync(string folderName, IFolder rootFolder = null)
         {
-            // A folder name goes through the same check, which only returns true for a file, so an
-            // existing folder of that name yields false.
-            return await IsFileExistAsync(folderName, rootFolder);
+            // A folder name resolves the same default root and is checked for a folder, not a file.
+            var folder = rootFolder ?? await (await FileSystem.Current.GetFolderFromPathAsync(Xamarin.Essentials.FileSystem.CacheDirectory))
+                ?.CreateFolderAsync(SubDirName, CreationCollisionOption.OpenIfExists);
+
+            if (folder == null)
+            {
+                return false;
+            }
+
+            return await folder.CheckExistsAsync(folderName) == ExistenceCheckResult.FolderExists;
         }
 
         public static async Task<IFolder> CreateFolderAsync(string folderName, IFolder rootFolder = null)
