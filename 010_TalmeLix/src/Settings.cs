@@ -115,9 +115,10 @@ namespace TalmeLix
 
             try
             {
-                // Removing the key makes the next load fall back to false. The cached field is not
-                // reset here, so the in-memory value is unaffected.
+                // Removing the key makes the next load fall back to false. The cached field is
+                // reset too, so the next read loads from storage again.
                 SecureStorage.Remove(nameof(EnableFingerprint));
+                _EnableFingerprint = null;
             }
             catch (Exception ex)
             {
