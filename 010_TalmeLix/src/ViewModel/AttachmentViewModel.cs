@@ -130,6 +130,7 @@ namespace TalmeLix.ViewModel
                 // Must use the same name choice as the download and share steps, or the wrong file
                 // is removed and the real copy stays behind.
                 await FileService.DeleteFileAsync(Device.RuntimePlatform == Device.Android ? _TempFilename : Ticket);
+                Uri = null;
             }
             catch (Exception ex)
             {
@@ -139,9 +140,9 @@ namespace TalmeLix.ViewModel
 
         private async Task OnPageAppearingAsync()
         {
-            // Appearing can fire again when returning to the page, so a loaded document is not
-            // downloaded a second time.
-            if (Status.IsLoaded)
+            // Appearing can fire again when returning to the page, so a document still held
+            // locally is not downloaded a second time.
+            if (Status.IsLoaded && !string.IsNullOrEmpty(Uri))
             {
                 return;
             }
