@@ -145,9 +145,9 @@ namespace TalmeLix.ViewModel
                 try
                 {
                     var phone = PhoneNumberUtil.GetInstance().Parse(phoneNumber, regionCode);
-                    // NationalNumber is a number, so leading zeros are dropped; for example "+44
-                    // 020 7946 0000" becomes 2079460000.
-                    Number = phone.NationalNumber.ToString();
+                    // The national significant number drops the trunk prefix but keeps a leading
+                    // zero the country requires; for example "+44 020 7946 0000" becomes 2079460000.
+                    Number = PhoneNumberUtil.GetInstance().GetNationalSignificantNumber(phone);
                     Prefix = phone.CountryCode;
                     return;
                 }
@@ -224,6 +224,7 @@ namespace TalmeLix.ViewModel
                 catch (Exception e)
                 {
                     AnalyticsService.Instance?.TrackException(e);
+                    ViewModelHelper.NotifyError(AppResources.toast_unexpected_error);
                 }
 
                 if (reloginNeeded)
