@@ -123,9 +123,9 @@ namespace TalmeLix.ViewModel
         public enum ChannelType { Email, Sms, Push, Web }
         private async Task OnToggleChannelAsync(ChannelType channel, bool? specificValue = null)
         {
-            // Channel changes are ignored while notifications are off. The master switch handler
-            // turns them on first, then calls this method.
-            if (!AllowNotifications) return;
+            // Channel changes without an explicit value are ignored while notifications are off.
+            // The master switch handler passes explicit values, which always go through.
+            if (!AllowNotifications && specificValue == null) return;
             switch (channel)
             {
                 case ChannelType.Web:
