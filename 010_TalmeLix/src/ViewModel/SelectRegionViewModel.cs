@@ -87,7 +87,8 @@ namespace TalmeLix.ViewModel
         protected override void OnListViewItemTapped(SelectRegionItem item)
         {
             // Keeps a single check: every row whose key differs from the tapped one is cleared.
-            Items.ForEach(group => group.ForEach(i => i.IsChecked = i.Key == item.Key));
+            foreach (SelectRegionItem i in AllItems)
+                i.IsChecked = i.Key == item.Key;
         }
 
         protected override void OnSearch(string searchText)
