@@ -160,6 +160,8 @@ namespace TalmeLix.ViewModel
         /// </summary>
         private async Task<bool> OnLanguageSelectedAsync(CultureInfo langauge)
         {
+            var previousLanguage = CultureService.Instance.CurrentLanguage;
+
             if (!CultureService.Instance.SetLanguage(langauge))
                 {
                     ViewModelHelper.NotifyError(AppResources.toast_error_changelanguage);
@@ -182,6 +184,8 @@ namespace TalmeLix.ViewModel
             catch (Exception exc)
                 {
                     AnalyticsService.Instance?.TrackException(exc);
+                    CultureService.Instance.SetLanguage(previousLanguage);
+                    ViewModelHelper.NotifyError(AppResources.toast_error_changelanguage);
                     return false;
                 }
 
@@ -216,6 +220,8 @@ namespace TalmeLix.ViewModel
         /// </summary>
         private async Task<bool> OnRegionSelectedAsync(CultureInfo region)
         {
+            var previousRegion = CultureService.Instance.CurrentRegion;
+
             if (!CultureService.Instance.SetRegion(region))
                 {
                     ViewModelHelper.NotifyError(AppResources.toast_error_changeregion);
@@ -234,6 +240,8 @@ namespace TalmeLix.ViewModel
             catch (Exception exc)
                 {
                     AnalyticsService.Instance?.TrackException(exc);
+                    CultureService.Instance.SetRegion(previousRegion);
+                    ViewModelHelper.NotifyError(AppResources.toast_error_changeregion);
                     return false;
                 }
 
