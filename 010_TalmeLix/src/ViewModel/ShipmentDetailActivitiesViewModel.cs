@@ -159,7 +159,7 @@ namespace TalmeLix.ViewModel
                 var items = list.Items.Select(i => new ActivityItem<EventSummary>(i, OnOpenAttachmentAsync)).ToArray();
                 // The first row of the first page is flagged, for example to style the top of the
                 // feed.
-                if (list.PagingInfo.PageNumber == null || page == FirstPage)
+                if (list.PagingInfo?.PageNumber == null || page == FirstPage)
                 {
                     var first = items.FirstOrDefault();
                     if (first != null) first.IsFirst = true;
@@ -172,7 +172,7 @@ namespace TalmeLix.ViewModel
                     if (last != null) last.IsLast = true;
                 }
 
-                SetItems(items, list.PagingInfo.TotalItems, page);
+                SetItems(items, list.PagingInfo?.TotalItems, page);
             }
             else
             {
