@@ -40,7 +40,7 @@ namespace TalmeLix.ViewModel
 
             PageAppearing = new Command(async () => await OnPageAppearingAsync());
             // Both commands check their CanExecute only when ChangeCanExecute is raised, which is
-            // not done in this class.
+            // done when the details change.
             CreateEmail = new Command(() => OnCreateEmail(), () => !String.IsNullOrWhiteSpace(this.ContactDetails?.Email));
             CallPhoneNumber = new Command(OnCallPhoneNumber, () => !String.IsNullOrWhiteSpace(this.ContactDetails?.TelephoneNumber));
         }
@@ -182,6 +182,8 @@ namespace TalmeLix.ViewModel
         private void OnDetailsChanged()
         {
             this.UpdateReferenceOrContact();
+            (this.CreateEmail as Command)?.ChangeCanExecute();
+            (this.CallPhoneNumber as Command)?.ChangeCanExecute();
         }
 
         /// <summary>
