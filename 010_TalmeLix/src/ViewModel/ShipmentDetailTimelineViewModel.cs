@@ -269,9 +269,8 @@ namespace TalmeLix.ViewModel
                     return;
                 }
 
-                // Shipment must be set here, either through the constructor or some other path.
-                // This line dereferences Shipment and its References without a null check.
-                await NavigationService.Instance.ShipmentDetailMapAsync(Shipment.Id, Items?.Select(o => o.Location), _Routes, Shipment.References.Select(r => r.Reference), null, NavigationService.NavigationType.Modal);
+                // Shipment may be null when only an id was given; references are then passed as null.
+                await NavigationService.Instance.ShipmentDetailMapAsync(_Id, Items?.Select(o => o.Location), _Routes, Shipment?.References?.Select(r => r.Reference), null, NavigationService.NavigationType.Modal);
             }
             finally
             {
@@ -466,7 +465,7 @@ namespace TalmeLix.ViewModel
                     return;
                 }
 
-                await NavigationService.Instance.LegInfoAsync(_Id, item, Shipment.References.Select(r => r.Reference));
+                await NavigationService.Instance.LegInfoAsync(_Id, item, Shipment?.References?.Select(r => r.Reference));
             }
             finally
             {
