@@ -283,8 +283,8 @@ namespace TalmeLix.ViewModel
 
             try
             {
-                // This shares the _cts field with the page load. OnShareAsync never clears it, so
-                // a later OnPageAppearingAsync finds it non-null and cancels instead of loading.
+                // This shares the _cts field with the page load; it is cleared again when sharing
+                // ends, so a later OnPageAppearingAsync can start a fresh load.
                 _cts = new CancellationTokenSource();
 
                 // Only the first contact with the Customer role is fetched; its Reference becomes
@@ -323,6 +323,8 @@ namespace TalmeLix.ViewModel
             }
             finally
             {
+                _cts?.Dispose();
+                _cts = null;
                 IsBusy = false;
             }
         }
