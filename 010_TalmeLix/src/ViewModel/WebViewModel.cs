@@ -52,14 +52,15 @@ namespace TalmeLix.ViewModel
 
         #region Methods
         /// <summary>
-        /// Runs on every appearance; it resets the loaded state until the web view reports
-        /// Navigated.
+        /// Runs on every appearance; when the source changes it resets the loaded state until the
+        /// web view reports Navigated.
         /// </summary>
         private async Task OnPageAppearingAsync()
         {
             try
             {
-                Status.IsLoaded = false;
+                if (WebSource != Url)
+                    Status.IsLoaded = false;
 
                 // Binding WebSource is what starts the page load, and it happens before the
                 // connectivity check.
