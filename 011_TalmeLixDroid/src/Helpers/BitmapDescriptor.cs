@@ -17,7 +17,7 @@ namespace TalmeLix.Droid.Helpers
 
             // Drawable resource names have no extension and are lower case, so "Pin.PNG" becomes
             // "pin".
-            imageName = imageName.Replace(".jpg","").Replace(".png", "").ToLower(CultureInfo.CurrentCulture);
+            imageName = imageName.ToLower(CultureInfo.CurrentCulture).Replace(".jpg","").Replace(".png", "");
             var resId = CrossCurrentActivity.Current.Activity.Resources.GetIdentifier(imageName, "drawable", CrossCurrentActivity.Current.Activity.PackageName);
             // An unknown name gives resource id 0, so decoding returns null and the method returns
             // null.
