@@ -70,6 +70,9 @@ namespace Android.App
     {
         public Activity Activity { get; private set; }
         public Dialog Dialog { get; private set; }
+        public bool ShowsDialog { get; set; } = true;
+
+        public virtual void OnCreate(Bundle savedInstanceState) { }
 
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
 
@@ -80,6 +83,8 @@ namespace Android.App
         public void Show(FragmentManager manager, string tag)
         {
             Activity = manager.Activity;
+            OnCreate(null);
+            if (!ShowsDialog) return;
             Dialog = OnCreateDialog(null);
             Dialog.View = OnCreateView(Views.LayoutInflater.From(Activity), null, null);
             Dialog.Dismissed += () => OnDismiss(Dialog);
@@ -87,6 +92,8 @@ namespace Android.App
         }
 
         public void Dismiss() => Dialog?.Dismiss();
+
+        public void DismissAllowingStateLoss() => Dismiss();
     }
 
     /// <summary>A dialog on screen. With no user, each shown dialog takes the next line of Answers (a button text, "ok", "cancel", or a dialog's own value such as a date); with none it is cancelled.</summary>

@@ -32,10 +32,25 @@ namespace TalmeLix.Droid.Helpers
         //================================================================================
         // Lifecycle
         //================================================================================
+        public DatePickerFragment() : base()
+        {
+        }
+
         public DatePickerFragment(DatePromptConfig config, Action ondismiss) : base()
         {
             Config = config;
             OnDimissAction = ondismiss;
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (Config == null)
+            {
+                // Re-created by the system without its configuration; close it instead of building the dialog.
+                ShowsDialog = false;
+                DismissAllowingStateLoss();
+            }
         }
 
         /// <summary>
