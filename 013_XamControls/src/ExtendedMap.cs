@@ -254,9 +254,14 @@ namespace Xam.Controls
 
         private void OnTileLayerCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Reset carries no items, so the base list is cleared outright and handlers stay
-            // attached to the removed items.
-            if (e.Action == NotifyCollectionChangedAction.Reset) base.TileLayers.Clear();
+            // Reset carries no items, so the base list is cleared outright and the old layers'
+            // PropertyChanged handlers are detached from it.
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (TileLayer tileLayer in base.TileLayers)
+                    tileLayer.PropertyChanged -= OnTileLayerPropertyChanged;
+                base.TileLayers.Clear();
+            }
 
             if (e.OldItems != null)
                 foreach (TileLayer map in e.OldItems)
@@ -292,8 +297,13 @@ namespace Xam.Controls
 
         private void OnPinCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Reset clears the base pins, but the old pins keep their PropertyChanged handlers.
-            if (e.Action == NotifyCollectionChangedAction.Reset) base.Pins.Clear();
+            // Reset clears the base pins and detaches the old pins' PropertyChanged handlers.
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (Pin pin in base.Pins)
+                    pin.PropertyChanged -= OnPinPropertyChanged;
+                base.Pins.Clear();
+            }
 
             if (e.OldItems != null)
                 foreach (Pin map in e.OldItems)
