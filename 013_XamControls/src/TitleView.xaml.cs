@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -59,7 +60,16 @@ namespace Xam.Controls
 		{
 			InitializeComponent ();
 
-			DeviceDisplay.MainDisplayInfoChanged += OnMainDisplayInfoChanged;
+			var weakSelf = new WeakReference<TitleView> (this);
+			EventHandler<DisplayInfoChangedEventArgs> handler = null;
+			handler = (s, e) => {
+				if (weakSelf.TryGetTarget (out var view)) {
+					view.OnMainDisplayInfoChanged (s, e);
+				} else {
+					DeviceDisplay.MainDisplayInfoChanged -= handler;
+				}
+			};
+			DeviceDisplay.MainDisplayInfoChanged += handler;
 		}
 
 		public string Title {
