@@ -101,9 +101,9 @@ namespace Api.Events.Sdk.Events
 		// Converts a DateTime to a unix timestamp (measured in seconds)
 		static IEnumerable<KeyValuePair<string, string>> ToUnixTimestampQueryParameters(string key, DateTime value)
 		{
-			// The fraction is truncated toward zero, and Kind is not considered. For example,
-			// 1970-01-02 00:00:30 gives 86430.
-			var timestamp = (long) (value.Subtract(new DateTime(1970, 1, 1, 0, 0, 0))).TotalSeconds;
+			// The fraction is truncated toward zero, and a local-kind value is converted to UTC
+			// first. For example, 1970-01-02 00:00:30 gives 86430.
+			var timestamp = (long) ((value.Kind == DateTimeKind.Local ? value.ToUniversalTime() : value).Subtract(new DateTime(1970, 1, 1, 0, 0, 0))).TotalSeconds;
 			yield return new KeyValuePair<string, string>(key, timestamp.ToString("G"));
 		}
 
