@@ -36,7 +36,12 @@ namespace Xam.MVVM
                 else Items.AddRange(collection);
 
                 if (count != null)
+                {
                     TotalItems = count.Value;
+                    // Called explicitly because TotalItems only reports a change, and so only
+                    // updates IsEndReached, when the value differs.
+                    UpdateIsEndReached();
+                }
                 else
                 {
                     TotalItems = ItemCount;
