@@ -60,6 +60,12 @@ namespace TalmeLix.Tests.Jobs
             phone = await OpenAsync<ChangePhoneNumberViewModel>(app, profile.OpenPhoneNumber);
             Assert.Equal(AppResources.toast_error_phonenumber, Save(app, phone, 31, ""));
 
+            // A leading zero that belongs to the number stays, as an Italian one keeps it.
+            Save(app, phone, 39, "0612345678");
+            await app.WaitForAsync(() => app.Top is ProfilePage, "the profile");
+            phone = await OpenAsync<ChangePhoneNumberViewModel>(app, profile.OpenPhoneNumber);
+            Assert.Equal((39, "0612345678"), app.Main(() => (phone.Prefix, phone.Number)));
+
             Save(app, phone, 31, "687654321");
             await app.WaitForAsync(() => app.Top is ProfilePage, "the profile");
             Assert.Equal("+31 6 87654321", Shown(app, "profilePhoneNumber"));
@@ -122,9 +128,14 @@ namespace TalmeLix.Tests.Jobs
             // Each region reads its own English name.
             var names = await app.WaitForAsync(() => region.Items.Count > 0 ? region.Items.SelectMany(g => g).ToDictionary(i => i.Key, i => i.EnglishName) : null, "the regions");
             Assert.Equal(("Spanish (Argentina)", "French (Belgium)", "Dutch (Belgium)"), (names["es-AR"], names["fr-BE"], names["nl-BE"]));
+            // A row checked under one search is unchecked by a tap under another, once the search is cleared.
+            app.Main(() => region.SearchText = "Belgium");
+            app.Run(region.ListViewItemTapped, await app.WaitForAsync(() => region.Items.SelectMany(g => g).All(i => i.EnglishName.Contains("Belgium")) ? region.Items.SelectMany(g => g).FirstOrDefault(i => i.Key == "nl-BE") : null, "only Belgium"));
             app.Main(() => region.SearchText = "United");
             var us = await app.WaitForAsync(() => region.Items.SelectMany(g => g).FirstOrDefault(i => i.Key == "en-US"), "the United States");
             app.Run(region.ListViewItemTapped, us);
+            app.Main(() => region.SearchText = "");
+            await app.WaitForAsync(() => region.Items.SelectMany(g => g).FirstOrDefault(i => i.Key == "es-AR"), "every region");
             app.Run(region.ChangeRegion);
             await app.WaitForAsync(() => app.Top is LoadingPage, "the loading page");
             settings = await app.ViewModelAsync<SettingsViewModel>();

@@ -251,7 +251,7 @@ namespace TalmeLix.Tests.Jobs
             foreach (var property in typeof(NotificationShipmentSettingsViewModel).GetProperties().Where(p => p.Name.EndsWith("Enabled")))
                 app.Main(() => property.SetValue(shipment, false));
             Assert.False(shipment.AllowNotifications || shipment.IsChannelPush || shipment.IsChannelEmail || shipment.IsChannelSms);
-            await SavedAsync(p => p.All(x => x.Shipment.State == StateEnum.None) && !Of(p, push).Events.Any(), "notifications off");
+            await SavedAsync(p => p.All(x => x.Shipment.State == StateEnum.None) && !Of(p, push).Events.Any() && !Of(p, push).Enabled && !Of(p, "sms").Enabled, "notifications off");
             app.Run(shipment.ToggleChannel, NotificationShipmentSettingsViewModel.ChannelType.Email);
             Assert.False(shipment.IsChannelEmail);
 
