@@ -1,4 +1,4 @@
-// Resource designer piece the other three lack: the Styleable fields Resource.3's static constructor assigns, and the ids 011 uses that no piece declares (new ids outside the existing ranges).
+// Resource designer piece the other three lack: the Styleable fields Resource.Styleable.Designer.cs's static constructor assigns, and the ids 011 uses that no piece declares (new ids outside the existing ranges).
 #pragma warning disable 1591
 
 namespace TalmeLix.Droid {
