@@ -17,7 +17,7 @@ namespace TalmeLix.Tests.Jobs
     public class AccountInventoryJobsTests
     {
         [Fact]
-        public async Task Job35_ProfileShowsEmailPhoneAndUserName()
+        public async Task ProfileShowsEmailPhoneAndUserName()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             await ProfileAsync(app);
@@ -37,7 +37,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job36_ChangePhoneNumberSavesAValidNumberAndGivesInlineErrors()
+        public async Task ChangePhoneNumberSavesAValidNumberAndGivesInlineErrors()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var profile = await ProfileAsync(app);
@@ -76,7 +76,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job37_ChangePasswordAlertsAndStoresTheNewPasswordAndGivesItsMessages()
+        public async Task ChangePasswordAlertsAndStoresTheNewPasswordAndGivesItsMessages()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var profile = await ProfileAsync(app);
@@ -102,7 +102,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job38_AnotherLanguageOrRegionRebuildsTheAppOnMoreWithSettings()
+        public async Task AnotherLanguageOrRegionRebuildsTheAppOnMoreWithSettings()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var settings = await SettingsAsync(app);
@@ -144,7 +144,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job39_InventoryShownWithItsPermissionSearchFilterBySoldByAndWarehouseSort()
+        public async Task InventoryShownWithItsPermissionSearchFilterBySoldByAndWarehouseSort()
         {
             using (var without = await AppSession.StartAsync(AppSession.Customer, false, Seed(s => s["users"][0]["permissions"] = "shipments.read,invoices.read")))
                 Assert.False(without.Main(() => More(without).ShowInventory));
@@ -176,7 +176,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job40_InventoryDetailPinsTheWarehouseAndOpensTheMapWithoutCoordinatesNoPin()
+        public async Task InventoryDetailPinsTheWarehouseAndOpensTheMapWithoutCoordinatesNoPin()
         {
             using (var app = await AppSession.StartAsync(AppSession.Customer))
             {
@@ -199,7 +199,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job41_OrderedInAndOutOpenTheirShipmentsAndTheLotsList()
+        public async Task OrderedInAndOutOpenTheirShipmentsAndTheLotsList()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var detail = await DetailAsync(app, 501);

@@ -17,7 +17,7 @@ namespace TalmeLix.Tests.Jobs
     public class InvoiceNotificationJobsTests
     {
         [Fact]
-        public async Task Job28_InvoicesTabGroupsByStatusWithRowsAndSearchesByNumber()
+        public async Task InvoicesTabGroupsByStatusWithRowsAndSearchesByNumber()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
@@ -42,7 +42,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job29_InvoiceFilterAndEachSortReloadTheListAndTheButtonCountsTheFilters()
+        public async Task InvoiceFilterAndEachSortReloadTheListAndTheButtonCountsTheFilters()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
@@ -102,7 +102,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job30_InvoiceDetailShowsItsLinesACreditNoteAsOneAndAnUnknownIdItsError()
+        public async Task InvoiceDetailShowsItsLinesACreditNoteAsOneAndAnUnknownIdItsError()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await TabAsync<InvoiceListViewModel>(app, 1);
@@ -131,7 +131,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job31_NotificationsGroupByDayStyleUnreadAndATapMarksReadAndOpensWhatItRefersTo()
+        public async Task NotificationsGroupByDayStyleUnreadAndATapMarksReadAndOpensWhatItRefersTo()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var feed = await TabAsync<NotificationListViewModel>(app, 2);
@@ -171,7 +171,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job32_RemoveANotificationAndUnsubscribeFromItsKindWithUndo()
+        public async Task RemoveANotificationAndUnsubscribeFromItsKindWithUndo()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var feed = await TabAsync<NotificationListViewModel>(app, 2);
@@ -207,7 +207,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job33_NotificationSettingsShowTheShipmentSummaryAndSaveTheInvoiceSwitch()
+        public async Task NotificationSettingsShowTheShipmentSummaryAndSaveTheInvoiceSwitch()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var settings = await OpenSettingsAsync(app);
@@ -227,7 +227,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job34_ShipmentNotificationSettingsSaveEachChangeAndAllEventsOffTurnTheMasterOff()
+        public async Task ShipmentNotificationSettingsSaveEachChangeAndAllEventsOffTurnTheMasterOff()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var settings = await OpenSettingsAsync(app);

@@ -19,7 +19,7 @@ namespace TalmeLix.Tests.Jobs
     public class SessionJobsTests
     {
         [Fact]
-        public async Task Job06_ForgotPasswordNeedsANameAndAKnownUserGetsTheAlertAndLogin()
+        public async Task ForgotPasswordNeedsANameAndAKnownUserGetsTheAlertAndLogin()
         {
             using var app = await AppSession.StartAsync();
             var login = await app.ViewModelAsync<LoginViewModel>();
@@ -39,7 +39,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job07_SignUpWaitsForThePrivacyTickChecksEachFieldInOrderAndSendsTheRequest()
+        public async Task SignUpWaitsForThePrivacyTickChecksEachFieldInOrderAndSendsTheRequest()
         {
             using var app = await AppSession.StartAsync();
             app.Run((await app.ViewModelAsync<LoginViewModel>()).OpenSignUp);
@@ -74,7 +74,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job08_TermsOfUsePopupAcceptStoresTheFlagAndDeclineSignsOut()
+        public async Task TermsOfUsePopupAcceptStoresTheFlagAndDeclineSignsOut()
         {
             var seed = SeedWithoutTerms();
             using (var app = await AppSession.StartAsync(backendArgs: new[] { "--seed", seed }))
@@ -95,7 +95,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job09_MainTabsShowFourTabsTheUnreadBadgeAndRegisterThePushPreference()
+        public async Task MainTabsShowFourTabsTheUnreadBadgeAndRegisterThePushPreference()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var tabs = (MainPage)app.Top;
@@ -111,7 +111,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job10_PushOpensTheShipmentOrInvoiceAndGroupOpensTheNotificationsTab()
+        public async Task PushOpensTheShipmentOrInvoiceAndGroupOpensTheNotificationsTab()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var tabs = (MainPage)app.Top;
@@ -132,7 +132,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job10_PushOnTheLockedLoginOpensItsDetailAfterSignIn()
+        public async Task PushOnTheLockedLoginOpensItsDetailAfterSignIn()
         {
             using var app = await AppSession.StartAsync();
             app.Answer("ok"); // the fingerprint offer
@@ -157,7 +157,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job11_AppLinksSignedInOpenTheirPageOrTab()
+        public async Task AppLinksSignedInOpenTheirPageOrTab()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             Link(app, "");
@@ -179,7 +179,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job11_AppLinksSignedOutWaitForSignInAndSignupShowsSignUp()
+        public async Task AppLinksSignedOutWaitForSignInAndSignupShowsSignUp()
         {
             using var app = await AppSession.StartAsync();
             var login = await app.ViewModelAsync<LoginViewModel>();
@@ -199,7 +199,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job42_ImpersonateShowsTheCustomersDataReadOnlyWithTheBanner()
+        public async Task ImpersonateShowsTheCustomersDataReadOnlyWithTheBanner()
         {
             using var app = await AppSession.StartAsync(AppSession.Staff);
             var picker = await OpenPickerAsync(app);
@@ -220,7 +220,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job43_StopImpersonatingReturnsToTheOwnDataWithoutBanner()
+        public async Task StopImpersonatingReturnsToTheOwnDataWithoutBanner()
         {
             using var app = await AppSession.StartAsync(AppSession.Staff);
             await ImpersonateAsync(app, await OpenPickerAsync(app), "claire");
@@ -238,7 +238,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job43_AnExpiredImpersonationShowsThePopupAndStops()
+        public async Task AnExpiredImpersonationShowsThePopupAndStops()
         {
             using var app = await AppSession.StartAsync(AppSession.Staff, backendArgs: new[] { "--TokenLifetime", "3" });
             await ImpersonateAsync(app, await OpenPickerAsync(app), "claire", wait: false);
@@ -250,7 +250,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job44_SignOutCancelStaysAndConfirmGivesLogin()
+        public async Task SignOutCancelStaysAndConfirmGivesLogin()
         {
             // The first sign-in on this device creates its push preference; the sign-out switches it off.
             using var app = await AppSession.StartAsync(AppSession.Customer);

@@ -19,7 +19,7 @@ namespace TalmeLix.Tests.Jobs
     public class ShipmentDetailJobsTests
     {
         [Fact]
-        public async Task Job20_ActivityFeedListsTheEventsAndADocumentEventOpensTheViewer()
+        public async Task ActivityFeedListsTheEventsAndADocumentEventOpensTheViewer()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var detail = await OpenShipmentAsync(app, 1001);
@@ -35,7 +35,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job20_21_WithoutStorageAccessADocumentStaysClosedAndSettingsOpenTheAppsDetails()
+        public async Task WithoutStorageAccessADocumentStaysClosedAndSettingsOpenTheAppsDetails()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var attachments = await OpenAttachmentsAsync(app, 1001);
@@ -49,7 +49,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job21_AttachmentsListTheDocumentsNewestFirst()
+        public async Task AttachmentsListTheDocumentsNewestFirst()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var attachments = await OpenAttachmentsAsync(app, 1001);
@@ -59,7 +59,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job22_APdfAndAnImageAreDownloadedShownAndRemovedOnLeaving()
+        public async Task APdfAndAnImageAreDownloadedShownAndRemovedOnLeaving()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var attachments = await OpenAttachmentsAsync(app, 1001);
@@ -80,7 +80,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job22_AnUnsupportedTypeGivesTheEmptyStateWithoutADownload()
+        public async Task AnUnsupportedTypeGivesTheEmptyStateWithoutADownload()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var attachments = await OpenAttachmentsAsync(app, 1005);
@@ -92,7 +92,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job23_ShareADocumentSendsItsFileUnderItsOwnNameWithItsType()
+        public async Task ShareADocumentSendsItsFileUnderItsOwnNameWithItsType()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var attachments = await OpenAttachmentsAsync(app, 1001);
@@ -105,7 +105,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job23_AnImageIsNotSharedWithoutPhotoAccess()
+        public async Task AnImageIsNotSharedWithoutPhotoAccess()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var attachments = await OpenAttachmentsAsync(app, 1001);
@@ -119,7 +119,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job24_RelatedShipmentsOpenTheirDetailWithoutARelatedEntry()
+        public async Task RelatedShipmentsOpenTheirDetailWithoutARelatedEntry()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var detail = await OpenShipmentAsync(app, 1001);
@@ -136,7 +136,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job25_ProductsListTheLinesAndARowExpands()
+        public async Task ProductsListTheLinesAndARowExpands()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var detail = await OpenShipmentAsync(app, 1001);
@@ -151,7 +151,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job26_PartiesListTheRolesAndARowOpensTheParty()
+        public async Task PartiesListTheRolesAndARowOpensTheParty()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var detail = await OpenShipmentAsync(app, 1001);
@@ -166,7 +166,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job27_APartysContactIsMailedAndCalledOnTheDevice()
+        public async Task APartysContactIsMailedAndCalledOnTheDevice()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var party = await OpenPartyAsync(app, 1001, "Acme BV");
@@ -180,7 +180,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job27_AContactWithNeitherMailNorPhoneGivesTheEmptyState()
+        public async Task AContactWithNeitherMailNorPhoneGivesTheEmptyState()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var party = await OpenPartyAsync(app, 1005, "Rotterdam Port Agency");

@@ -16,7 +16,7 @@ namespace TalmeLix.Tests.Jobs
     public class ShipmentJobsTests
     {
         [Fact]
-        public async Task Job12_ShipmentsArePagedSearchedAndRefreshed()
+        public async Task ShipmentsArePagedSearchedAndRefreshed()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await ShipmentsAsync(app);
@@ -48,7 +48,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job13_FilterAndSortReloadTheListAndTheFilterButtonCountsTheGroups()
+        public async Task FilterAndSortReloadTheListAndTheFilterButtonCountsTheGroups()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await ShipmentsAsync(app);
@@ -122,7 +122,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job14_AFavouriteChangesInTheListAndTheDetailAndComesFirst()
+        public async Task AFavouriteChangesInTheListAndTheDetailAndComesFirst()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await ShipmentsAsync(app);
@@ -148,7 +148,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job15_TheDetailShowsTheSummaryAndOpensEachEntry()
+        public async Task TheDetailShowsTheSummaryAndOpensEachEntry()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await ShipmentsAsync(app);
@@ -180,7 +180,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job16_ShareSendsThePublicTrackingLinkOnlyWithACustomerReference()
+        public async Task ShareSendsThePublicTrackingLinkOnlyWithACustomerReference()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var list = await ShipmentsAsync(app);
@@ -199,7 +199,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job17_TheTimelineListsTheStopsScrollsToTheCurrentOneAndExplains()
+        public async Task TheTimelineListsTheStopsScrollsToTheCurrentOneAndExplains()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var timeline = await TimelineAsync(app);
@@ -231,7 +231,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job18_TheRouteMapShowsThePinsTheVesselAndTheRoutesInView()
+        public async Task TheRouteMapShowsThePinsTheVesselAndTheRoutesInView()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var timeline = await TimelineAsync(app);
@@ -252,7 +252,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job19_LegInfoShowsTheEndsDatesDistanceEmissionAndTheVesselOfASeaLeg()
+        public async Task LegInfoShowsTheEndsDatesDistanceEmissionAndTheVesselOfASeaLeg()
         {
             using var app = await AppSession.StartAsync(AppSession.Customer);
             var timeline = await TimelineAsync(app);

@@ -16,7 +16,7 @@ namespace TalmeLix.Tests.Jobs
     public class StartJobsTests
     {
         [Fact]
-        public async Task Job01_LaunchShowsLoginAndASignedInUserGetsTheTabsAtTheNextStart()
+        public async Task LaunchShowsLoginAndASignedInUserGetsTheTabsAtTheNextStart()
         {
             using var app = await AppSession.StartAsync(welcome: true);
             var welcome = await app.WaitForAsync(() => app.Top as WelcomePage, "the welcome slides on a first run");
@@ -29,7 +29,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job02_UpdatePromptIsForcedBelowTheMinimumOfferedOnceBelowTheLatestAndNoneForAOnePartVersion()
+        public async Task UpdatePromptIsForcedBelowTheMinimumOfferedOnceBelowTheLatestAndNoneForAOnePartVersion()
         {
             using (var app = await AppSession.StartAsync(backendArgs: MobileVersion("2.0", "2.1", "Once")))
             {
@@ -53,7 +53,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job03_WelcomeSlidesGoOnWithNextCloseWithDoneOrSkipAndAreNotShownAgain()
+        public async Task WelcomeSlidesGoOnWithNextCloseWithDoneOrSkipAndAreNotShownAgain()
         {
             using var app = await AppSession.StartAsync(welcome: true);
             var welcome = await app.WaitForAsync(() => app.Top as WelcomePage, "the welcome slides");
@@ -78,7 +78,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job04_SignInReachesTheTabsAndEachMistakeOrCancelGivesItsMessage()
+        public async Task SignInReachesTheTabsAndEachMistakeOrCancelGivesItsMessage()
         {
             using var app = await AppSession.StartAsync();
             var login = await app.ViewModelAsync<LoginViewModel>();
@@ -96,7 +96,7 @@ namespace TalmeLix.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job05_AcceptedFingerprintUnlocksTheNextStartAndAFailedScanStaysOnLogin()
+        public async Task AcceptedFingerprintUnlocksTheNextStartAndAFailedScanStaysOnLogin()
         {
             using var app = await AppSession.StartAsync();
             app.Answer("ok");
