@@ -64,8 +64,8 @@ namespace Api.Documents.Sdk
 				// Perform the actual call
 				var url = FluentUriBuilder.WithBaseUri(BaseAddress)
 					.AppendPath(Version, "documents")
-					.AddQueryParameter("pageNumber", (int?)pageNumber)
-					.AddQueryParameter("pageSize", (int?)pageSize)
+					.AddQueryParameter("pageNumber", pageNumber)
+					.AddQueryParameter("pageSize", pageSize)
 					.AddQueryParameters(filters)
 					.AddQueryParameters(sortBy);
 

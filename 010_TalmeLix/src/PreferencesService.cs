@@ -152,7 +152,7 @@ namespace TalmeLix
           // Example: with device events { shprdy, shpprtdepcnf, shpairdepcnf } and eventCode
           // "shpairdepcnf", the result is { shprdy } because the departure-port group goes as a
           // pair.
-          var disabledEvents = this.CurrentDeviceNotification.Shipment.Events.Where((Func<string, bool>)options).ToArray();
+          var disabledEvents = this.CurrentDeviceNotification.Shipment.Events.Where(options).ToArray();
           Console.WriteLine("Events: " + string.Join(", ", disabledEvents.ToArray()));
 
           // The patch goes to every preference of the user, not only this device, but the snapshot

@@ -250,7 +250,7 @@ sealed partial class Server
         data.MapGet("/v1/inventories", (HttpContext c) => Page(c, Sort(c, Inventories(c), "quantityAvailable_descending", InventoryKey), i => Out(i, $"/v1/inventories/{i["id"]}")));
         data.MapGet("/v1/inventories/parties", (HttpContext c) => Json(new JsonArray(Inventories(c).SelectMany(i => Objs(i["parties"]))
             .Select(p => (Role: S(P(p, "productCodes.0.role")), Name: S(p["name"]), Country: S(P(p, "address.countryName")))).Distinct()
-            .Select(p => (JsonNode)Strip(new JsonObject { ["role"] = p.Role, ["name"] = p.Name, ["countryName"] = p.Country, ["_links"] = Link("/v1/inventories/parties") })).ToArray())));
+            .Select(p => Strip(new JsonObject { ["role"] = p.Role, ["name"] = p.Name, ["countryName"] = p.Country, ["_links"] = Link("/v1/inventories/parties") })).ToArray())));
         data.MapGet("/v1/inventories/{id:long}", (HttpContext c, long id) => Inventory(c, id) is { } i ? Json(Out(i, $"/v1/inventories/{id}")) : Results.NotFound());
         data.MapGet("/v1/inventories/{id:long}/lots", (HttpContext c, long id) => Inventory(c, id) is not { } i ? Results.NotFound()
             : Page(c, Objs(i["lots"]), l => Out(l, $"/v1/inventories/{id}/lots/{l["id"]}")));

@@ -245,7 +245,7 @@ namespace TalmeLix.View
         private static string Translate(string key)
         {
             // Runs the translation markup extension directly in code with no service provider.
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
     }
 }

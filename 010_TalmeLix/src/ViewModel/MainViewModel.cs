@@ -213,9 +213,7 @@ namespace TalmeLix.ViewModel
                 {
 				    pushPreference.LastSeen = DateTime.UtcNow;
                 }
-                // The cast to NotificationPreference is needed for Id; a different implementation
-                // type throws and is only tracked.
-                await PreferencesService.Instance.UpdateNotificationPreferenceAsync(((NotificationPreference)pushPreference).Id, pushPreference);
+                await PreferencesService.Instance.UpdateNotificationPreferenceAsync(pushPreference.Id, pushPreference);
 			}
 			catch (SecurityException)
 			{
