@@ -87,8 +87,7 @@ namespace TalmeLix.ViewModel
         protected override void OnListViewItemTapped(SelectRegionItem item)
         {
             // Keeps a single check: every row whose key differs from the tapped one is cleared.
-            foreach (SelectRegionItem i in AllItems)
-                i.IsChecked = i.Key == item.Key;
+            AllItems.ForEach(i => i.IsChecked = i.Key == item.Key);
         }
 
         protected override void OnSearch(string searchText)
