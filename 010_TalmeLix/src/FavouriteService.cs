@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Api.Common.Sdk;
 using Api.Users.Sdk.Models.Users;
+using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 namespace TalmeLix
@@ -48,9 +49,16 @@ namespace TalmeLix
 
         /// <summary>
         /// Raised only after the server reports success, so listeners can update their local
-        /// favourite flags.
+        /// favourite flags. Listeners are held weakly, so a list no longer shown can be collected
+        /// and its finalizer unsubscribes it; the lock covers that finalizer's thread.
         /// </summary>
-        public event EventHandler<OverrideEventArgs> Override;
+        public event EventHandler<OverrideEventArgs> Override
+        {
+            add { lock (_Override) _Override.AddEventHandler(value); }
+            remove { lock (_Override) _Override.RemoveEventHandler(value); }
+        }
+
+        private readonly WeakEventManager _Override = new WeakEventManager();
 
         public async Task<bool> MarkFavourite(string entity, long id, bool favourite)
         {
@@ -62,7 +70,7 @@ namespace TalmeLix
             if (!success)
                 return false;
 
-            Override?.Invoke(this, new OverrideEventArgs(entity, id, favourite));
+            lock (_Override) _Override.HandleEvent(this, new OverrideEventArgs(entity, id, favourite), nameof(Override));
             return true;
         }
 

@@ -31,8 +31,8 @@ namespace TalmeLix.ViewModel
         }
 
         /// <summary>
-        /// The handler is removed only in the finalizer. While the static service still holds this
-        /// handler, the instance stays reachable and this never runs.
+        /// The handler is removed only in the finalizer. The service holds its handlers weakly, so
+        /// this runs once the page no longer holds the instance.
         /// </summary>
         ~ShipmentListViewModel()
         {

@@ -133,6 +133,12 @@ namespace TalmeLix.Tests.Jobs
             var other = await app.LoadedAsync(await app.WaitForAsync(() => app.Top.BindingContext is ShipmentDetailViewModel d && d != detail ? d : null, "the related shipment"));
             Assert.Equal((1002L, false), (other.Shipment.Id, other.ShowRelated));
             Assert.DoesNotContain("/v2/shipments/1002/related", app.Printed);
+
+            // Once left, the related list is let go.
+            var left = new WeakReference(related);
+            related = null;
+            await app.Main(() => Application.Current.MainPage.Navigation.PopToRootAsync(false));
+            await app.WaitForAsync(() => { GC.Collect(); GC.WaitForPendingFinalizers(); return !left.IsAlive; }, "the related list let go");
         }
 
         [Fact]
