@@ -212,8 +212,7 @@ namespace Api.Common.Sdk.Data
 		}
 
 		/// <summary>
-		/// A 404 returns null, which becomes default(T) here. responseInspect is not forwarded to
-		/// the call.
+		/// A 404 returns null, which becomes default(T) here.
 		/// </summary>
 		public virtual async Task<T> GetAsync<T>(string path,
 			object parameters = null,
@@ -221,7 +220,7 @@ namespace Api.Common.Sdk.Data
 			Action<HttpResponseMessage> responseInspect = null
 		)
 		{
-			var response = await this.GetAsync(path, parameters, requestOptions);
+			var response = await this.GetAsync(path, parameters, requestOptions, responseInspect);
 
 			if (string.IsNullOrEmpty(response))
 			{
@@ -239,7 +238,7 @@ namespace Api.Common.Sdk.Data
 		)
 		{
 			// A 404 returns null, which becomes default(T) here, as in the GET overload.
-			var response = await this.PostAsync(path, payload, parameters, requestOptions);
+			var response = await this.PostAsync(path, payload, parameters, requestOptions, responseInspect);
 
 			if (string.IsNullOrEmpty(response))
 			{
@@ -256,7 +255,7 @@ namespace Api.Common.Sdk.Data
 			Action<HttpResponseMessage> responseInspect = null
 		)
 		{
-			var response = await this.PostAsync(path, payload, parameters, requestOptions);
+			var response = await this.PostAsync(path, payload, parameters, requestOptions, responseInspect);
 
 			if (string.IsNullOrEmpty(response))
 			{
@@ -273,7 +272,7 @@ namespace Api.Common.Sdk.Data
 			Action<HttpResponseMessage> responseInspect = null
 		)
 		{
-			var response = await this.PutAsync(path, payload, parameters, requestOptions);
+			var response = await this.PutAsync(path, payload, parameters, requestOptions, responseInspect);
 
 			if (string.IsNullOrEmpty(response))
 			{

@@ -34,5 +34,14 @@ namespace TalmeLix.Tests.Sdk
 
             Assert.Equal(new[] { "GET /v1/invoices/7 []", "DELETE /v1/notifications/7 []" }, handler.Log.GetRange(0, 2));
         }
+
+        [Fact]
+        public async Task TypedRestCallsHandTheResponseToItsInspection()
+        {
+            var connection = new Api.Common.Sdk.Data.RestApiConnection(new FakeHandler(_ => FakeHandler.Json("{}", HttpStatusCode.Created)));
+            HttpStatusCode? seen = null;
+            await connection.PostAsync<object>("http://api.test/v1/items", new { name = "a" }, responseInspect: r => seen = r.StatusCode);
+            Assert.Equal(HttpStatusCode.Created, seen);
+        }
     }
 }
