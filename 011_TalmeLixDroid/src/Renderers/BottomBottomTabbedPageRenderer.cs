@@ -90,9 +90,9 @@ namespace TalmeLix.Droid.Renderers
         private void OnCurrentPageChanged(object sender, EventArgs e)
         {
             var index = Element.Children.IndexOf(Element.CurrentPage);
-            // Badge entries are read in dictionary value order and assumed to line up with the
-            // Children order; with fewer entries than tabs this index throws.
-            if (_bottomTabbedPage.PageBadge.Values.ToArray()[index].WillAutoHideWhenSelection)
+            // The badge entry is the selected page's own, by its Id; a tab without one keeps its
+            // badge.
+            if (_bottomTabbedPage.PageBadge != null && _bottomTabbedPage.PageBadge.TryGetValue(Element.CurrentPage.Id, out var badge) && badge.WillAutoHideWhenSelection)
             {
                 // Selecting a tab whose badge is marked to hide on selection removes its badge.
                 CreatePageBadge(index, false, 0);
