@@ -736,7 +736,8 @@ namespace TalmeLix
             }
             catch (Exception e)
             {
-                // Exceptions from the server call or the rebuild end up here and report false.
+                // Exceptions from the rebuild end up here and report false; one from the server
+                // call is caught inside it, after which the main page is still rebuilt.
                 Console.WriteLine(e.Message);
                 AnalyticsService.Instance?.TrackException(e);
                 return false;
@@ -807,9 +808,9 @@ namespace TalmeLix
             // Only a "type" of "Shipment" or "Invoice" with a numeric "id" yields a page. E.g.
             // type "Invoice" with id "42" gives the detail page of invoice 42; anything else gives
             // null.
-            if ((e.CustomData["type"] != null) && (e.CustomData["id"] != null) && long.TryParse(e.CustomData["id"], out var id))
+            if (e.CustomData.TryGetValue("type", out var type) && e.CustomData.TryGetValue("id", out var value) && long.TryParse(value, out var id))
             {
-                switch (e.CustomData["type"])
+                switch (type)
                 {
                     case "Shipment":
                         return Instance.GetShipmentDetailPage(id, true);
@@ -1004,7 +1005,7 @@ namespace TalmeLix
                     case NavigationType.Modal:
                         Device.BeginInvokeOnMainThread(async () => 
                         {
-                            await CurrentMainPage.Navigation.PopAsync(true);
+                            await CurrentMainPage.Navigation.PopModalAsync(true);
                         });
                         break;
                     case NavigationType.Popup:
@@ -1174,8 +1175,18 @@ namespace TalmeLix
             var result = true;
             if (func != null)
             {
-                // Its result is returned to the caller, but the main page is rebuilt either way.
-                result = await func.Invoke();
+                // Its result is returned to the caller, but the main page is rebuilt either way,
+                // also when it throws (e.g. no network), which reads as false.
+                try
+                {
+                    result = await func.Invoke();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                    AnalyticsService.Instance?.TrackException(e);
+                    result = false;
+                }
             }
 
             // build new main page

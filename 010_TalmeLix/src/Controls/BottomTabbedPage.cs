@@ -150,11 +150,11 @@ namespace TalmeLix.Controls {
                 return;
             }
 
-            if (bindable is BottomTabbedPage page && page.ItemsSource != null)
+            if (bindable is BottomTabbedPage page && page.Children.Count > index)
             {
-                // ItemsSource must be a List<Page>; any other type throws on the cast, and an
-                // index out of range throws as well.
-                page.CurrentPage = ((List<Page>)page.ItemsSource)[index];
+                // Children holds the tabs whether they came from AddPage or from ItemsSource; a
+                // negative index throws.
+                page.CurrentPage = page.Children[index];
             }
         }
 

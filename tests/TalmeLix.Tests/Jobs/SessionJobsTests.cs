@@ -104,6 +104,8 @@ namespace TalmeLix.Tests.Jobs
 
             // Four of the customer's eight notifications came after the last visit (4 days ago).
             await app.WaitForAsync(() => tabs.PageBadge.TryGetValue(tabs.Children[2].Id, out var b) && b.BadgeCount == 4, "the badge 4");
+            app.Main(() => tabs.DefaultItem = 1);
+            Assert.IsType<InvoiceListPage>(app.Main(() => tabs.CurrentPage));
 
             await app.WaitForAsync(() => app.Printed.Contains("POST /v1/users/me/notificationpreferences -> 200"), "the push preference to be saved");
             var push = (await ServerAsync(app, "v1/users/me/notificationpreferences"))["items"].AsArray().Single(p => (string)p["type"] == "push");
@@ -129,6 +131,11 @@ namespace TalmeLix.Tests.Jobs
             await app.Main(() => Application.Current.MainPage.Navigation.PopToRootAsync(false));
             Push.Deliver(null, null, new Dictionary<string, string> { ["type"] = "Group" });
             await app.WaitForAsync(() => tabs.CurrentPage is NotificationsPage, "the notifications tab");
+
+            // One without an id opens nothing.
+            Push.Deliver(null, null, new Dictionary<string, string> { ["type"] = "Shipment" });
+            await Task.Delay(500);
+            await app.WaitForAsync(() => app.Top is MainPage, "the tabs still");
         }
 
         [Fact]
@@ -235,6 +242,24 @@ namespace TalmeLix.Tests.Jobs
             Link(app, "/shipments/1001");
             await app.WaitForAsync(() => app.Top.BindingContext is ShipmentDetailViewModel vm && vm.Status.HasNoData, "the empty state");
             Assert.False(app.Main(() => app.Top.Descendants().OfType<ShipmentDetailView>().Single().IsVisible));
+        }
+
+        [Fact]
+        public async Task ImpersonatingWithoutTheServerReturnsToTheTabs()
+        {
+            using var app = await AppSession.StartAsync(AppSession.Staff);
+            var picker = await OpenPickerAsync(app);
+            app.Main(() => picker.SearchText = "claire");
+            app.Run(picker.ListViewItemTapped, await app.WaitForAsync(() => picker.Items.FirstOrDefault(), "a user found"));
+            // The device stays online (something answers where the connection check looks) while the server is gone.
+            var online = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            online.Start();
+            Settings.ApiServerAddress = "http://" + online.LocalEndpoint;
+            await app.Backend.StopAsync();
+            app.Run(picker.Impersonate);
+            await app.WaitForPrintedAsync("[toast] " + AppResources.toast_unexpected_error);
+            await app.WaitForAsync(() => app.Top is MainPage && !ImpersonationViewModel.Instance.IsVisible, "the own tabs");
+            online.Stop();
         }
 
         [Fact]
