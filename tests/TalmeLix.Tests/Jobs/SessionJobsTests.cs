@@ -252,14 +252,13 @@ namespace TalmeLix.Tests.Jobs
             app.Main(() => picker.SearchText = "claire");
             app.Run(picker.ListViewItemTapped, await app.WaitForAsync(() => picker.Items.FirstOrDefault(), "a user found"));
             // The device stays online (something answers where the connection check looks) while the server is gone.
-            var online = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            using var online = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             online.Start();
             Settings.ApiServerAddress = "http://" + online.LocalEndpoint;
             await app.Backend.StopAsync();
             app.Run(picker.Impersonate);
             await app.WaitForPrintedAsync("[toast] " + AppResources.toast_unexpected_error);
             await app.WaitForAsync(() => app.Top is MainPage && !ImpersonationViewModel.Instance.IsVisible, "the own tabs");
-            online.Stop();
         }
 
         [Fact]
